@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class TencnetInterface : MonoBehaviour
+{
+
+	void Start ()
+	{
+	
+	}
+	
+	
+	void Update ()
+	{
+	
+	}
+}
