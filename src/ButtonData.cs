@@ -438,7 +438,7 @@ public class ButtonData : MonoBehaviour
 #if UNITY_IOS || UNITY_ANDROID
         if (Main.levelControl.stageID == 1)
         {
-            if (Main.archiveMgr.currArchive.gameArc._newPlayer)
+            if (Main.archiveMgr.currArchive.gameArc._firstLogin)
             {
                 StartCoroutine(PlayCG("cg2"));
             }

@@ -1,0 +1,84 @@
+// The host: plays the Unity player's part (loads a layout and runs the frame loop) and the
+// Android side's part (reports pads to GameInputController as the plugin does), and reads
+// commands from standard input, one a line.
+using System;
+using System.IO;
+using UnityEngine;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        string layout = "Assets/Main.layout", save = "save";
+        int pads = 0;
+        for (int i = 0; i + 1 < args.Length; i += 2)
+        {
+            switch (args[i])
+            {
+                case "--layout": layout = args[i + 1]; break;
+                case "--save": save = args[i + 1]; break;
+                case "--pads": pads = int.Parse(args[i + 1]); break;
+                default: Console.Error.WriteLine("options: --layout FILE --save FOLDER --pads 0|1|2"); return;
+            }
+        }
+        string root = FindRoot();
+        Directory.CreateDirectory(save);
+        Engine.Reset();
+        Engine.ProjectRoot = root;
+        Application.persistentDataPath = Path.GetFullPath(save);
+        Engine.LoadLayout(Path.Combine(root, layout));
+        SetPads(pads);
+
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0 || w[0].StartsWith("#")) continue;
+            switch (w[0])
+            {
+                case "wait": Engine.Run(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture)); break;
+                case "press": Set(w[1], true); Engine.Step(); Set(w[1], false); Engine.Step(); break;
+                case "hold": Set(w[1], true); Engine.Step(); break;
+                case "release": Set(w[1], false); Engine.Step(); break;
+                case "axis": Input.SetAxis(w[1], float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture)); Engine.Step(); break;
+                case "show": Console.Write(Engine.Show()); break;
+                case "pads": SetPads(int.Parse(w[1])); Engine.Step(); break;
+                case "background": Engine.ApplicationPause(w[1] == "on"); Engine.Step(); break;
+                case "quit": return;
+                default: Console.WriteLine("commands: wait S, press K, hold K, release K, axis NAME V, show, pads N, background on|off, quit"); break;
+            }
+            foreach (string e in Engine.Errors) Console.Error.WriteLine(e);
+            Engine.Errors.Clear();
+        }
+    }
+
+    // Keys: a KeyCode name (UpArrow, Escape, Menu...), "ok" for the remote's OK key (code 10);
+    // anything else is a pad button name (Button0, Button1a...).
+    static void Set(string name, bool down)
+    {
+        if (name == "ok") Input.SetKey((KeyCode)10, down);
+        else if (Enum.TryParse(name, true, out KeyCode key)) Input.SetKey(key, down);
+        else Input.SetButton(name, down);
+    }
+
+    // The Android side reports the remote alone, or the remote with one or two pads: the device
+    // names, then the pad ids joined by '-'.
+    static void SetPads(int pads)
+    {
+        string[] names = new string[pads + 1];
+        names[0] = "remote";
+        string ids = "";
+        for (int i = 1; i <= pads; i++) { names[i] = "pad" + i; ids += (i - 1) + "-"; }
+        Input.SetJoystickNames(names);
+        var input = UnityEngine.Object.FindObjectOfType<GameInputController>();
+        if (input != null) input.gameObject.SendMessage("AndroidUpdateJoy", ids);
+    }
+
+    static string FindRoot()
+    {
+        foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+            for (var d = new DirectoryInfo(start); d != null; d = d.Parent)
+                if (File.Exists(Path.Combine(d.FullName, "Assets", "Main.layout"))) return d.FullName;
+        throw new DirectoryNotFoundException("Assets/Main.layout not found");
+    }
+}

@@ -1,0 +1,396 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Menu navigation of one panel. The panel's active ButtonData (ordered by ButtonID[0]) are its
+/// entries: arrows, stick or d-pad move the selection, OK (remote Enter or Button0) clicks the
+/// selected entry and Back (Escape or Button1) runs its CancelEvent. Some panels read the keys
+/// their own way (shop carousel, bonus stage entry, button remapping, revive, pause...).
+/// </summary>
+public class UIController : MonoBehaviour
+{
+    /// <summary>
+    /// [0]: ButtonID of the selected entry (in the shop: the tab, 1 to 3).
+    /// </summary>
+    public int[] curButtonID = new int[] { 1 };
+    /// <summary>
+    /// Frame moved onto the selected entry (into its "Box" child when it has one).
+    /// </summary>
+    public Transform selectedButton;
+
+    private List<ButtonData> buttonDataList = new List<ButtonData>();
+    private int maxButtonData;
+    private int itemButton = 1;          // shop: which of the two buy buttons
+    private int waitButtonSetting = -1;  // button remapping: the action waiting for a pad button
+
+    void Start()
+    {
+        GetButtonDataList();
+        GetMaxButtonData();
+    }
+
+    /// <summary>
+    /// Hooks (or unhooks) this panel's handlers to GameInputController's events.
+    /// </summary>
+    public void ListenInput(bool _listen)
+    {
+        GameInputController.On_JoystickButtonDown -= HandleButtonDown;
+        GameInputController.On_JoystickButtonUp -= HandleButtonUp;
+        GameInputController.On_JoystickPad -= HandlePad;
+        GameInputController.On_RemoteButtonDown -= RemotePad_ButtonDown;
+        GameInputController.On_RemoteButtonUp -= RemotePad_ButtonUp;
+        if (!_listen) return;
+        GameInputController.On_JoystickButtonDown += HandleButtonDown;
+        GameInputController.On_JoystickButtonUp += HandleButtonUp;
+        GameInputController.On_JoystickPad += HandlePad;
+        GameInputController.On_RemoteButtonDown += RemotePad_ButtonDown;
+        GameInputController.On_RemoteButtonUp += RemotePad_ButtonUp;
+    }
+
+    /// <summary>
+    /// Collects the panel's ButtonData that are shown (and not those of a panel nested inside).
+    /// </summary>
+    public List<ButtonData> GetButtonDataList()
+    {
+        buttonDataList.Clear();
+        foreach (ButtonData bd in GetComponentsInChildren<ButtonData>(true))
+        {
+            if (bd == null || bd.ButtonID == null || bd.ButtonID.Length == 0) continue;
+            if (IsShown(bd.transform)) buttonDataList.Add(bd);
+        }
+        buttonDataList.Sort((a, b) => a.ButtonID[0].CompareTo(b.ButtonID[0]));
+        return buttonDataList;
+    }
+
+    private bool IsShown(Transform t)
+    {
+        for (; t != null && t != transform; t = t.parent)
+        {
+            if (!t.gameObject.activeSelf) return false;
+            UIController other = t.GetComponent<UIController>();
+            if (other != null && other != this) return false;
+        }
+        return t == transform;
+    }
+
+    /// <summary>
+    /// Counts the entries and keeps the selection on one of them.
+    /// </summary>
+    public int GetMaxButtonData()
+    {
+        maxButtonData = buttonDataList.Count;
+        if (maxButtonData > 0 && IndexOf(curButtonID[0]) < 0 && gameObject.name != "Items")
+            curButtonID[0] = buttonDataList[0].ButtonID[0];
+        ShowSelected();
+        return maxButtonData;
+    }
+
+    private int IndexOf(int id)
+    {
+        for (int i = 0; i < buttonDataList.Count; i++)
+        {
+            if (buttonDataList[i] != null && buttonDataList[i].ButtonID[0] == id) return i;
+        }
+        return -1;
+    }
+
+    private ButtonData GetSelected()
+    {
+        int i = IndexOf(curButtonID[0]);
+        return i >= 0 ? buttonDataList[i] : null;
+    }
+
+    private void Refresh()
+    {
+        GetButtonDataList();
+        GetMaxButtonData();
+    }
+
+    // Lights the selected entry: its "selectedButton"/"Selected" child, and the panel's frame.
+    private void ShowSelected()
+    {
+        ButtonData sel = GetSelected();
+        foreach (ButtonData bd in buttonDataList)
+        {
+            Transform mark = bd.transform.FindChild("selectedButton");
+            if (mark == null) mark = bd.transform.FindChild("Selected");
+            if (mark != null && mark != selectedButton) mark.gameObject.SetActive(bd == sel);
+        }
+        if (sel != null && selectedButton != null)
+        {
+            Transform box = sel.transform.FindChild("Box");
+            selectedButton.parent = box != null ? box : sel.transform;
+            selectedButton.position = sel.transform.position;
+        }
+    }
+
+    #region input
+
+    public void HandleButtonDown(ButtonParam param)
+    {
+        if (param == null || string.IsNullOrEmpty(param.button) || !gameObject.activeInHierarchy) return;
+        string b = BaseButton(param.button);
+        if (name == "ButtonSetting" && waitButtonSetting >= 0)
+        {
+            // The pad button pressed is bound to the action chosen before.
+            MainUI.buttonSetting.ChangeButtonSetting(waitButtonSetting, b);
+            waitButtonSetting = -1;
+            return;
+        }
+        if (name == "Fighting" && !Paused())
+        {
+            if (b == AxisAndButton.Start) PauseGame();
+            return;
+        }
+        if (name == "Items" && (b == AxisAndButton.L1 || b == AxisAndButton.R1))
+        {
+            ChangeItemPage(b == AxisAndButton.R1);
+            return;
+        }
+        if (b == AxisAndButton.A) Confirm();
+        else if (b == AxisAndButton.B) Cancel();
+        else if (name == "Fighting" && b == AxisAndButton.Start) ResumeGame();
+    }
+
+    public void HandleButtonUp(ButtonParam param)
+    {
+        // Menus act on the press; releases change nothing.
+    }
+
+    public void HandlePad(JoyParam param)
+    {
+        if (param == null || !gameObject.activeInHierarchy) return;
+        switch (param.jeEvent)
+        {
+            case JoyEvent.UP: Move(-1, false); break;
+            case JoyEvent.DOWN: Move(1, false); break;
+            case JoyEvent.LEFT: Move(-1, true); break;
+            case JoyEvent.RIGHT: Move(1, true); break;
+        }
+    }
+
+    public void RemotePad_ButtonDown(RemoteParam param)
+    {
+        if (param == null || !gameObject.activeInHierarchy) return;
+        string b = param.button;
+        if (name == "Fighting")
+        {
+            if (!Paused())
+            {
+                if (b == AxisAndButton.Remote_Menu || b == AxisAndButton.Remote_Escape) PauseGame();
+                return;
+            }
+            if (b == AxisAndButton.Remote_Menu) { ResumeGame(); return; }
+        }
+        if (b == AxisAndButton.Remote_Up) Move(-1, false);
+        else if (b == AxisAndButton.Remote_Down) Move(1, false);
+        else if (b == AxisAndButton.Remote_Left) Move(-1, true);
+        else if (b == AxisAndButton.Remote_Right) Move(1, true);
+        else if (b == AxisAndButton.Remote_Enter) Confirm();
+        else if (b == AxisAndButton.Remote_Escape) Cancel();
+    }
+
+    public void RemotePad_ButtonUp(RemoteParam param)
+    {
+        // Menus act on the press; releases change nothing.
+    }
+
+    // "Button0a" (second pad) and "Button0b" (third) are the same key as "Button0".
+    private static string BaseButton(string button)
+    {
+        return button.TrimEnd('a', 'b');
+    }
+
+    #endregion
+
+    #region actions
+
+    private void Move(int step, bool horizontal)
+    {
+        if (name == "Items")
+        {
+            if (horizontal)
+            {
+                MainUI.items.ItemsGenerate(step > 0);
+            }
+            else
+            {
+                itemButton = step > 0 ? 2 : 1;
+                ShowItemButton();
+            }
+            return;
+        }
+        if (name == "ButtonSetting" && waitButtonSetting >= 0) return;
+        Refresh();
+        if (buttonDataList.Count == 0) return;
+        int i = IndexOf(curButtonID[0]);
+        i = i < 0 ? 0 : (i + step + buttonDataList.Count) % buttonDataList.Count;
+        curButtonID[0] = buttonDataList[i].ButtonID[0];
+        ShowSelected();
+        Main.soundControl.PlaySound("ButtonMoveAudio");
+        if (name == "LevelInformation")
+            MainUI.levelInformation.LevelInformationDescribe(curButtonID[0]);
+    }
+
+    private void Confirm()
+    {
+        switch (name)
+        {
+            case "Items":
+                MainUI.items.LevelUP(itemButton == 1);
+                return;
+            case "Resurgence":
+                MainUI.resur.Resurgence(true);
+                return;
+            case "ItemInformation":
+                MainUI.itemInformation.StartCoroutine(MainUI.itemInformation.UpdateItemInformation(true));
+                return;
+            case "Tutorial":
+                MainUI.tutorial.CloseDialoge();
+                return;
+        }
+        Refresh();
+        ButtonData sel = GetSelected();
+        if (sel == null) return;
+        if (name == "Fighting" && sel.name == "Resume")
+        {
+            ResumeGame();
+            return;
+        }
+        if (name == "Settings" && MainUI.setting.ButtonClick(sel)) return;
+        if (name == "ButtonSetting" && !sel.unlock)
+        {
+            if (sel.name == "Save") { MainUI.buttonSetting.StartCoroutine(MainUI.buttonSetting.SaveButtonSetting()); return; }
+            if (sel.name == "Reset") { MainUI.buttonSetting.ResetButtonSetting(); return; }
+            if (sel.ButtonID[0] >= 1 && sel.ButtonID[0] <= 4 && IsBindingButton(sel))
+            {
+                waitButtonSetting = sel.ButtonID[0] - 1;
+                return;
+            }
+        }
+        if (name == "LevelEx" && !sel.unlock)
+        {
+            if (!MainUI.levelEx.GointoLevelEx(sel.ButtonID[0])) return;
+            Transform mark = sel.transform.FindChild("selectedButton");
+            if (mark != null) MainUI.levelEx.StartCoroutine(MainUI.levelEx.ShowNewSelectButton(mark.gameObject));
+        }
+        // A locked entry plays ErrorAudio in ButtonClickEvent.
+        sel.ButtonClickEvent();
+        if (name == "Fighting" && sel.closeGame)
+        {
+            // Quit or restart from the pause panel: the panel goes with the stage.
+            GameInputController.On_JoystickPad -= HandlePad;
+            UIManager._instance.TransformStopPlane(false);
+        }
+    }
+
+    // An action of the remapping panel: an entry that switches no panel.
+    private static bool IsBindingButton(ButtonData bd)
+    {
+        return Empty(bd.transformSettingsPlane) && Empty(bd.transformDontSaveButtonSettingPlane) && Empty(bd.transformButtonSettingPlane);
+    }
+
+    private static bool Empty(bool[] flags)
+    {
+        return flags == null || flags.Length == 0;
+    }
+
+    private void Cancel()
+    {
+        switch (name)
+        {
+            case "Resurgence":
+                MainUI.resur.Resurgence(false);
+                return;
+            case "ItemInformation":
+                MainUI.itemInformation.StartCoroutine(MainUI.itemInformation.UpdateItemInformation(false));
+                return;
+            case "Tutorial":
+                MainUI.tutorial.CloseDialoge();
+                return;
+            case "Fighting":
+                ResumeGame();
+                return;
+            case "ButtonSetting":
+                if (waitButtonSetting >= 0) { waitButtonSetting = -1; return; }
+                if (MainUI.buttonSetting._haveChangeButton)
+                {
+                    // Leaving with unsaved changes asks first.
+                    UIManager._instance.ButtonSettingPlaneEvent(false);
+                    UIManager._instance.TransformDontSaveButtonSettingPlane(true);
+                    UIManager._instance.DontSaveButtonSettingPlaneEvent(true);
+                    return;
+                }
+                break;
+        }
+        ButtonData sel = null;
+        if (name == "Items")
+        {
+            Transform centre = transform.FindChild("ItemsListBG");
+            centre = centre != null ? centre.FindChild("ItemsList") : null;
+            centre = centre != null ? centre.FindChild("2") : null;
+            if (centre != null) sel = centre.GetComponent<ButtonData>();
+        }
+        else
+        {
+            Refresh();
+            sel = GetSelected();
+        }
+        if (sel != null) sel.CancelEvent();
+    }
+
+    private void ChangeItemPage(bool R2)
+    {
+        curButtonID[0] = R2 ? curButtonID[0] % 3 + 1 : (curButtonID[0] + 1) % 3 + 1;
+        MainUI.items.UpdatePageType(R2);
+    }
+
+    // Shop: lights the chosen buy button's "SelectButton".
+    private void ShowItemButton()
+    {
+        Transform bg = transform.FindChild("ItemsListBG");
+        if (bg == null) return;
+        for (int i = 1; i <= 2; i++)
+        {
+            Transform b = bg.FindChild("LevelUpButton_" + i);
+            Transform s = b != null ? b.FindChild("SelectButton") : null;
+            if (s != null) s.gameObject.SetActive(i == itemButton);
+        }
+    }
+
+    #endregion
+
+    #region pause
+
+    private bool Paused()
+    {
+        return MainUI.fighting.GetStopPlane().activeSelf;
+    }
+
+    /// <summary>
+    /// Pauses the running stage and shows the pause panel, whose entries take the input.
+    /// </summary>
+    public void PauseGame()
+    {
+        if (!LevelController.LevelStart || Paused()) return;
+        Main.gamePauseMgr.PauseGame(true);
+        UIManager._instance.TransformStopPlane(true);
+        GameInputController.On_JoystickPad -= HandlePad;
+        GameInputController.On_JoystickPad += HandlePad;
+        Refresh();
+    }
+
+    /// <summary>
+    /// Hides the pause panel; the 3-2-1 count then resumes the stage.
+    /// </summary>
+    private void ResumeGame()
+    {
+        if (!Paused()) return;
+        UIManager._instance.TransformStopPlane(false);
+        UIManager._instance.FightingPlaneEvent(false);
+        MainUI.fighting.TransformDaoShu(true);
+    }
+
+    #endregion
+}

@@ -1,0 +1,22 @@
+// Stand-in for UnityEngine.Animator (engine not available here): keeps its parameters, plays nothing.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Animator : Behaviour
+    {
+        Dictionary<string, int> ints;
+
+        public void SetInteger(string name, int value)
+        {
+            if (ints == null) ints = new Dictionary<string, int>();
+            ints[name] = value;
+        }
+
+        public int GetInteger(string name)
+        {
+            int v;
+            return ints != null && ints.TryGetValue(name, out v) ? v : 0;
+        }
+    }
+}

@@ -1,0 +1,74 @@
+// Stand-in for UnityEngine.Input (engine not available here): key, button and axis state set by the host each frame.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Input
+    {
+        static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
+        static readonly HashSet<string> s_Buttons = new HashSet<string>();
+        static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+        static HashSet<KeyCode> s_KeysNow = new HashSet<KeyCode>(), s_KeysLast = new HashSet<KeyCode>();
+        static HashSet<string> s_ButtonsNow = new HashSet<string>(), s_ButtonsLast = new HashSet<string>();
+        static string[] s_Joysticks = new string[0];
+
+        // Host side: the state holds until changed; Down/Up edges are seen on the next frame.
+        public static void SetKey(KeyCode key, bool down) { if (down) s_Keys.Add(key); else s_Keys.Remove(key); }
+        public static void SetButton(string button, bool down) { if (down) s_Buttons.Add(button); else s_Buttons.Remove(button); }
+        public static void SetAxis(string axis, float value) { s_Axes[axis] = value; }
+        public static void SetJoystickNames(params string[] names) { s_Joysticks = names ?? new string[0]; }
+
+        internal static void NewFrame()
+        {
+            s_KeysLast = s_KeysNow; s_KeysNow = new HashSet<KeyCode>(s_Keys);
+            s_ButtonsLast = s_ButtonsNow; s_ButtonsNow = new HashSet<string>(s_Buttons);
+        }
+
+        internal static void Reset()
+        {
+            s_Keys.Clear(); s_Buttons.Clear(); s_Axes.Clear();
+            s_KeysNow = new HashSet<KeyCode>(); s_KeysLast = new HashSet<KeyCode>();
+            s_ButtonsNow = new HashSet<string>(); s_ButtonsLast = new HashSet<string>();
+            s_Joysticks = new string[0];
+        }
+
+        public static bool GetKey(KeyCode key) => s_KeysNow.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => s_KeysNow.Contains(key) && !s_KeysLast.Contains(key);
+        public static bool GetKeyUp(KeyCode key) => !s_KeysNow.Contains(key) && s_KeysLast.Contains(key);
+        public static bool GetKey(string name) => GetKey(KeyFromName(name));
+        public static bool GetKeyDown(string name) => GetKeyDown(KeyFromName(name));
+        public static bool GetKeyUp(string name) => GetKeyUp(KeyFromName(name));
+
+        public static bool GetButton(string name) => s_ButtonsNow.Contains(name);
+        public static bool GetButtonDown(string name) => s_ButtonsNow.Contains(name) && !s_ButtonsLast.Contains(name);
+        public static bool GetButtonUp(string name) => !s_ButtonsNow.Contains(name) && s_ButtonsLast.Contains(name);
+
+        public static float GetAxis(string name) { float v; return s_Axes.TryGetValue(name, out v) ? v : 0f; }
+        public static float GetAxisRaw(string name) => GetAxis(name);
+
+        public static string[] GetJoystickNames() => (string[])s_Joysticks.Clone();
+
+        public static bool anyKey => s_KeysNow.Count > 0 || s_ButtonsNow.Count > 0;
+        public static bool anyKeyDown => s_KeysNow.Any(k => !s_KeysLast.Contains(k)) || s_ButtonsNow.Any(b => !s_ButtonsLast.Contains(b));
+
+        // Unity's key names: "a", "1", "up", "escape", "joystick button 0", "f1"...
+        internal static KeyCode KeyFromName(string name)
+        {
+            string n = (name ?? "").Trim().ToLowerInvariant();
+            switch (n)
+            {
+                case "up": return KeyCode.UpArrow;
+                case "down": return KeyCode.DownArrow;
+                case "left": return KeyCode.LeftArrow;
+                case "right": return KeyCode.RightArrow;
+                case "enter": return KeyCode.KeypadEnter;
+            }
+            if (n.Length == 1 && char.IsDigit(n[0])) return KeyCode.Alpha0 + (n[0] - '0');
+            KeyCode k;
+            if (Enum.TryParse(n.Replace(" ", ""), true, out k)) return k;
+            throw new ArgumentException("Input Key named: " + name + " is unknown");
+        }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.LayerMask (engine not available here).
+namespace UnityEngine
+{
+    public struct LayerMask
+    {
+        int m_Mask;
+        public int value { get { return m_Mask; } set { m_Mask = value; } }
+
+        public static implicit operator int(LayerMask mask) => mask.m_Mask;
+        public static implicit operator LayerMask(int mask) => new LayerMask { m_Mask = mask };
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.Texture2D (engine not available here): no pixels are kept.
+namespace UnityEngine
+{
+    public class Texture2D : Texture
+    {
+        public Texture2D() { }
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Boots a layout through the stand-in loop as the host does, with a save folder of its own.
+/// </summary>
+public class Boot : IDisposable
+{
+    public readonly string SaveDir;
+
+    public Boot() : this(Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"))) { }
+
+    public Boot(string saveDir)
+    {
+        SaveDir = saveDir;
+        Directory.CreateDirectory(saveDir);
+    }
+
+    public static string Root
+    {
+        get
+        {
+            for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+                if (File.Exists(Path.Combine(d.FullName, "Assets", "Main.layout"))) return d.FullName;
+            throw new DirectoryNotFoundException("Assets/Main.layout");
+        }
+    }
+
+    /// <summary>Loads the layout, reports the remote alone, and runs the given seconds.</summary>
+    public Boot Start(float seconds = 3f, string layout = "Assets/Main.layout")
+    {
+        Engine.Reset();
+        Engine.ProjectRoot = Root;
+        Application.persistentDataPath = SaveDir;
+        Input.SetJoystickNames("remote");
+        Engine.LoadLayout(Path.Combine(Root, layout));
+        UnityEngine.Object.FindObjectOfType<GameInputController>().gameObject.SendMessage("AndroidUpdateJoy", "");
+        Engine.Run(seconds);
+        return this;
+    }
+
+    public void Press(KeyCode key)
+    {
+        Input.SetKey(key, true); Engine.Step();
+        Input.SetKey(key, false); Engine.Step();
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        try { Directory.Delete(SaveDir, true); } catch (IOException) { }
+    }
+}
