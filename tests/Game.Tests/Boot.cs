@@ -24,11 +24,14 @@ public class Boot : IDisposable
     {
         get
         {
-            for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-                if (File.Exists(Path.Combine(d.FullName, "Assets", "Main.layout"))) return d.FullName;
+            foreach (string start in new[] { AppContext.BaseDirectory, SourceDir() })
+                for (var d = new DirectoryInfo(start); d != null; d = d.Parent)
+                    if (File.Exists(Path.Combine(d.FullName, "Assets", "Main.layout"))) return d.FullName;
             throw new DirectoryNotFoundException("Assets/Main.layout");
         }
     }
+
+    static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string file = "") => Path.GetDirectoryName(file);
 
     /// <summary>Loads the layout, reports the remote alone, and runs the given seconds.</summary>
     public Boot Start(float seconds = 3f, string layout = "Assets/Main.layout")
