@@ -18,7 +18,8 @@ public static class Program
                 case "--layout": layout = args[i + 1]; break;
                 case "--save": save = args[i + 1]; break;
                 case "--pads": pads = int.Parse(args[i + 1]); break;
-                default: Console.Error.WriteLine("options: --layout FILE --save FOLDER --pads 0|1|2"); return;
+                case "--log": Engine.Verbose = args[i + 1] == "on"; break;
+                default: Console.Error.WriteLine("options: --layout FILE --save FOLDER --pads 0|1|2 --log on|off"); return;
             }
         }
         string root = FindRoot();
@@ -44,8 +45,13 @@ public static class Program
                 case "show": Console.Write(Engine.Show()); break;
                 case "pads": SetPads(int.Parse(w[1])); Engine.Step(); break;
                 case "background": Engine.ApplicationPause(w[1] == "on"); Engine.Step(); break;
+                case "debug": Engine.UnitySendMessage("Debug", "OpenCloseDebug", w[1] == "on" ? "true" : "false"); Engine.Step(); break;
+                case "read": BarrageController._instance.GetScriptToReadConfigData(w[1]); break;
+                case "save": BarrageController._instance.GetScriptToSaveConfigData(w[1]); break;
+                case "purge": BarrageController._instance.ClearAllExtraFile(); break;
+                case "send": Engine.UnitySendMessage(w[1], w[2], w.Length > 3 ? w[3] : null); break;
                 case "quit": return;
-                default: Console.WriteLine("commands: wait S, press K, hold K, release K, axis NAME V, show, pads N, background on|off, quit"); break;
+                default: Console.WriteLine("commands: wait S, press K, hold K, release K, axis NAME V, show, pads N, background on|off, debug on|off, read P, save P, purge, send OBJ METHOD [ARG], quit"); break;
             }
             foreach (string e in Engine.Errors) Console.Error.WriteLine(e);
             Engine.Errors.Clear();
@@ -61,14 +67,14 @@ public static class Program
         else Input.SetButton(name, down);
     }
 
-    // The Android side reports the remote alone, or the remote with one or two pads: the device
-    // names, then the pad ids joined by '-'.
+    // The Android side reports the remote alone (one device, no pad id), or one or two pads (one
+    // device and one id each: slot 0 reads Button0/axisX0, slot 1 Button0a/axisX01); the pad ids
+    // are joined by '-'. With pads, the remote's Escape (back) still reaches the game.
     static void SetPads(int pads)
     {
-        string[] names = new string[pads + 1];
-        names[0] = "remote";
+        string[] names = pads == 0 ? new[] { "remote" } : new string[pads];
         string ids = "";
-        for (int i = 1; i <= pads; i++) { names[i] = "pad" + i; ids += (i - 1) + "-"; }
+        for (int i = 0; i < pads; i++) { names[i] = "pad" + (i + 1); ids += i + "-"; }
         Input.SetJoystickNames(names);
         var input = UnityEngine.Object.FindObjectOfType<GameInputController>();
         if (input != null) input.gameObject.SendMessage("AndroidUpdateJoy", ids);

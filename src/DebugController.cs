@@ -74,11 +74,12 @@ public class DebugController : MonoBehaviour
     }
 
     /// <summary>
-    /// Five 50 px panels are stacked from the top-left, and a large sixth panel holds the appended
-    /// log.
+    /// While debug is open, five 50 px panels are stacked from the top-left, and a large sixth
+    /// panel holds the appended log.
     /// </summary>
     void OnGUI()
     {
+        if (!_debug) return;
         GUI.TextArea(new Rect(0f, 0f, 250f, 50f), debugMsg);
         GUI.TextArea(new Rect(0f, 50f, 250f, 50f), debugMsg_1);
         GUI.TextArea(new Rect(0f, 100f, 250f, 50f), debugMsg_2);

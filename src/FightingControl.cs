@@ -1276,7 +1276,7 @@ public class FightingControl : MonoBehaviour {
         if (a < 0.5f) {
             chest1.localPosition = new Vector3(-(realScoreBarWidth * 0.5f - realScoreBarWidth * a), 0f, 0f);
         } else {
-            chest1.localPosition = new Vector3(realScoreBarWidth * levelExScore.fillAmount - realScoreBarWidth * 0.5f, 0f, 0f);
+            chest1.localPosition = new Vector3(realScoreBarWidth * a - realScoreBarWidth * 0.5f, 0f, 0f);
         }
 
         if (b < 0.5f) {

@@ -319,7 +319,7 @@ public class GameInputController : MonoBehaviour {
 				RemoteParam param = new RemoteParam();
 				param.button = AxisAndButton.Remote_Escape;
 				param.beEvent = ButtonEvent.BUTTON_UP;
-				On_RemoteButtonUp(param);
+				On_RemoteButtonUp?.Invoke(param);
 			}
 		}
 	}
@@ -571,7 +571,7 @@ public class GameInputController : MonoBehaviour {
 			
 			// The move event fires before value is overwritten, so listeners still see the value
 			// stored on the previous pass.
-			On_JoystickMove(param);
+			On_JoystickMove?.Invoke(param);
 			
 			param.value = new Vector2(pX,pY);
 			
@@ -740,7 +740,7 @@ public class GameInputController : MonoBehaviour {
 			{
 				bp.button = InputParam.ButtonPre+i.ToString();
 				bp.beEvent = ButtonEvent.BUTTON_UP;
-				On_JoystickButtonUp(bp);
+				On_JoystickButtonUp?.Invoke(bp);
 				
 			}
 		}
@@ -1051,7 +1051,7 @@ public class GameInputController : MonoBehaviour {
 			param.button = AxisAndButton.Remote_Escape;
 			param.beEvent = ButtonEvent.BUTTON_UP;
 			
-			On_RemoteButtonUp(param);
+			On_RemoteButtonUp?.Invoke(param);
 		}
 
 		//确定键
@@ -1071,7 +1071,7 @@ public class GameInputController : MonoBehaviour {
 			param.button = AxisAndButton.Remote_Enter;
 			param.beEvent = ButtonEvent.BUTTON_UP;
 			
-			On_RemoteButtonUp(param);
+			On_RemoteButtonUp?.Invoke(param);
 		}
 
 	}

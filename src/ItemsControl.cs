@@ -303,7 +303,7 @@ public class ItemsControl : MonoBehaviour
 		{
 			tex_1 = Resources.Load(GameConst.resUITexturePath +  "Items/" + _pageType.ToString() + "/" + Main.dataLoader.itemData.getItemConfigById(Main.archiveMgr.currArchive.itemArc.items[num[(int)_pageType]-1].id).bigIcon + "a") as Texture2D;
 			tex_2 = Resources.Load(GameConst.resUITexturePath +  "Items/" + _pageType.ToString() + "/" + Main.dataLoader.itemData.getItemConfigById(Main.archiveMgr.currArchive.itemArc.items[0].id).bigIcon + "b") as Texture2D;
-			tex_3 = Resources.Load(GameConst.resUITexturePath +  "Items/" + _pageType.ToString() + "/" + Main.dataLoader.itemData.getItemConfigById(Main.archiveMgr.currArchive.itemArc.items[0].id).bigIcon + "a") as Texture2D;
+			tex_3 = Resources.Load(GameConst.resUITexturePath +  "Items/" + _pageType.ToString() + "/" + Main.dataLoader.itemData.getItemConfigById(Main.archiveMgr.currArchive.itemArc.items[CalItemButtonID(2)-1].id).bigIcon + "a") as Texture2D;
 			Item_1.sprite = Sprite.Create(tex_1 , new Rect(0,0,tex_1.width,tex_1.height), new Vector2(0.5f, 0.5f));
 			Item_2.sprite = Sprite.Create(tex_2 , new Rect(0,0,tex_2.width,tex_2.height), new Vector2(0.5f, 0.5f));
 			Item_3.sprite = Sprite.Create(tex_3 , new Rect(0,0,tex_3.width,tex_3.height), new Vector2(0.5f, 0.5f));
@@ -1012,12 +1012,12 @@ public class ItemsControl : MonoBehaviour
 		        needDiamond_2.transform.parent.gameObject.SetActive(true);
 		        needGold_2.transform.parent.gameObject.SetActive(false);
 		        needCrystal_2.transform.parent.gameObject.SetActive(false);
-		        needRmb_1.transform.parent.gameObject.SetActive(false);
+		        needRmb_2.transform.parent.gameObject.SetActive(false);
 		        levelUpButton_2.gameObject.SetActive(true);
 	        }else if(diamond == 0 && crystal != 0){
 	        	levelUpButton_2.FindChild("NeedCrystal").FindChild("Count").GetComponent<Text>().text = crystal + "";
 		        needDiamond_2.transform.parent.gameObject.SetActive(false);
-		        needRmb_1.transform.parent.gameObject.SetActive(false);
+		        needRmb_2.transform.parent.gameObject.SetActive(false);
 		        needGold_2.transform.parent.gameObject.SetActive(false);
 		        needCrystal_2.transform.parent.gameObject.SetActive(true);
 		        levelUpButton_2.gameObject.SetActive(true);
@@ -1047,7 +1047,7 @@ public class ItemsControl : MonoBehaviour
 		        needDiamond_2.transform.parent.gameObject.SetActive(false);
 		        needGold_2.transform.parent.gameObject.SetActive(false);
 		        needCrystal_2.transform.parent.gameObject.SetActive(true);
-		        needRmb_1.transform.parent.gameObject.SetActive(false);
+		        needRmb_2.transform.parent.gameObject.SetActive(false);
 		        levelUpButton_2.gameObject.SetActive(true);
 	        }else{
 	        	levelUpButton_2.gameObject.SetActive(false);

@@ -44,6 +44,8 @@ public class Main : MonoBehaviour
 
     IEnumerator Start()
     {
+        // A scene without the loader (the barrage design scene) only hands out its managers.
+        if (dataLoader == null) yield break;
         // LoadInitData ends by starting LevelManager.LoadLevelData, which reads the save last.
         yield return StartCoroutine(dataLoader.LoadInitData());
         while (!levelMgr.EndLoadingArchive())
@@ -52,6 +54,8 @@ public class Main : MonoBehaviour
         }
 
         soundControl.PlayMusic(true);
+        // The stage's panel starts shown so that its FightingControl starts; the title hides it.
+        UIManager._instance.TransformFightingPlane(false);
         UIManager._instance.TransformGameStartPlane(true, true);
         UIManager._instance.GameStartPlaneEvent(true);
     }

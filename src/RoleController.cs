@@ -156,6 +156,12 @@ public class RoleController : MonoBehaviour
         return collideCtrl != null && collideCtrl.type == ColliderType.Player;
     }
 
+    // The host's screen text: the hp of players, enemies and bosses.
+    public override string Describe()
+    {
+        return collideCtrl != null && (IsPlayer() || collideCtrl.type == ColliderType.Enemy || collideCtrl.type == ColliderType.Boss) ? "hp " + hp + "/" + maxHp : null;
+    }
+
     public void getDamage(int damage)
     {
         if (_dead)

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Game clock: sends a heart beat about ten times a second to every registered component while
-/// the game is not paused, and answers the wall-clock questions of the bonus stage screen.
+/// the game is not paused, and answers the bonus stage screen's day check and countdown.
 /// </summary>
 public class TimeManager : MonoBehaviour
 {
@@ -51,29 +51,38 @@ public class TimeManager : MonoBehaviour
         }
     }
 
+    // The bonus stage's countdown: time left until its next free entries (refreshTime o'clock).
+    private TimeSpan UntilRefresh()
+    {
+        DateTime now = DateTime.Now;
+        DateTime next = now.Date.AddHours(MainUI.levelEx.refreshTime);
+        if (next <= now) next = next.AddDays(1);
+        return next - now;
+    }
+
     public int GetSystemTimeNowHour()
     {
-        return DateTime.Now.Hour;
+        return UntilRefresh().Hours;
     }
 
     public int GetSystemTimeNowMinute()
     {
-        return DateTime.Now.Minute;
+        return UntilRefresh().Minutes;
     }
 
     public int GetSystemTimeNowSecond()
     {
-        return DateTime.Now.Second;
+        return UntilRefresh().Seconds;
     }
 
     /// <summary>
-    /// True on the first call of a new day compared with the date kept in the save; the save then
-    /// keeps today's date.
+    /// True on the first call of a new bonus day (days begin at refreshTime o'clock) compared with
+    /// the date kept in the save; the save then keeps that day.
     /// </summary>
     public bool GetSystemTimeNowDayToSaveLevExTime()
     {
         GameArchive arc = Main.archiveMgr.currArchive.gameArc;
-        DateTime today = DateTime.Now.Date;
+        DateTime today = DateTime.Now.AddHours(-MainUI.levelEx.refreshTime).Date;
         if (arc.date.Date != today)
         {
             arc.date = today;

@@ -22,7 +22,6 @@ public class UIController : MonoBehaviour
     private List<ButtonData> buttonDataList = new List<ButtonData>();
     private int maxButtonData;
     private int itemButton = 1;          // shop: which of the two buy buttons
-    private int waitButtonSetting = -1;  // button remapping: the action waiting for a pad button
 
     void Start()
     {
@@ -131,11 +130,10 @@ public class UIController : MonoBehaviour
     {
         if (param == null || string.IsNullOrEmpty(param.button) || !gameObject.activeInHierarchy) return;
         string b = BaseButton(param.button);
-        if (name == "ButtonSetting" && waitButtonSetting >= 0)
+        if (name == "ButtonSetting" && curButtonID[0] >= 1 && curButtonID[0] <= 4)
         {
-            // The pad button pressed is bound to the action chosen before.
-            MainUI.buttonSetting.ChangeButtonSetting(waitButtonSetting, b);
-            waitButtonSetting = -1;
+            // On one of the four action rows, the pad button pressed is bound to that action.
+            MainUI.buttonSetting.ChangeButtonSetting(curButtonID[0] - 1, b);
             return;
         }
         if (name == "Fighting" && !Paused())
@@ -221,7 +219,6 @@ public class UIController : MonoBehaviour
             }
             return;
         }
-        if (name == "ButtonSetting" && waitButtonSetting >= 0) return;
         Refresh();
         if (buttonDataList.Count == 0) return;
         int i = IndexOf(curButtonID[0]);
@@ -263,11 +260,7 @@ public class UIController : MonoBehaviour
         {
             if (sel.name == "Save") { MainUI.buttonSetting.StartCoroutine(MainUI.buttonSetting.SaveButtonSetting()); return; }
             if (sel.name == "Reset") { MainUI.buttonSetting.ResetButtonSetting(); return; }
-            if (sel.ButtonID[0] >= 1 && sel.ButtonID[0] <= 4 && IsBindingButton(sel))
-            {
-                waitButtonSetting = sel.ButtonID[0] - 1;
-                return;
-            }
+            if (sel.ButtonID[0] >= 1 && sel.ButtonID[0] <= 4) return;   // a row takes a pad button
         }
         if (name == "LevelEx" && !sel.unlock)
         {
@@ -283,17 +276,6 @@ public class UIController : MonoBehaviour
             GameInputController.On_JoystickPad -= HandlePad;
             UIManager._instance.TransformStopPlane(false);
         }
-    }
-
-    // An action of the remapping panel: an entry that switches no panel.
-    private static bool IsBindingButton(ButtonData bd)
-    {
-        return Empty(bd.transformSettingsPlane) && Empty(bd.transformDontSaveButtonSettingPlane) && Empty(bd.transformButtonSettingPlane);
-    }
-
-    private static bool Empty(bool[] flags)
-    {
-        return flags == null || flags.Length == 0;
     }
 
     private void Cancel()
@@ -313,7 +295,6 @@ public class UIController : MonoBehaviour
                 ResumeGame();
                 return;
             case "ButtonSetting":
-                if (waitButtonSetting >= 0) { waitButtonSetting = -1; return; }
                 if (MainUI.buttonSetting._haveChangeButton)
                 {
                     // Leaving with unsaved changes asks first.

@@ -43,6 +43,8 @@ namespace UnityEngine
 
         public void Stop() { current = null; }
 
+        public override string Describe() => isPlaying ? "Animation " + current.name : null;
+
         public bool IsPlaying(string name) => isPlaying && current.name == name;
 
         public bool isPlaying

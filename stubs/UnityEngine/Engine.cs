@@ -131,6 +131,10 @@ namespace UnityEngine
             foreach (var g in s_Objects.ToArray())
                 if (!g.m_Destroyed && g.transform.m_Parent == null) ShowTree(g, g.name, sb, world);
             if (world.Count > 0) { sb.AppendLine("world:"); foreach (var w in world) sb.Append("  ").AppendLine(w); }
+            GUI.Drawn.Clear();
+            foreach (var c in s_Live.ToArray())
+                if (Runnable(c) && Messages.Find(c.GetType(), "OnGUI") != null) Call(c, "OnGUI", null);
+            foreach (var t in GUI.Drawn) sb.AppendLine("gui: " + t);
             if (SoundsPlayed.Count > 0) sb.AppendLine("sounds: " + string.Join(", ", SoundsPlayed));
             SoundsPlayed.Clear();
             return sb.ToString();
@@ -339,7 +343,7 @@ namespace UnityEngine
                 co.m_EndOfFrame = false;
                 co.m_WaitFor = null;
                 if (y is IEnumerator nested) { co.m_Stack.Push(nested); continue; }
-                if (y is WWW) continue;
+                if (y is WWW) return;   // a download ends in a later frame, as in Unity
                 if (y is Coroutine c) { if (c.m_Done) continue; co.m_WaitFor = c; }
                 else if (y is WaitForSeconds w) co.m_ResumeAt = Time.s_Time + w.m_Seconds;
                 else if (y is WaitForEndOfFrame) { co.m_EndOfFrame = true; if (!s_InEndPhase) co.m_MinFrame = Time.frameCount; }

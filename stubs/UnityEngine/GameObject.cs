@@ -72,10 +72,11 @@ namespace UnityEngine
         {
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = this;
-            // Serialized arrays and lists are never null in Unity: unset ones start empty.
+            // Serialized strings, arrays and lists are never null in Unity: unset ones start empty.
             if (c is MonoBehaviour)
                 foreach (var f in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
-                    if (f.GetValue(c) == null && (f.FieldType.IsArray || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))))
+                    if (f.GetValue(c) == null && f.FieldType == typeof(string)) f.SetValue(c, "");
+                    else if (f.GetValue(c) == null && (f.FieldType.IsArray || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))))
                         f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
             m_Components.Add(c);
             return c;

@@ -7,6 +7,8 @@ namespace UnityEngine.UI
 
         public override Texture mainTexture => texture;
 
-        public override string Describe() => "RawImage " + (texture != null ? texture.name : "none") + AlphaNote();
+        // A bar shrunk along x (a boss's HP) shows its length.
+        public override string Describe() => "RawImage " + (texture != null ? texture.name : "none") + AlphaNote()
+            + (transform.localScale.x != 1f ? string.Format(System.Globalization.CultureInfo.InvariantCulture, " scaleX={0:F2}", transform.localScale.x) : "");
     }
 }
