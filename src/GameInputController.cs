@@ -813,7 +813,7 @@ public class GameInputController : MonoBehaviour {
 			{
 				bp.button = InputParam.ButtonPre+i.ToString()+"a";
 				bp.beEvent = ButtonEvent.BUTTON_UP;
-				On_JoystickButtonUp(bp);
+				On_JoystickButtonUp?.Invoke(bp);
 				
 			}
 		}

@@ -33,6 +33,7 @@ public class PlayerController : MonoBehaviour
     float reverseTime;
     bool reversePaused;
     float bombTime = -1f;
+    float itemTime;
 
     void Awake()
     {
@@ -177,8 +178,14 @@ public class PlayerController : MonoBehaviour
 
     bool IsFireButton(string button)
     {
+        return IsButton(button, 0);
+    }
+
+    // The action bound at index i of the settings: 0 fire, 1 use item, 2 change weapon, 3 change item.
+    bool IsButton(string button, int i)
+    {
         SettingArchive setting = Main.archiveMgr.currArchive.settingArc;
-        return setting != null && setting.button != null && setting.button.Count > 0 && BaseButton(button) == setting.button[0];
+        return setting != null && setting.button != null && setting.button.Count > i && BaseButton(button) == setting.button[i];
     }
 
     public void HandleOn_JoystickMove(JoyParam param)
@@ -191,12 +198,16 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// The fire button bound first in the settings turns the weapon on.
+    /// The fire button bound first in the settings turns the weapon on; the item buttons use or
+    /// change the item.
     /// </summary>
     public void HandleOn_JoystickButtonDown(ButtonParam param)
     {
         if (!Alive()) return;
-        if (_pauseGame || !IsMine(param.joystick) || !IsFireButton(param.button)) return;
+        if (_pauseGame || !IsMine(param.joystick)) return;
+        if (IsButton(param.button, 1)) UseItem();
+        else if (IsButton(param.button, 3)) ChangeItem();
+        if (!IsFireButton(param.button)) return;
         fireHeld = true;
         TogglePlayerEmitter(true);
     }
@@ -274,6 +285,7 @@ public class PlayerController : MonoBehaviour
 
     void UpdateTimers(float dt)
     {
+        itemTime -= dt;
         if (speedTime > 0 && !speedPaused)
         {
             speedTime -= dt;
@@ -399,6 +411,50 @@ public class PlayerController : MonoBehaviour
                 child.gameObject.SetActive(child.name == left);
             }
         }
+    }
+    #endregion
+
+    #region Item button
+    /// <summary>
+    /// Uses one of the saved items the HUD selects for this player, once the last one's cooldown
+    /// has run; the count is saved. A thunder item raises the attack for its time.
+    /// </summary>
+    void UseItem()
+    {
+        bool second = Main.levelControl.GetPlayer2Controller() == this;
+        System.Collections.Generic.List<ItemInfoArchive> items = Main.archiveMgr.currArchive.itemArc.items;
+        int n = second ? MainUI.fighting.p2_numOfItem : MainUI.fighting.p1_numOfItem;
+        if (itemTime > 0 || n >= items.Count || items[n].count <= 0) return;
+        ItemConfig ic = Main.dataLoader.itemData.getItemConfigById(items[n].id);
+        items[n].count--;
+        Main.archiveMgr.SaveArchive();
+        itemTime = ic.cooldown;
+        ItemController item = Main.itemControl;
+        item.ic = ic;
+        item.InitialItemEffect();
+        item.GetPlayer_1();
+        if (ic.attack > 0)
+            item.StartCoroutine(item.PlayerDamageUp());
+        else
+            item.ItemActPlayEffect(role.roleId);
+        if (second)
+        {
+            MainUI.fighting.AddItemBlank_1(ic.cooldown);
+            MainUI.fighting.P2_ItemCount();
+        }
+        else
+        {
+            MainUI.fighting.AddItemBlank(ic.cooldown);
+            MainUI.fighting.P1_ItemCount();
+        }
+    }
+
+    void ChangeItem()
+    {
+        if (Main.levelControl.GetPlayer2Controller() == this)
+            MainUI.fighting.P2_ItemIcon(true);
+        else
+            MainUI.fighting.P1_ItemIcon(true);
     }
     #endregion
 

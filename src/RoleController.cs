@@ -350,6 +350,8 @@ public class RoleController : MonoBehaviour
             Main.gamePauseMgr.PauseGame(false);
             UIManager._instance.FightingPlaneEvent(false);
             UIManager._instance.TransformResurgencePlane(true);
+            // Every revive offer starts on the crystal page.
+            MainUI.resur.UseCrystalToResurgence();
             UIManager._instance.ResurgencePlaneEvent(true);
         }
     }

@@ -13,6 +13,15 @@ namespace UnityEngine
             ints[name] = value;
         }
 
+        // The host's screen text: the int parameters set so far.
+        public override string Describe()
+        {
+            if (ints == null) return null;
+            var s = new System.Text.StringBuilder("Animator");
+            foreach (var kv in ints) s.Append(' ').Append(kv.Key).Append('=').Append(kv.Value);
+            return s.ToString();
+        }
+
         public int GetInteger(string name)
         {
             int v;

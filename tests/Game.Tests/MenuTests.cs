@@ -109,9 +109,13 @@ public class MenuTests
         Assert.Equal(items + 1, Main.archiveMgr.currArchive.itemArc.items[0].count);
         Assert.True(Shown("UI/Loading"));
         Engine.Run(6f);
-        Assert.True(LevelController.LevelStart);
-        Assert.True(Shown("UI/Tutorial/0"));
-        Assert.False(Main.archiveMgr.currArchive.gameArc._passCourse);
+        try
+        {
+            Assert.True(LevelController.LevelStart);
+            Assert.True(Shown("UI/Tutorial/0"));
+            Assert.False(Main.archiveMgr.currArchive.gameArc._passCourse);
+        }
+        finally { LevelController.LevelStart = false; }
     }
 
     [Fact]
