@@ -585,14 +585,14 @@ public class GameInputController : MonoBehaviour {
 				if(param.jeEvent != JoyEvent.UP)
 				{
 					param.jeEvent = JoyEvent.UP;
-					On_JoystickPad(param);
+					On_JoystickPad?.Invoke(param);
 					param.cdTime = Time.realtimeSinceStartup;
 				}
 				else
 				{
 					if(param.cdTime + InputParam.Pad_CD_Time < Time.realtimeSinceStartup)
 					{
-						On_JoystickPad(param);
+						On_JoystickPad?.Invoke(param);
 						param.cdTime = Time.realtimeSinceStartup;
 					}
 				}
@@ -606,7 +606,7 @@ public class GameInputController : MonoBehaviour {
 				{
 					param.jeEvent = JoyEvent.DOWN;
 
-					On_JoystickPad(param);
+					On_JoystickPad?.Invoke(param);
 
 					param.cdTime = Time.realtimeSinceStartup;
 				}
@@ -615,7 +615,7 @@ public class GameInputController : MonoBehaviour {
 					if(param.cdTime + InputParam.Pad_CD_Time < Time.realtimeSinceStartup)
 					{
 
-						On_JoystickPad(param);
+						On_JoystickPad?.Invoke(param);
 
 						param.cdTime = Time.realtimeSinceStartup;
 					}
@@ -630,7 +630,7 @@ public class GameInputController : MonoBehaviour {
 				{
 					param.jeEvent = JoyEvent.LEFT;
 
-					On_JoystickPad(param);
+					On_JoystickPad?.Invoke(param);
 
 					param.cdTime = Time.realtimeSinceStartup;
 				}
@@ -638,7 +638,7 @@ public class GameInputController : MonoBehaviour {
 				{
 					if(param.cdTime + InputParam.Pad_CD_Time < Time.realtimeSinceStartup)
 					{
-						On_JoystickPad(param);
+						On_JoystickPad?.Invoke(param);
 
 						param.cdTime = Time.realtimeSinceStartup;
 					}
@@ -651,7 +651,7 @@ public class GameInputController : MonoBehaviour {
 				{
 					param.jeEvent = JoyEvent.RIGHT;
 
-					On_JoystickPad(param);
+					On_JoystickPad?.Invoke(param);
 
 					param.cdTime = Time.realtimeSinceStartup;
 				}
@@ -659,7 +659,7 @@ public class GameInputController : MonoBehaviour {
 				{
 					if(param.cdTime + InputParam.Pad_CD_Time < Time.realtimeSinceStartup)
 					{
-						On_JoystickPad(param);
+						On_JoystickPad?.Invoke(param);
 
 						param.cdTime = Time.realtimeSinceStartup;
 					}

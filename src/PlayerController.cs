@@ -220,7 +220,7 @@ public class PlayerController : MonoBehaviour
     {
         if (!Alive()) return;
         if (!IsMine(param.joystick) || !IsFireButton(param.button)) return;
-        if (fireHeld && paramJoy != RemoteJoy && !string.IsNullOrEmpty(paramJoy))
+        if (fireHeld && param.joystick != RemoteJoy)
         {
             TogglePlayerEmitter(false);
         }

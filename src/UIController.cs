@@ -138,7 +138,7 @@ public class UIController : MonoBehaviour
         }
         if (name == "Fighting" && !Paused())
         {
-            if (b == AxisAndButton.Start) PauseGame();
+            if (b == AxisAndButton.Start && !JoinP2(param.joystick)) PauseGame();
             return;
         }
         if (name == "Items" && (b == AxisAndButton.L1 || b == AxisAndButton.R1))
@@ -347,6 +347,26 @@ public class UIController : MonoBehaviour
     private bool Paused()
     {
         return MainUI.fighting.GetStopPlane().activeSelf;
+    }
+
+    /// <summary>
+    /// While the join prompt shows, Start on a pad that player 1 does not use brings player 2 on it.
+    /// </summary>
+    private bool JoinP2(string joystick)
+    {
+        Transform prompt = transform.FindChild("P2").FindChild("P2_Start");
+        PlayerController p1 = Main.levelControl.GetPlayerController();
+        if (!prompt.gameObject.activeInHierarchy || Main.levelControl.GetPlayer2() != null || p1 == null || joystick == null) return false;
+        if (joystick == (string.IsNullOrEmpty(p1.paramJoy) ? "Joy1" : p1.paramJoy)) return false;
+        StartCoroutine(CreatePlayer2(joystick));
+        return true;
+    }
+
+    // Player 2 comes after the next frame's updates, so no role meets it before it has started.
+    private IEnumerator CreatePlayer2(string joystick)
+    {
+        yield return null;
+        Main.levelGen.CreatePlayer2(joystick);
     }
 
     /// <summary>
