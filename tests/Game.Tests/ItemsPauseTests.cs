@@ -13,8 +13,9 @@ using static StageTests;
 public class ItemsPauseTests
 {
     const KeyCode OK = (KeyCode)10;
+    const string Item = "UI/Fighting/HideP1/P1_ItemIconBottom/";
 
-    // The Android side reports n pads (slot 0 reads Button0, slot 1 Button0a).
+    // The Android side reports n pads (slot 0 reads Button0, slot 1 Button0a), or no device at all.
     static void Pads(int n)
     {
         Input.SetJoystickNames(Enumerable.Range(1, n).Select(i => "pad" + i).ToArray());
@@ -36,13 +37,13 @@ public class ItemsPauseTests
     {
         using var boot = Stage(1);
         Pads(1);
-        Assert.Equal("bomb", GameObject.Find("UI/Fighting/HideP1/P1_ItemIconBottom/P1_ItemIcon").GetComponent<RawImage>().texture.name);
+        Assert.Equal("bomb", GameObject.Find(Item + "P1_ItemIcon").GetComponent<RawImage>().texture.name);
         Button("Button5");
-        Assert.Equal("shield", GameObject.Find("UI/Fighting/HideP1/P1_ItemIconBottom/P1_ItemIcon").GetComponent<RawImage>().texture.name);
+        Assert.Equal("shield", GameObject.Find(Item + "P1_ItemIcon").GetComponent<RawImage>().texture.name);
         Button("Button1");
         Assert.True(P1.role._safeFromAllDamage);
-        Assert.Equal("1", Label("UI/Fighting/HideP1/P1_ItemIconBottom/P1_ItemCount"));
-        Assert.True(GameObject.Find("UI/Fighting/HideP1/P1_ItemIconBottom/Blank").GetComponent<Image>().fillAmount > 0.5f);
+        Assert.Equal("1", Label(Item + "P1_ItemCount"));
+        Assert.True(GameObject.Find(Item + "Blank").GetComponent<Image>().fillAmount > 0.5f);
         Button("Button1");
         Assert.Equal(1, SavedItem(5).count);
         Until(() => Main.levelControl.gold > 0);
@@ -102,6 +103,7 @@ public class ItemsPauseTests
         Pads(2);
         Assert.True(Shown("UI/Fighting/P2/P2_Start"));
         Button("Button10a");
+        Engine.Run(1f);
         PlayerController p2 = Main.levelControl.GetPlayer2Controller();
         Assert.Equal("Joy2", p2.paramJoy);
         Assert.True(Shown("UI/Fighting/P2/HideP2/Player2Blood"));
@@ -133,7 +135,8 @@ public class ItemsPauseTests
         Assert.NotNull(Main.levelControl.GetPlayer());
         Assert.Equal("0", Label("UI/Fighting/P1_Score"));
         Key(KeyCode.Menu);
-        Key(KeyCode.UpArrow);
+        Key(KeyCode.DownArrow);
+        Assert.True(Shown("UI/Fighting/StopPlane/Quit/selectedButton"));
         Key(OK);
         Engine.Run(1f);
         Assert.True(Shown("UI/GameStart/ContinueGame"));
@@ -143,7 +146,7 @@ public class ItemsPauseTests
     }
 
     [Fact]
-    public void GoingToTheBackgroundFreezesABullet()
+    public void GoingToTheBackgroundOrLosingEveryDeviceFreezesTheStage()
     {
         using var boot = Stage(1);
         Until(() => Main.levelControl.allBullets.Count > 0);
@@ -156,6 +159,9 @@ public class ItemsPauseTests
         Key(OK);
         Engine.Run(3.2f);
         Assert.NotEqual(at, bullet.position);
+        Pads(0);
+        Assert.True(Shown("UI/Fighting/StopPlane"));
+        Assert.True(Shown("UI/NoDevice"));
     }
 
     // Skips the course, then opens the bonus stage screen from the title.
@@ -176,10 +182,13 @@ public class ItemsPauseTests
         Assert.Equal("1000", Label("UI/LevelEx/CoinBox/Gold/Count"));
         Assert.Equal("0", Label("UI/LevelEx/GoldBegin/Label_1/Count"));
         Key(OK);
-        Engine.Run(20f);
-        Assert.True(Shown("UI/Fighting/LevelExScore/ScoreBottom/chest1/chest"));
+        Engine.Run(5f);
+        Transform chest1 = GameObject.Find("UI/Fighting/LevelExScore/ScoreBottom/chest1").transform;
+        Assert.Equal(0f, chest1.localPosition.x, 2);
+        Engine.Run(35f);
+        Assert.True(chest1.FindChild("chest").gameObject.activeSelf);
         Assert.NotEqual("0", Label("UI/Fighting/LevelExGold/GoldCount"));
-        Engine.Run(50f);
+        Engine.Run(30f);
         Assert.True(Shown("UI/MissionComplete/Success"));
         Assert.True(Shown("UI/Fighting/LevelExScore/ScoreBottom/chest3/chest"));
         int gold = Main.levelControl.gold;
