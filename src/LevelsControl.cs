@@ -8,7 +8,6 @@ using System.Collections;
 public class LevelsControl : MonoBehaviour
 {
     private GameObject levels;
-    private bool _event;
 
     void Start()
     {
@@ -22,20 +21,7 @@ public class LevelsControl : MonoBehaviour
 
     public IEnumerator LevelsEvent(bool _eve)
     {
-        if (_eve)
-        {
-            if (!_event)
-            {
-                _event = true;
-                yield return new WaitForSeconds(.3f);
-                levels.GetComponent<UIController>().ListenInput(true);
-            }
-        }
-        else
-        {
-            _event = false;
-            levels.GetComponent<UIController>().ListenInput(false);
-        }
+        return UIController.ListenInputLater(levels, _eve);
     }
 
     /// <summary>

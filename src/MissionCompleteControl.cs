@@ -14,8 +14,6 @@ public class MissionCompleteControl : MonoBehaviour
     /// </summary>
     public bool _diamondLevelEx;
 
-    private bool _event;
-
     void Start()
     {
         missionComplete = UIManager._instance.UI.FindChild("MissionComplete").gameObject;
@@ -28,20 +26,7 @@ public class MissionCompleteControl : MonoBehaviour
 
     public IEnumerator MissionCompleteEvent(bool _eve)
     {
-        if (_eve)
-        {
-            if (!_event)
-            {
-                _event = true;
-                yield return new WaitForSeconds(.3f);
-                missionComplete.GetComponent<UIController>().ListenInput(true);
-            }
-        }
-        else
-        {
-            _event = false;
-            missionComplete.GetComponent<UIController>().ListenInput(false);
-        }
+        return UIController.ListenInputLater(missionComplete, _eve);
     }
 
     public void UpdateSuccessOrFail(bool _success)

@@ -1,10 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// A bullet that fires bullets. It starts at its emitter's position plus the configured offset,
-/// drifts along lineMoveAngle and/or circles its start point (each speeding up by its
-/// acceleration), and every initialInterval seconds fires one bullet of bulletId with a speed and
-/// angle picked from the configured ranges. After maxBullet shots (0: no limit) it dies.
+/// A bullet that fires bullets. It goes its MovingEmitterPath from its emitter's position and
+/// every initialInterval seconds fires one bullet of bulletId with a speed and angle picked from
+/// the configured ranges. After maxBullet shots (0: no limit) it dies.
 /// </summary>
 public class MovingEmitter : MonoBehaviour
 {
@@ -19,10 +18,8 @@ public class MovingEmitter : MonoBehaviour
     public bool hasBulletMoves;
 
     MovingEmitterConfig mec;
+    MovingEmitterPath path;
     RoleController roleCtrl;
-    Vector3 center;
-    float radius, rotAngle, lineSpeed, rotateSpeed, timer;
-    int fired;
     bool running;
 
     public void Initial(int id, int movingEmitterId, int bulletId, int emitterId, float initialInterval, bool hasBulletMoves, Vector3 pos)
@@ -41,17 +38,9 @@ public class MovingEmitter : MonoBehaviour
             Finish();
             return;
         }
-        center = pos;
-        Vector3 offset = new Vector3(mec.x_offset, mec.y_offset, 0f);
-        radius = offset.magnitude;
-        rotAngle = Mathf.Atan2(offset.y, offset.x) * Mathf.Rad2Deg;
-        lineSpeed = mec.line_speed;
-        rotateSpeed = mec.rotate_speed;
-        timer = 0f;
-        fired = 0;
+        path = new MovingEmitterPath(mec, transform, pos);
         running = true;
         _pauseGame = Main.timeMgr._pauseGame;
-        transform.position = center + offset;
         Main.gamePauseMgr.RegistMovingEmitters(this);
     }
 
@@ -61,27 +50,10 @@ public class MovingEmitter : MonoBehaviour
         {
             return;
         }
-        float dt = Time.deltaTime;
         BulletConfig bc = Main.dataLoader.bulletData.getBulletConfigById(bulletId);
         float facing = (bc != null && bc.playerBullet) ? 0f : 180f;
-        if (mec.lineMove)
+        if (path.Move(transform, facing, initialInterval, Time.deltaTime))
         {
-            lineSpeed += mec.accerlation * dt;
-            float a = (mec.lineMoveAngle + facing) * Mathf.Deg2Rad;
-            center += new Vector3(Mathf.Cos(a), Mathf.Sin(a), 0f) * lineSpeed * dt * (mec.lineMoveDirection ? 1f : -1f);
-        }
-        if (mec.rotateMove)
-        {
-            rotateSpeed += mec.accerlationRoate * dt;
-            rotAngle += rotateSpeed * dt * (mec.rotateMoveDirection ? 1f : -1f);
-        }
-        float r = rotAngle * Mathf.Deg2Rad;
-        transform.position = center + new Vector3(Mathf.Cos(r), Mathf.Sin(r), 0f) * radius;
-
-        timer += dt;
-        if (initialInterval > 0 && timer >= initialInterval)
-        {
-            timer -= initialInterval;
             Fire(bc, facing);
         }
     }
@@ -118,8 +90,7 @@ public class MovingEmitter : MonoBehaviour
         }
         obj.transform.parent = Main.levelControl.bulletParent;
 
-        fired++;
-        if (mec.maxBullet > 0 && fired >= mec.maxBullet)
+        if (path.Shot())
         {
             Finish();
         }

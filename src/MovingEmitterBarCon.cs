@@ -2,9 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The barrage design scene's moving emitter: it moves like MovingEmitter (drift along
-/// lineMoveAngle, circling its start point) and every initialInterval seconds fires one preview
-/// bullet with the given sprite. It is removed after maxBullet shots or after lifeTime seconds.
+/// The barrage design scene's moving emitter: it goes its MovingEmitterPath like MovingEmitter
+/// and every initialInterval seconds fires one preview bullet with the given sprite. It is
+/// removed after maxBullet shots or after lifeTime seconds.
 /// </summary>
 public class MovingEmitterBarCon : MonoBehaviour
 {
@@ -18,9 +18,7 @@ public class MovingEmitterBarCon : MonoBehaviour
     public Sprite spriteTex;
 
     MovingEmitterConfig mec;
-    Vector3 center;
-    float radius, rotAngle, lineSpeed, rotateSpeed, timer;
-    int fired;
+    MovingEmitterPath path;
     bool running;
 
     public void Initial(int id, MovingEmitterConfig mec, int bulletId, int emitterId, float initialInterval, List<int> bulletMoves, Vector3 pos, Sprite sprite)
@@ -37,13 +35,7 @@ public class MovingEmitterBarCon : MonoBehaviour
             Destroy(gameObject);
             return;
         }
-        center = pos;
-        Vector3 offset = new Vector3(mec.x_offset, mec.y_offset, 0f);
-        radius = offset.magnitude;
-        rotAngle = Mathf.Atan2(offset.y, offset.x) * Mathf.Rad2Deg;
-        lineSpeed = mec.line_speed;
-        rotateSpeed = mec.rotate_speed;
-        transform.position = center + offset;
+        path = new MovingEmitterPath(mec, transform, pos);
         running = true;
         Destroy(gameObject, lifeTime);
     }
@@ -54,26 +46,9 @@ public class MovingEmitterBarCon : MonoBehaviour
         {
             return;
         }
-        float dt = Time.deltaTime;
         // Like Emit, every direction is offset by 180 so that 0 points toward -x.
-        if (mec.lineMove)
+        if (path.Move(transform, 180f, initialInterval, Time.deltaTime))
         {
-            lineSpeed += mec.accerlation * dt;
-            float a = (mec.lineMoveAngle + 180f) * Mathf.Deg2Rad;
-            center += new Vector3(Mathf.Cos(a), Mathf.Sin(a), 0f) * lineSpeed * dt * (mec.lineMoveDirection ? 1f : -1f);
-        }
-        if (mec.rotateMove)
-        {
-            rotateSpeed += mec.accerlationRoate * dt;
-            rotAngle += rotateSpeed * dt * (mec.rotateMoveDirection ? 1f : -1f);
-        }
-        float r = rotAngle * Mathf.Deg2Rad;
-        transform.position = center + new Vector3(Mathf.Cos(r), Mathf.Sin(r), 0f) * radius;
-
-        timer += dt;
-        if (initialInterval > 0 && timer >= initialInterval)
-        {
-            timer -= initialInterval;
             Fire();
         }
     }
@@ -105,8 +80,7 @@ public class MovingEmitterBarCon : MonoBehaviour
         float speed = Random.Range(mec.bulletMinSpeed, mec.bulletMaxSpeed);
         bc.Init(speed, angle, bulletMoves.Count > 0 ? CachedMove(bulletMoves[0]) : null);
 
-        fired++;
-        if (mec.maxBullet > 0 && fired >= mec.maxBullet)
+        if (path.Shot())
         {
             running = false;
             Destroy(gameObject);

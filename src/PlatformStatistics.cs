@@ -6,7 +6,8 @@ using UnityEngine;
 /// </summary>
 public class PlatformStatistics : MonoBehaviour
 {
-    private void Report(string method, params object[] args)
+    // Calls method on the Android activity.
+    internal static void Report(string method, params object[] args)
     {
         using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {

@@ -167,15 +167,6 @@ public class PlayerController : MonoBehaviour
         return p2 == null || p2.paramJoy != RemoteJoy;
     }
 
-    static string BaseButton(string button)
-    {
-        if (button != null && (button.EndsWith("a") || button.EndsWith("b")))
-        {
-            return button.Substring(0, button.Length - 1);
-        }
-        return button;
-    }
-
     bool IsFireButton(string button)
     {
         return IsButton(button, 0);
@@ -185,7 +176,7 @@ public class PlayerController : MonoBehaviour
     bool IsButton(string button, int i)
     {
         SettingArchive setting = Main.archiveMgr.currArchive.settingArc;
-        return setting != null && setting.button != null && setting.button.Count > i && BaseButton(button) == setting.button[i];
+        return setting != null && setting.button != null && setting.button.Count > i && UIController.BaseButton(button) == setting.button[i];
     }
 
     public void HandleOn_JoystickMove(JoyParam param)
@@ -475,7 +466,7 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     public void ChangeWeapon(int roleID)
     {
-        ClearEmitters();
+        role.ClearEmitters(true);
         int weaponId = CurrentWeaponId();
         BarrageConfig bdc = Main.dataLoader.barrageConfigData.getBarrConfigById(WeaponBarrageId(weaponId));
         if (bdc != null)
@@ -527,22 +518,6 @@ public class PlayerController : MonoBehaviour
             t = go.transform;
         }
         return t.gameObject;
-    }
-
-    void ClearEmitters()
-    {
-        BulletEmmiter[] emitters = GetComponentsInChildren<BulletEmmiter>(true);
-        for (int i = 0; i < emitters.Length; i++)
-        {
-            Main.timeMgr.removeComponent(emitters[i]);
-            if (emitters[i].effect != null)
-            {
-                if (Main.dataLoader.effectPool.IsSpawned(emitters[i].effect.transform))
-                    Main.dataLoader.effectPool.Despawn(emitters[i].effect.transform);
-                emitters[i].effect = null;
-            }
-            Destroy(emitters[i]);
-        }
     }
 
     /// <summary>

@@ -278,7 +278,23 @@ public class RoleController : MonoBehaviour
     /// </summary>
     void ClearChildren()
     {
-        BulletEmmiter[] emitters = GetComponentsInChildren<BulletEmmiter>();
+        ClearEmitters(false);
+        RoleController[] riders = GetComponentsInChildren<RoleController>();
+        for (int i = 0; i < riders.Length; i++)
+        {
+            if (riders[i] != this && !riders[i].IsPlayer())
+            {
+                riders[i].Deading(false);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Takes the emitters on this role (and, with includeInactive, on its hidden children) off.
+    /// </summary>
+    public void ClearEmitters(bool includeInactive)
+    {
+        BulletEmmiter[] emitters = GetComponentsInChildren<BulletEmmiter>(includeInactive);
         for (int i = 0; i < emitters.Length; i++)
         {
             Main.timeMgr.removeComponent(emitters[i]);
@@ -289,14 +305,6 @@ public class RoleController : MonoBehaviour
                 emitters[i].effect = null;
             }
             Destroy(emitters[i]);
-        }
-        RoleController[] riders = GetComponentsInChildren<RoleController>();
-        for (int i = 0; i < riders.Length; i++)
-        {
-            if (riders[i] != this && !riders[i].IsPlayer())
-            {
-                riders[i].Deading(false);
-            }
         }
     }
 

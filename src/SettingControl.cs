@@ -15,10 +15,6 @@ public class SettingControl : MonoBehaviour
     private GameObject replayMovie;
     private GameObject resetGameload;
 
-    private bool _event;
-    private bool _replayEvent;
-    private bool _resetEvent;
-
     void Start()
     {
         Settings = UIManager._instance.UI.FindChild("Settings").gameObject;
@@ -68,20 +64,7 @@ public class SettingControl : MonoBehaviour
 
     public IEnumerator SettingPlaneEvent(bool _eve)
     {
-        if (_eve)
-        {
-            if (!_event)
-            {
-                _event = true;
-                yield return new WaitForSeconds(.3f);
-                Settings.GetComponent<UIController>().ListenInput(true);
-            }
-        }
-        else
-        {
-            _event = false;
-            Settings.GetComponent<UIController>().ListenInput(false);
-        }
+        return UIController.ListenInputLater(Settings, _eve);
     }
 
     /// <summary>
@@ -150,21 +133,7 @@ public class SettingControl : MonoBehaviour
 
     public IEnumerator ReplayMovieEvent(bool _eve)
     {
-        if (replayMovie == null || replayMovie.GetComponent<UIController>() == null) yield break;
-        if (_eve)
-        {
-            if (!_replayEvent)
-            {
-                _replayEvent = true;
-                yield return new WaitForSeconds(.3f);
-                if (_replayEvent && replayMovie.activeSelf) replayMovie.GetComponent<UIController>().ListenInput(true);
-            }
-        }
-        else
-        {
-            _replayEvent = false;
-            replayMovie.GetComponent<UIController>().ListenInput(false);
-        }
+        return UIController.ListenInputLater(replayMovie, _eve);
     }
 
     public void ResetGameloadPlane(bool _isActive)
@@ -174,20 +143,6 @@ public class SettingControl : MonoBehaviour
 
     public IEnumerator ResetGameloadEvent(bool _eve)
     {
-        if (resetGameload == null) yield break;
-        if (_eve)
-        {
-            if (!_resetEvent)
-            {
-                _resetEvent = true;
-                yield return new WaitForSeconds(.3f);
-                resetGameload.GetComponent<UIController>().ListenInput(true);
-            }
-        }
-        else
-        {
-            _resetEvent = false;
-            resetGameload.GetComponent<UIController>().ListenInput(false);
-        }
+        return UIController.ListenInputLater(resetGameload, _eve);
     }
 }

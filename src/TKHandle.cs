@@ -28,13 +28,7 @@ public class TKHandle : MonoBehaviour
     public void StartPay(string orderId)
     {
         curOrderId = orderId;
-        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
-        {
-            using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
-            {
-                jo.Call("StartPay", orderId, payId, payPrice, payName);
-            }
-        }
+        PlatformStatistics.Report("StartPay", orderId, payId, payPrice, payName);
         DebugController.ShowDebugMsg_5("StartPay: " + orderId + " / " + payId);
     }
 

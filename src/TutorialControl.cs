@@ -17,7 +17,6 @@ public class TutorialControl : MonoBehaviour
     private GameObject tutorial;
     private GameObject curDialoge;
     private int curId = -1;
-    private bool _event;
     private bool _pausedStage;
 
     void Start()
@@ -108,19 +107,6 @@ public class TutorialControl : MonoBehaviour
 
     public IEnumerator TutorialEvent(bool _eve)
     {
-        if (_eve)
-        {
-            if (!_event)
-            {
-                _event = true;
-                yield return new WaitForSeconds(.3f);
-                if (_event) tutorial.GetComponent<UIController>().ListenInput(true);
-            }
-        }
-        else
-        {
-            _event = false;
-            tutorial.GetComponent<UIController>().ListenInput(false);
-        }
+        return UIController.ListenInputLater(tutorial, _eve);
     }
 }

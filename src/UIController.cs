@@ -22,6 +22,7 @@ public class UIController : MonoBehaviour
     private List<ButtonData> buttonDataList = new List<ButtonData>();
     private int maxButtonData;
     private int itemButton = 1;          // shop: which of the two buy buttons
+    private bool _listenAsked;
 
     void Start()
     {
@@ -45,6 +46,25 @@ public class UIController : MonoBehaviour
         GameInputController.On_JoystickPad += HandlePad;
         GameInputController.On_RemoteButtonDown += RemotePad_ButtonDown;
         GameInputController.On_RemoteButtonUp += RemotePad_ButtonUp;
+    }
+
+    /// <summary>
+    /// The panels' *Event coroutines: true hooks the panel's input 0.3 s later, so that the press
+    /// that opened it does not reach it (once however often it is asked, and not if false came
+    /// meanwhile); false unhooks it at once. A missing panel or one without UIController is skipped.
+    /// </summary>
+    public static IEnumerator ListenInputLater(GameObject panel, bool _listen)
+    {
+        UIController uic = panel != null ? panel.GetComponent<UIController>() : null;
+        if (uic == null || (_listen && uic._listenAsked)) yield break;
+        uic._listenAsked = _listen;
+        if (!_listen)
+        {
+            uic.ListenInput(false);
+            yield break;
+        }
+        yield return new WaitForSeconds(.3f);
+        if (uic._listenAsked) uic.ListenInput(true);
     }
 
     /// <summary>
@@ -195,7 +215,7 @@ public class UIController : MonoBehaviour
     }
 
     // "Button0a" (second pad) and "Button0b" (third) are the same key as "Button0".
-    private static string BaseButton(string button)
+    internal static string BaseButton(string button)
     {
         return button.TrimEnd('a', 'b');
     }
@@ -230,23 +250,32 @@ public class UIController : MonoBehaviour
             MainUI.levelInformation.LevelInformationDescribe(curButtonID[0]);
     }
 
-    private void Confirm()
+    // The panels whose OK and Back answer yes and no.
+    private bool Answer(bool yes)
     {
         switch (name)
         {
-            case "Items":
-                MainUI.items.LevelUP(itemButton == 1);
-                return;
             case "Resurgence":
-                MainUI.resur.Resurgence(true);
-                return;
+                MainUI.resur.Resurgence(yes);
+                return true;
             case "ItemInformation":
-                MainUI.itemInformation.StartCoroutine(MainUI.itemInformation.UpdateItemInformation(true));
-                return;
+                MainUI.itemInformation.StartCoroutine(MainUI.itemInformation.UpdateItemInformation(yes));
+                return true;
             case "Tutorial":
                 MainUI.tutorial.CloseDialoge();
-                return;
+                return true;
         }
+        return false;
+    }
+
+    private void Confirm()
+    {
+        if (name == "Items")
+        {
+            MainUI.items.LevelUP(itemButton == 1);
+            return;
+        }
+        if (Answer(true)) return;
         Refresh();
         ButtonData sel = GetSelected();
         if (sel == null) return;
@@ -280,17 +309,9 @@ public class UIController : MonoBehaviour
 
     private void Cancel()
     {
+        if (Answer(false)) return;
         switch (name)
         {
-            case "Resurgence":
-                MainUI.resur.Resurgence(false);
-                return;
-            case "ItemInformation":
-                MainUI.itemInformation.StartCoroutine(MainUI.itemInformation.UpdateItemInformation(false));
-                return;
-            case "Tutorial":
-                MainUI.tutorial.CloseDialoge();
-                return;
             case "Fighting":
                 ResumeGame();
                 return;

@@ -100,23 +100,23 @@ namespace PathologicalGames
         /// <summary>Plays the spawned source and takes it back when it stops.</summary>
         public AudioSource Spawn(AudioSource prefab, Vector3 pos, Quaternion rot)
         {
-            Transform inst = Spawn(prefab.transform, pos, rot);
-            if (inst == null) return null;
-            AudioSource src = inst.GetComponent<AudioSource>();
-            src.Play();
-            StartCoroutine(DespawnWhen(inst, () => src.isPlaying));
-            return src;
+            return SpawnPlaying(prefab, pos, rot, src => src.Play(), src => src.isPlaying);
         }
 
         /// <summary>Plays the spawned particle system and takes it back when it is no longer alive.</summary>
         public ParticleSystem Spawn(ParticleSystem prefab, Vector3 pos, Quaternion rot)
         {
+            return SpawnPlaying(prefab, pos, rot, ps => ps.Play(), ps => ps.IsAlive(true));
+        }
+
+        T SpawnPlaying<T>(T prefab, Vector3 pos, Quaternion rot, System.Action<T> play, System.Func<T, bool> busy) where T : Component
+        {
             Transform inst = Spawn(prefab.transform, pos, rot);
             if (inst == null) return null;
-            ParticleSystem ps = inst.GetComponent<ParticleSystem>();
-            ps.Play();
-            StartCoroutine(DespawnWhen(inst, () => ps.IsAlive(true)));
-            return ps;
+            T c = inst.GetComponent<T>();
+            play(c);
+            StartCoroutine(DespawnWhen(inst, () => busy(c)));
+            return c;
         }
 
         IEnumerator DespawnWhen(Transform inst, System.Func<bool> busy)

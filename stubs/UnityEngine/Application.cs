@@ -15,10 +15,8 @@ namespace UnityEngine
 
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static bool isPlaying => true;
-        public static bool isEditor => false;
         public static string dataPath => Engine.ProjectRoot.Replace('\\', '/') + "/Assets";
         public static string streamingAssetsPath => dataPath + "/StreamingAssets";
-        public static int targetFrameRate { get; set; } = 30;
 
         // The save folder; the host or a test sets it (a temporary folder otherwise).
         public static string persistentDataPath

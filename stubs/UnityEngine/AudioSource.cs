@@ -4,9 +4,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
         public float pitch = 1f;
-        public bool mute;
         public bool loop;
         // Unity turns this on by default; here a layout turns it on for a source that starts by itself.
         public bool playOnAwake;
@@ -20,13 +18,6 @@ namespace UnityEngine
         public void Play()
         {
             Begin(clip);
-            playing = true;
-        }
-
-        public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1f); }
-        public void PlayOneShot(AudioClip oneShot, float volumeScale)
-        {
-            Begin(oneShot);
             playing = true;
         }
 

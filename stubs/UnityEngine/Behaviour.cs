@@ -10,7 +10,5 @@ namespace UnityEngine
             get { return m_Enabled; }
             set { if (m_Enabled == value) return; m_Enabled = value; Engine.EnabledChanged(this); }
         }
-
-        public bool isActiveAndEnabled => m_Enabled && gameObject.activeInHierarchy;
     }
 }

@@ -6,7 +6,6 @@ namespace UnityEngine
         public bool orthographic = true;
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
 
         public float aspect => (float)Screen.width / Screen.height;
 

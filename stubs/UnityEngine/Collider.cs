@@ -5,7 +5,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
 
         internal bool Intersect(Ray ray, out float distance)
         {

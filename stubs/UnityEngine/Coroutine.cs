@@ -9,10 +9,8 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
-        internal string m_Method;
-        internal IEnumerator m_Root;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
-        internal bool m_Done, m_EndOfFrame;
+        internal bool m_Done;
         internal int m_MinFrame;
         internal double m_ResumeAt;
         internal Coroutine m_WaitFor;
@@ -23,8 +21,4 @@ namespace UnityEngine
         internal readonly float m_Seconds;
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 }

@@ -42,7 +42,6 @@ namespace UnityEngine
         static readonly List<Invocation> s_Invokes = new List<Invocation>();
         static readonly List<Object> s_DestroyQueue = new List<Object>();
         static readonly List<KeyValuePair<Object, double>> s_TimedDestroys = new List<KeyValuePair<Object, double>>();
-        static bool s_InEndPhase;
 
         class Invocation { public MonoBehaviour owner; public string method; public double at, repeat; }
 
@@ -82,7 +81,7 @@ namespace UnityEngine
             for (int i = 0; i < n; i++) Step();
         }
 
-        // One frame: Start, Update, Invoke, coroutines, OnFrame, LateUpdate, OnWillRenderObject, end of frame, destruction.
+        // One frame: Start, Update, Invoke, coroutines, OnFrame, LateUpdate, OnWillRenderObject, destruction.
         public static void Step()
         {
             Time.Advance();
@@ -91,7 +90,7 @@ namespace UnityEngine
             foreach (var c in snap) if (Runnable(c) && !c.m_Started) { c.m_Started = true; Call(c, "Start", null); }
             foreach (var c in snap) if (c.m_Started && Runnable(c)) Call(c, "Update", null);
             RunInvokes();
-            ResumeCoroutines(false);
+            ResumeCoroutines();
             try { OnFrame?.Invoke(); } catch (Exception e) { LogException(e); }
             foreach (var c in snap) if (c.m_Started && Runnable(c)) Call(c, "LateUpdate", null);
             Camera cam = null; bool camLooked = false;
@@ -102,9 +101,6 @@ namespace UnityEngine
                 var r = c.m_GameObject.GetComponent<Renderer>();
                 if (cam != null && r != null && r.enabled && cam.InView(c.transform.position)) Call(c, "OnWillRenderObject", null);
             }
-            s_InEndPhase = true;
-            ResumeCoroutines(true);
-            s_InEndPhase = false;
             ProcessDestroys();
         }
 
@@ -221,7 +217,7 @@ namespace UnityEngine
             foreach (var c in g.m_Components.ToArray())
             {
                 if (c.m_OnEnabled) { c.m_OnEnabled = false; Call(c, "OnDisable", null); }
-                if (c is MonoBehaviour mb) StopCoroutines(mb, null);
+                if (c is MonoBehaviour mb) StopCoroutines(mb);
             }
             foreach (var t in g.transform.m_Children.ToArray())
                 if (t.gameObject.m_ActiveSelf) Sleep(t.gameObject);
@@ -307,7 +303,7 @@ namespace UnityEngine
 
         // ---- coroutines ----
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) { Debug.LogError("StartCoroutine: routine is null"); return null; }
             if (owner.m_Destroyed || owner.m_GameObject == null || !owner.m_GameObject.activeInHierarchy)
@@ -315,7 +311,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { m_Owner = owner, m_Method = method, m_Root = routine };
+            var co = new Coroutine { m_Owner = owner };
             co.m_Stack.Push(routine);
             s_Coroutines.Add(co);
             Advance(co);
@@ -340,13 +336,11 @@ namespace UnityEngine
                 object y = top.Current;
                 co.m_MinFrame = Time.frameCount + 1;
                 co.m_ResumeAt = 0;
-                co.m_EndOfFrame = false;
                 co.m_WaitFor = null;
                 if (y is IEnumerator nested) { co.m_Stack.Push(nested); continue; }
                 if (y is WWW) return;   // a download ends in a later frame, as in Unity
                 if (y is Coroutine c) { if (c.m_Done) continue; co.m_WaitFor = c; }
                 else if (y is WaitForSeconds w) co.m_ResumeAt = Time.s_Time + w.m_Seconds;
-                else if (y is WaitForEndOfFrame) { co.m_EndOfFrame = true; if (!s_InEndPhase) co.m_MinFrame = Time.frameCount; }
                 return;
             }
             // A coroutine waiting on this one goes on at once, as in Unity.
@@ -358,11 +352,11 @@ namespace UnityEngine
                 }
         }
 
-        static void ResumeCoroutines(bool endPhase)
+        static void ResumeCoroutines()
         {
             foreach (var co in s_Coroutines.ToArray())
             {
-                if (co.m_Done || co.m_EndOfFrame != endPhase || Time.frameCount < co.m_MinFrame) continue;
+                if (co.m_Done || Time.frameCount < co.m_MinFrame) continue;
                 if (co.m_WaitFor != null && !co.m_WaitFor.m_Done) continue;
                 if (Time.s_Time + 1e-6 < co.m_ResumeAt) continue;
                 if (co.m_Owner.m_Destroyed || !co.m_Owner.m_GameObject.activeInHierarchy) { co.m_Done = true; continue; }
@@ -371,11 +365,10 @@ namespace UnityEngine
             s_Coroutines.RemoveAll(c => c.m_Done);
         }
 
-        // Stops the owner's coroutines: all (key null), by method name (string), by enumerator or by Coroutine.
-        internal static void StopCoroutines(MonoBehaviour owner, object key)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (var co in s_Coroutines)
-                if (co.m_Owner == (object)owner && (key == null || co == key || co.m_Root == key || key is string s && co.m_Method == s))
+                if (co.m_Owner == (object)owner)
                     co.m_Done = true;
         }
 
@@ -390,9 +383,6 @@ namespace UnityEngine
         {
             s_Invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
         }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method) =>
-            s_Invokes.Any(i => i.owner == (object)owner && (method == null || i.method == method));
 
         static void RunInvokes()
         {
@@ -463,7 +453,7 @@ namespace UnityEngine
             if (c.m_OnEnabled) { c.m_OnEnabled = false; Call(c, "OnDisable", null); }
             if (c.m_Awoken) Call(c, "OnDestroy", null);
             c.m_Destroyed = true;
-            if (c is MonoBehaviour mb) { StopCoroutines(mb, null); CancelInvoke(mb, null); }
+            if (c is MonoBehaviour mb) { StopCoroutines(mb); CancelInvoke(mb, null); }
         }
     }
 

@@ -53,8 +53,6 @@ namespace UnityEngine
             Engine.ActiveChanged(this, was);
         }
 
-        public bool CompareTag(string t) => tag == t;
-
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
@@ -158,16 +156,6 @@ namespace UnityEngine
                 if (!(c is Transform) && !c.m_Destroyed) got |= Engine.Call(c, methodName, value);
             if (!got && options == SendMessageOptions.RequireReceiver)
                 Debug.LogWarning("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            if (!activeInHierarchy) return;
-            SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-            foreach (var t in m_Transform.m_Children.ToArray())
-                t.gameObject.BroadcastMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
         }
 
         // Unity 4 shortcuts.

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Input (engine not available here): key, button and axis state set by the host each frame.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -41,7 +40,6 @@ namespace UnityEngine
         public static bool GetKeyDown(string name) => GetKeyDown(KeyFromName(name));
         public static bool GetKeyUp(string name) => GetKeyUp(KeyFromName(name));
 
-        public static bool GetButton(string name) => s_ButtonsNow.Contains(name);
         public static bool GetButtonDown(string name) => s_ButtonsNow.Contains(name) && !s_ButtonsLast.Contains(name);
         public static bool GetButtonUp(string name) => !s_ButtonsNow.Contains(name) && s_ButtonsLast.Contains(name);
 
@@ -49,9 +47,6 @@ namespace UnityEngine
         public static float GetAxisRaw(string name) => GetAxis(name);
 
         public static string[] GetJoystickNames() => (string[])s_Joysticks.Clone();
-
-        public static bool anyKey => s_KeysNow.Count > 0 || s_ButtonsNow.Count > 0;
-        public static bool anyKeyDown => s_KeysNow.Any(k => !s_KeysLast.Contains(k)) || s_ButtonsNow.Any(b => !s_ButtonsLast.Contains(b));
 
         // Unity's key names: "a", "1", "up", "escape", "joystick button 0", "f1"...
         internal static KeyCode KeyFromName(string name)

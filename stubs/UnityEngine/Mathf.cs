@@ -12,16 +12,12 @@ namespace UnityEngine
 
         public static float Sin(float f) => (float)System.Math.Sin(f);
         public static float Cos(float f) => (float)System.Math.Cos(f);
-        public static float Tan(float f) => (float)System.Math.Tan(f);
         public static float Asin(float f) => (float)System.Math.Asin(f);
         public static float Acos(float f) => (float)System.Math.Acos(f);
-        public static float Atan(float f) => (float)System.Math.Atan(f);
         public static float Atan2(float y, float x) => (float)System.Math.Atan2(y, x);
         public static float Sqrt(float f) => (float)System.Math.Sqrt(f);
-        public static float Pow(float f, float p) => (float)System.Math.Pow(f, p);
         public static float Abs(float f) => System.Math.Abs(f);
         public static int Abs(int i) => System.Math.Abs(i);
-        public static float Sign(float f) => f >= 0f ? 1f : -1f;
 
         public static float Min(float a, float b) => a < b ? a : b;
         public static int Min(int a, int b) => a < b ? a : b;
@@ -33,22 +29,12 @@ namespace UnityEngine
         public static int Max(params int[] v) { if (v.Length == 0) return 0; int m = v[0]; foreach (int f in v) if (f > m) m = f; return m; }
 
         public static float Floor(float f) => (float)System.Math.Floor(f);
-        public static float Ceil(float f) => (float)System.Math.Ceiling(f);
-        public static float Round(float f) => (float)System.Math.Round(f);
         public static int FloorToInt(float f) => (int)System.Math.Floor(f);
         public static int CeilToInt(float f) => (int)System.Math.Ceiling(f);
-        public static int RoundToInt(float f) => (int)System.Math.Round(f);
 
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
         public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
         public static float Clamp01(float v) => Clamp(v, 0f, 1f);
-        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-        public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
-        public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0f;
-        public static float MoveTowards(float current, float target, float maxDelta) => Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
         public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
-        public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Abs(t - length); }
-        public static float DeltaAngle(float current, float target) { float d = Repeat(target - current, 360f); return d > 180f ? d - 360f : d; }
-        public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), float.Epsilon * 8f);
     }
 }

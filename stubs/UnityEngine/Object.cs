@@ -18,7 +18,6 @@ namespace UnityEngine
             set { var c = this as Component; if (c != null && c.m_GameObject != null) c.m_GameObject.m_Name = value; else m_Name = value; }
         }
 
-        public int GetInstanceID() => m_Id;
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         internal static bool Dead(Object o) => (object)o == null || o.m_Destroyed;
@@ -86,8 +85,6 @@ namespace UnityEngine
             if (g != null && !g.m_InScene) { Debug.LogError("Destroying assets is not permitted to avoid data loss."); return; }
             Engine.QueueDestroy(obj, t);
         }
-        public static void DestroyImmediate(Object obj) { if (!Dead(obj)) Engine.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object target) { }
 
         public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));

@@ -13,7 +13,6 @@ namespace UnityEngine
 
         // Emitting while playing: until duration has passed, for ever when looping.
         public bool isPlaying => emitting && (loop || Time.time < startTime + duration);
-        public bool isStopped => !IsAlive();
 
         public void Play() { Play(true); }
         public void Play(bool withChildren)

@@ -10,7 +10,6 @@ namespace UnityEngine
 
         // Engine.Reset reseeds, so every boot draws the same numbers.
         public static void Reseed(int seed) { rng = new System.Random(seed); }
-        public static void InitState(int seed) { Reseed(seed); }
 
         // Integer range: max exclusive (min when the range is empty).
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Renderer (engine not available here): material data and visibility, no drawing.
+// Stand-in for UnityEngine.Renderer (engine not available here): material data, no drawing.
 namespace UnityEngine
 {
     public class Renderer : Component
@@ -36,17 +36,6 @@ namespace UnityEngine
             {
                 Material m = m_Instance != null && m_Instance.owner == this ? m_Instance : sharedMaterial;
                 return m != null ? m.color.a : 1f;
-            }
-        }
-
-        // Seen when enabled, active and inside the main camera's view rectangle.
-        public bool isVisible
-        {
-            get
-            {
-                if (!enabled || !gameObject.activeInHierarchy) return false;
-                Camera cam = Camera.main;
-                return cam != null && cam.InView(transform.position);
             }
         }
     }

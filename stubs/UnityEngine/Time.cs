@@ -8,11 +8,7 @@ namespace UnityEngine
         static float s_Scale = 1f;
 
         public static float deltaTime => Engine.FrameTime * s_Scale;
-        public static float unscaledDeltaTime => Engine.FrameTime;
-        public static float smoothDeltaTime => deltaTime;
         public static float time => (float)s_Time;
-        public static float unscaledTime => (float)s_Real;
-        public static float timeSinceLevelLoad => (float)s_Time;
         public static float realtimeSinceStartup => (float)s_Real;
         public static int frameCount => s_Frame;
         public static float fixedDeltaTime { get; set; } = 0.02f;
