@@ -22,10 +22,9 @@ public static class Program
                 default: Console.Error.WriteLine("options: --layout FILE --save FOLDER --pads 0|1|2 --log on|off"); return;
             }
         }
-        string root = FindRoot();
+        string root = Engine.ProjectRoot;
         Directory.CreateDirectory(save);
         Engine.Reset();
-        Engine.ProjectRoot = root;
         Application.persistentDataPath = Path.GetFullPath(save);
         Engine.LoadLayout(Path.Combine(root, layout));
         SetPads(pads);
@@ -78,13 +77,5 @@ public static class Program
         Input.SetJoystickNames(names);
         var input = UnityEngine.Object.FindObjectOfType<GameInputController>();
         if (input != null) input.gameObject.SendMessage("AndroidUpdateJoy", ids);
-    }
-
-    static string FindRoot()
-    {
-        foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
-            for (var d = new DirectoryInfo(start); d != null; d = d.Parent)
-                if (File.Exists(Path.Combine(d.FullName, "Assets", "Main.layout"))) return d.FullName;
-        throw new DirectoryNotFoundException("Assets/Main.layout not found");
     }
 }
