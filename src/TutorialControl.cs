@@ -101,6 +101,8 @@ public class TutorialControl : MonoBehaviour
         }
         else if (curId == 107)
         {
+            // The bonus stage's entries hide their panel before the dialog: it comes back.
+            UIManager._instance.TransformLevelExPlane(true, true);
             StartCoroutine(MainUI.levelEx.LevelExEvent(true));
         }
     }

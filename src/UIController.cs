@@ -291,7 +291,8 @@ public class UIController : MonoBehaviour
             if (sel.name == "Reset") { MainUI.buttonSetting.ResetButtonSetting(); return; }
             if (sel.ButtonID[0] >= 1 && sel.ButtonID[0] <= 4) return;   // a row takes a pad button
         }
-        if (name == "LevelEx" && !sel.unlock)
+        // Without the course passed, ButtonClickEvent shows dialog 107 and takes no entry.
+        if (name == "LevelEx" && !sel.unlock && Main.archiveMgr.currArchive.gameArc._passCourse)
         {
             if (!MainUI.levelEx.GointoLevelEx(sel.ButtonID[0])) return;
             Transform mark = sel.transform.FindChild("selectedButton");
@@ -299,6 +300,8 @@ public class UIController : MonoBehaviour
         }
         // A locked entry plays ErrorAudio in ButtonClickEvent.
         sel.ButtonClickEvent();
+        if (name == "Fighting" && sel.transformSettingsPlane.Length > 0)
+            PausePanelInput(false);
         if (name == "Fighting" && sel.closeGame)
         {
             // Quit or restart from the pause panel: the panel goes with the stage.
@@ -322,6 +325,16 @@ public class UIController : MonoBehaviour
                     UIManager._instance.ButtonSettingPlaneEvent(false);
                     UIManager._instance.TransformDontSaveButtonSettingPlane(true);
                     UIManager._instance.DontSaveButtonSettingPlaneEvent(true);
+                    return;
+                }
+                break;
+            case "Settings":
+                if (LevelController.LevelStart)
+                {
+                    // Opened from the pause panel: Back goes back to it.
+                    UIManager._instance.TransformSettingsPlane(false);
+                    UIManager._instance.SettingPlaneEvent(false);
+                    MainUI.fighting.GetComponent<UIController>().PausePanelInput(true);
                     return;
                 }
                 break;
@@ -401,6 +414,15 @@ public class UIController : MonoBehaviour
         GameInputController.On_JoystickPad -= HandlePad;
         GameInputController.On_JoystickPad += HandlePad;
         Refresh();
+    }
+
+    // The pause panel gives its input to the settings opened from it, and takes it back.
+    private void PausePanelInput(bool _listen)
+    {
+        UIManager._instance.TransformStopPlane(_listen);
+        UIManager._instance.FightingPlaneEvent(_listen);
+        GameInputController.On_JoystickPad -= HandlePad;
+        if (_listen) GameInputController.On_JoystickPad += HandlePad;
     }
 
     /// <summary>

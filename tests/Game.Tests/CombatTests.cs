@@ -196,18 +196,23 @@ public class CombatTests
     }
 
     [Fact]
-    public void ClearingTheLastStageOfAChapterOpensTheNextChapter()
+    public void ClearingTheLastStageOfAChapterOpensTheNextChapterAndTheLastChapterKeepsItsScore()
     {
         using var boot = new Boot().Start();
         LevelArchive arc = Main.archiveMgr.currArchive.levelArc;
         Main.archiveMgr.currArchive.gameArc._passCourse = true;
-        Main.levelControl.stageID = 3;
+        Main.levelControl.stageID = 5;
         Main.levelControl.score = 1600;
         UIManager._instance.UpdateSuccessOrFail(true);
-        Assert.Equal(1600, arc.levelScores[0].stageScores[2].score);
+        Assert.Equal(1600, arc.levelScores[0].stageScores[4].score);
         Assert.Equal(2, arc.updateLevelID);
         Assert.False(arc.levelScores[1].isLock);
         Assert.False(arc.levelScores[1].stageScores[0].isLock);
         Assert.Equal(1, Main.levelControl.stageID);
+        Main.levelControl.stageID = 5;
+        Main.levelControl.score = 2000;
+        UIManager._instance.UpdateSuccessOrFail(true);
+        boot.Start();
+        Assert.Equal(2000, Main.archiveMgr.currArchive.levelArc.levelScores[1].stageScores[4].score);
     }
 }

@@ -216,4 +216,23 @@ public class ItemsPauseTests
         Assert.Equal("0", Label("UI/LevelEx/GoldBegin/Label_1/Count"));
         Assert.False(Shown("UI/LevelEx/GoldBegin/Label_2"));
     }
+
+    [Fact]
+    public void BeforeTheCourseIsPassedTheBonusStageTakesNoEntryAndItsScreenComesBack()
+    {
+        using var boot = new Boot().Start();
+        Key(KeyCode.DownArrow); Key(OK);
+        Key(OK);
+        Engine.Run(2f);
+        Key(OK);
+        Engine.Run(1f);
+        Assert.True(Shown("UI/Tutorial/107"));
+        Assert.False(Shown("UI/LevelEx"));
+        Assert.Equal(0, Main.archiveMgr.currArchive.gameArc.exTime);
+        Key(OK);
+        Engine.Run(1.5f);
+        Key(KeyCode.DownArrow);
+        Assert.True(Shown("UI/LevelEx/DiamondBegin/selectedButton"));
+        Assert.False(LevelController.LevelStart);
+    }
 }

@@ -171,18 +171,25 @@ public class MenuTests
     }
 
     [Fact]
-    public void SettingsOpenedDuringAStageHideResetAndReplay()
+    public void SettingsFromThePausePanelHideResetAndReplayAndBackReturnsToIt()
     {
-        using var boot = new Boot().Start();
-        try
-        {
-            LevelController.LevelStart = true;
-            GameObject.Find("UI/GameStart/Settings").GetComponent<ButtonData>().ButtonClickEvent();
-            Assert.True(Shown("UI/Settings/Music"));
-            Assert.False(Shown("UI/Settings/ResetGame"));
-            Assert.False(Shown("UI/Settings/ReplayMovie"));
-        }
-        finally { LevelController.LevelStart = false; }
+        using var boot = StageTests.Stage(1);
+        StageTests.Key(KeyCode.Menu);
+        StageTests.Key(KeyCode.UpArrow);
+        StageTests.Key((KeyCode)10);
+        Assert.True(Shown("UI/Settings/Music/selectedButton"));
+        Assert.False(Shown("UI/Settings/ResetGame"));
+        Assert.False(Shown("UI/Settings/ReplayMovie"));
+        Assert.False(Shown("UI/Fighting/StopPlane"));
+        StageTests.Key((KeyCode)10);
+        StageTests.Key(KeyCode.Escape);
+        Assert.False(Shown("UI/Settings"));
+        Assert.True(Shown("UI/Fighting/StopPlane/Settings/selectedButton"));
+        StageTests.Key(KeyCode.Menu);
+        Assert.True(Shown("UI/Fighting/DaoShu/3"));
+        Engine.Run(3f);
+        Assert.False(Main.timeMgr._pauseGame);
+        Assert.False(GameObject.Find("AudioParent/FightMusic").GetComponent<AudioSource>().isPlaying);
     }
 
     // Title > Settings > Button Setting with the pad.
@@ -249,7 +256,7 @@ public class MenuTests
     {
         using var boot = new Boot().Start();
         Assert.Equal("Start Game", Label("UI/GameStart/StartGame"));
-        Assert.Equal("Chapter 2: Locked", Main.LanguageMgr.Localize("Chapter2"));
+        Assert.Equal("More Chapters: Locked", Main.LanguageMgr.Localize("ChapterLocked"));
         Assert.Equal("NoSuchKey", Main.LanguageMgr.Localize("NoSuchKey"));
     }
 

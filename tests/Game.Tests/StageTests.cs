@@ -58,7 +58,7 @@ public class StageTests
     {
         using var boot = Select(a => { a.levelScores[0].stageScores[1].isLock = false; a.levelScores[0].stageScores[1].score = 900; });
         Transform tiles = GameObject.Find("UI/LevelInformation/LevelsPlane").transform;
-        Assert.Equal(3, tiles.childCount);
+        Assert.Equal(5, tiles.childCount);
         Assert.True(tiles.GetChild(2).FindChild("StaticLock").gameObject.activeSelf);
         Assert.True(tiles.GetChild(1).FindChild("Mission/1").gameObject.activeSelf);
         Assert.Equal("500", Label("UI/LevelInformation/InformationDescribe/one/score"));
@@ -154,7 +154,7 @@ public class StageTests
     [Fact]
     public void TheBossChangesPhaseByTimeAndByHealth()
     {
-        using var boot = Stage(3);
+        using var boot = Stage(5);
         Main.levelControl.GetPlayerController().TogglePlayerEmitter(false);
         Main.levelControl.GetRoleController()._safeFromAllDamage = true;
         Until(() => Main.levelControl.allBoss.Count > 0);
