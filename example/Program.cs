@@ -2,7 +2,11 @@
 // Android side's part (reports pads to GameInputController as the plugin does), and reads
 // commands from standard input, one a line.
 using System;
+using System.Collections;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static class Program
@@ -48,13 +52,35 @@ public static class Program
                 case "read": BarrageController._instance.GetScriptToReadConfigData(w[1]); break;
                 case "save": BarrageController._instance.GetScriptToSaveConfigData(w[1]); break;
                 case "purge": BarrageController._instance.ClearAllExtraFile(); break;
-                case "send": Engine.UnitySendMessage(w[1], w[2], w.Length > 3 ? w[3] : null); break;
+                case "send": Send(w); break;
                 case "quit": return;
-                default: Console.WriteLine("commands: wait S, press K, hold K, release K, axis NAME V, show, pads N, background on|off, debug on|off, read P, save P, purge, send OBJ METHOD [ARG], quit"); break;
+                default: Console.WriteLine("commands: wait S, press K, hold K, release K, axis NAME V, show, pads N, background on|off, debug on|off, read P, save P, purge, send OBJ METHOD [ARG...], quit"); break;
             }
-            foreach (string e in Engine.Errors) Console.Error.WriteLine(e);
-            Engine.Errors.Clear();
         }
+    }
+
+    // send OBJ METHOD [ARG...]: calls the public method of that name and argument count on the
+    // object's scripts, each argument converted to its parameter's type (bool, int, float,
+    // string); a coroutine is started.
+    static void Send(string[] w)
+    {
+        GameObject go = GameObject.Find(w[1]);
+        string[] args = w.Skip(3).ToArray();
+        foreach (MonoBehaviour mb in go != null ? go.GetComponents<MonoBehaviour>() : new MonoBehaviour[0])
+        {
+            MethodInfo m = mb.GetType().GetMethods().FirstOrDefault(x => x.Name == w[2] && x.GetParameters().Length == args.Length);
+            if (m == null) continue;
+            ParameterInfo[] ps = m.GetParameters();
+            object[] values = new object[args.Length];
+            for (int i = 0; i < args.Length; i++) values[i] = Convert.ChangeType(args[i], ps[i].ParameterType, CultureInfo.InvariantCulture);
+            try
+            {
+                if (m.Invoke(mb, values) is IEnumerator e) mb.StartCoroutine(e);
+            }
+            catch (TargetInvocationException e) { Console.Error.WriteLine(e.InnerException); }
+            return;
+        }
+        Console.Error.WriteLine("send: no " + w[2] + " with " + args.Length + " arguments on " + w[1]);
     }
 
     // Keys: a KeyCode name (UpArrow, Escape, Menu...), "ok" for the remote's OK key (code 10);

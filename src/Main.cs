@@ -56,6 +56,10 @@ public class Main : MonoBehaviour
         soundControl.PlayMusic(true);
         // The stage's panel starts shown so that its FightingControl starts; the title hides it.
         UIManager._instance.TransformFightingPlane(false);
+        // So do the shop popup, Equipment and Game mode, which start shown for their controllers.
+        MainUI.itemInformation.ItemInformationPlane(false);
+        FindObjectOfType<EquipmentControl>().EquipmentPlane(false);
+        FindObjectOfType<GameModeControl>().GameModePlane(false);
         UIManager._instance.TransformGameStartPlane(true, true);
         UIManager._instance.GameStartPlaneEvent(true);
     }

@@ -44,19 +44,7 @@ public class PlayerController : MonoBehaviour
             borders[i].playerCtrl = this;
         }
         if (DaoJiShi == null)
-        {
-            Transform t = transform.FindChild("DaoJiShi");
-            if (t == null)
-            {
-                // The level clears debuffs through DaoJiShi's ParticleLifeController.
-                t = new GameObject("DaoJiShi").transform;
-                t.parent = transform;
-                t.localPosition = Vector3.zero;
-                t.gameObject.AddComponent<ParticleLifeController>();
-                t.gameObject.SetActive(false);
-            }
-            DaoJiShi = t.gameObject;
-        }
+            DaoJiShi = transform.FindChild("DaoJiShi").gameObject;
     }
 
     void Start()
@@ -189,14 +177,15 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// The fire button bound first in the settings turns the weapon on; the item buttons use or
-    /// change the item.
+    /// The fire button bound first in the settings turns the weapon on; the others use or change
+    /// the item or change the weapon.
     /// </summary>
     public void HandleOn_JoystickButtonDown(ButtonParam param)
     {
         if (!Alive()) return;
         if (_pauseGame || !IsMine(param.joystick)) return;
         if (IsButton(param.button, 1)) UseItem();
+        else if (IsButton(param.button, 2)) NextWeapon();
         else if (IsButton(param.button, 3)) ChangeItem();
         if (!IsFireButton(param.button)) return;
         fireHeld = true;
@@ -460,6 +449,13 @@ public class PlayerController : MonoBehaviour
         return indexOfWeapon_1;
     }
 
+    // The change weapon button: gun, laser, missile, then the gun again.
+    void NextWeapon()
+    {
+        typeOfWeapon = typeOfWeapon % 3 + 1;
+        ChangeWeapon(role.roleId);
+    }
+
     /// <summary>
     /// Puts the emitters of the current weapon (its type and level) on the player's EmitPoint
     /// children and shows its icon on the HUD of player roleID.
@@ -508,16 +504,7 @@ public class PlayerController : MonoBehaviour
 
     GameObject EmitPoint(int index)
     {
-        string name = GameConst.strEmmiterPosName + index;
-        Transform t = transform.FindChild(name);
-        if (t == null)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = transform;
-            go.transform.localPosition = Vector3.zero;
-            t = go.transform;
-        }
-        return t.gameObject;
+        return transform.FindChild(GameConst.strEmmiterPosName + index).gameObject;
     }
 
     /// <summary>

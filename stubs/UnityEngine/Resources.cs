@@ -42,6 +42,8 @@ namespace UnityEngine
                 var all = Directory.GetFiles(dir).Where(f => !f.EndsWith(".meta")).OrderBy(f => f, StringComparer.Ordinal).ToList();
                 files = all.Where(f => Path.GetFileNameWithoutExtension(f) == leaf).ToList();
                 if (files.Count == 0) files = all.Where(f => string.Equals(Path.GetFileNameWithoutExtension(f), leaf, StringComparison.OrdinalIgnoreCase)).ToList();
+                // A folder the repository holds has all its files: one that is not there is missing.
+                if (files.Count == 0) return null;
             }
             return LoadAs(path, files, type ?? typeof(Object));
         }
@@ -85,7 +87,8 @@ namespace UnityEngine
             return Placeholder(path, type);
         }
 
-        // Art is not kept: a blank object of the asked type, named after the path, the same one each time.
+        // Art is not kept (its folders are not in the repository): a blank object of the asked type,
+        // named after the path, the same one each time.
         static Object Placeholder(string path, Type type)
         {
             if (type.IsAbstract) return null;

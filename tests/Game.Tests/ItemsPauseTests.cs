@@ -54,6 +54,24 @@ public class ItemsPauseTests
         Assert.Equal(1, SavedItem(5).count);
     }
 
+    [Fact]
+    public void TheChangeWeaponButtonGoesFromGunToLaserToMissileAndBack()
+    {
+        using var boot = Stage(1);
+        Pads(1);
+        Button("Button4");
+        Assert.Equal("laser", GameObject.Find("UI/Fighting/HideP1/P1_WeaponIconBottom/P1_WeaponIcon").GetComponent<RawImage>().texture.name);
+        Engine.SoundsPlayed.Clear();
+        Input.SetButton("Button0", true); Engine.Run(0.5f);
+        Assert.Contains("JiGuangAudio", Engine.SoundsPlayed);
+        Assert.DoesNotContain("JiQiangAudio", Engine.SoundsPlayed);
+        Button("Button4");
+        Assert.Equal(3, P1.typeOfWeapon);
+        Button("Button4");
+        Assert.Equal(1, P1.typeOfWeapon);
+        Assert.Equal("gun", GameObject.Find("UI/Fighting/HideP1/P1_WeaponIconBottom/P1_WeaponIcon").GetComponent<RawImage>().texture.name);
+    }
+
     // Drops item id on player 1, as an enemy's death does, and lets the player take it.
     static void PickUp(int id)
     {

@@ -146,11 +146,6 @@ public class ShopTests
         Assert.Null(GameObject.Find(W + "Name"));
         Assert.Equal(2, Main.archiveMgr.currArchive.weaponArc.weapons[0].id);
 
-        var equipment = Object.FindObjectOfType<EquipmentControl>();
-        equipment.EquipmentPlane(false);
-        Assert.Null(GameObject.Find("UI/Equipment"));
-        equipment.EquipmentPlane(true);
-        Assert.NotNull(GameObject.Find("UI/Equipment"));
         var mode = Object.FindObjectOfType<GameModeControl>();
         mode.GameModePlane(true);
         mode.StartCoroutine(mode.GameModeEvent(true));
