@@ -4,7 +4,7 @@ using System.Collections;
 /// <summary>
 /// Plays the game's sounds and music. Sounds are the AudioSources under the "AudioParent" object,
 /// each named after the sound ("ErrorAudio", "ReadyAudio"...). Music is a menu track and a fight
-/// track, both under AudioParent too unless set in the layout.
+/// track, both under AudioParent too ("MenuMusic", "FightMusic").
 /// </summary>
 public class SoundControl : MonoBehaviour
 {
@@ -12,8 +12,6 @@ public class SoundControl : MonoBehaviour
     public bool soundToggle = true;
 
     public Transform audioParent;
-    public AudioSource menuMusic;
-    public AudioSource fightMusic;
 
     private AudioSource curMusic;
 
@@ -48,7 +46,7 @@ public class SoundControl : MonoBehaviour
     /// </summary>
     public void PlayMusic(bool _menu)
     {
-        AudioSource next = _menu ? (menuMusic != null ? menuMusic : FindAudio("MenuMusic")) : (fightMusic != null ? fightMusic : FindAudio("FightMusic"));
+        AudioSource next = _menu ? FindAudio("MenuMusic") : FindAudio("FightMusic");
         if (curMusic != null && curMusic != next)
             curMusic.Stop();
         curMusic = next;

@@ -7,9 +7,9 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum LoopType { Restart, Yoyo }
+    public enum LoopType { Restart }
 
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InBounce, OutBounce, InOutBounce }
+    public enum Ease { Linear, OutQuad, InOutQuad, InQuint, InBounce }
 
     /// <summary>A running tween: moves a value from its start (read when it starts) to its end over the engine clock.</summary>
     public class Tween
@@ -85,10 +85,6 @@ namespace DG.Tweening
 
         void Apply(float p)
         {
-            if (loopType == LoopType.Yoyo && loop % 2 == 1)
-            {
-                p = 1 - p;
-            }
             apply(Evaluate(ease, p));
         }
 
@@ -96,10 +92,6 @@ namespace DG.Tweening
         internal void Finish()
         {
             active = false;
-            if (loops > 1)
-            {
-                loop = loops - 1;
-            }
             if (target)
             {
                 if (apply == null) apply = startup();
@@ -113,21 +105,10 @@ namespace DG.Tweening
         {
             switch (e)
             {
-                case Ease.InQuad: return In(t, 2);
-                case Ease.OutQuad: case Ease.Unset: return 1 - In(1 - t, 2);
+                case Ease.OutQuad: return 1 - In(1 - t, 2);
                 case Ease.InOutQuad: return InOut(t, 2);
-                case Ease.InCubic: return In(t, 3);
-                case Ease.OutCubic: return 1 - In(1 - t, 3);
-                case Ease.InOutCubic: return InOut(t, 3);
-                case Ease.InQuart: return In(t, 4);
-                case Ease.OutQuart: return 1 - In(1 - t, 4);
-                case Ease.InOutQuart: return InOut(t, 4);
                 case Ease.InQuint: return In(t, 5);
-                case Ease.OutQuint: return 1 - In(1 - t, 5);
-                case Ease.InOutQuint: return InOut(t, 5);
-                case Ease.OutBounce: return Bounce(t);
                 case Ease.InBounce: return 1 - Bounce(1 - t);
-                case Ease.InOutBounce: return t < 0.5f ? (1 - Bounce(1 - 2 * t)) / 2 : (1 + Bounce(2 * t - 1)) / 2;
                 default: return t;
             }
         }

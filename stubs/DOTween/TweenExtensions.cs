@@ -3,14 +3,10 @@ namespace DG.Tweening
 {
     public static class TweenExtensions
     {
-        /// <summary>Stops the tween; with complete, puts the value at its end and calls onComplete. A null tween is ignored.</summary>
-        public static void Kill(this Tween t, bool complete = false)
+        /// <summary>Stops the tween where it is. A null tween is ignored.</summary>
+        public static void Kill(this Tween t)
         {
             if (t == null || !t.active) return;
-            if (complete)
-            {
-                t.Finish();
-            }
             t.active = false;
         }
 
@@ -35,7 +31,7 @@ namespace DG.Tweening
             return t;
         }
 
-        /// <summary>Number of cycles (-1 forever), each from start to end (Restart) or back and forth (Yoyo).</summary>
+        /// <summary>Number of cycles (-1 forever), each from start to end (Restart).</summary>
         public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
         {
             if (t != null)

@@ -20,7 +20,6 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) { Record(methodName, args); }
         public T Call<T>(string methodName, params object[] args) { Record(methodName, args); return default(T); }
-        public T CallStatic<T>(string methodName, params object[] args) { Record(methodName, args); return default(T); }
 
         // The player class's currentActivity is the stand-in activity; other fields are unset.
         public T GetStatic<T>(string fieldName)

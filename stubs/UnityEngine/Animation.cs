@@ -45,8 +45,6 @@ namespace UnityEngine
 
         public override string Describe() => isPlaying ? "Animation " + current.name : null;
 
-        public bool IsPlaying(string name) => isPlaying && current.name == name;
-
         public bool isPlaying
         {
             get

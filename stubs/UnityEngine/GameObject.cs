@@ -135,13 +135,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            for (var t = m_Transform; t != null; t = t.m_Parent)
-                if (includeInactive || t.gameObject.ActiveChain) list.AddRange(t.gameObject.GetComponents<T>());
-            return list.ToArray();
-        }
 
         public static GameObject Find(string name) => Engine.Find(name);
 

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Input (engine not available here): key, button and axis state set by the host each frame.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -36,9 +35,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => s_KeysNow.Contains(key);
         public static bool GetKeyDown(KeyCode key) => s_KeysNow.Contains(key) && !s_KeysLast.Contains(key);
         public static bool GetKeyUp(KeyCode key) => !s_KeysNow.Contains(key) && s_KeysLast.Contains(key);
-        public static bool GetKey(string name) => GetKey(KeyFromName(name));
-        public static bool GetKeyDown(string name) => GetKeyDown(KeyFromName(name));
-        public static bool GetKeyUp(string name) => GetKeyUp(KeyFromName(name));
 
         public static bool GetButtonDown(string name) => s_ButtonsNow.Contains(name) && !s_ButtonsLast.Contains(name);
         public static bool GetButtonUp(string name) => !s_ButtonsNow.Contains(name) && s_ButtonsLast.Contains(name);
@@ -47,23 +43,5 @@ namespace UnityEngine
         public static float GetAxisRaw(string name) => GetAxis(name);
 
         public static string[] GetJoystickNames() => (string[])s_Joysticks.Clone();
-
-        // Unity's key names: "a", "1", "up", "escape", "joystick button 0", "f1"...
-        internal static KeyCode KeyFromName(string name)
-        {
-            string n = (name ?? "").Trim().ToLowerInvariant();
-            switch (n)
-            {
-                case "up": return KeyCode.UpArrow;
-                case "down": return KeyCode.DownArrow;
-                case "left": return KeyCode.LeftArrow;
-                case "right": return KeyCode.RightArrow;
-                case "enter": return KeyCode.KeypadEnter;
-            }
-            if (n.Length == 1 && char.IsDigit(n[0])) return KeyCode.Alpha0 + (n[0] - '0');
-            KeyCode k;
-            if (Enum.TryParse(n.Replace(" ", ""), true, out k)) return k;
-            throw new ArgumentException("Input Key named: " + name + " is unknown");
-        }
     }
 }

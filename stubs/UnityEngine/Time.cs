@@ -11,7 +11,6 @@ namespace UnityEngine
         public static float time => (float)s_Time;
         public static float realtimeSinceStartup => (float)s_Real;
         public static int frameCount => s_Frame;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get { return s_Scale; } set { s_Scale = value < 0 ? 0 : value; } }
 
         internal static void Advance()
@@ -23,7 +22,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            s_Time = s_Real = 0; s_Frame = 0; s_Scale = 1f; fixedDeltaTime = 0.02f;
+            s_Time = s_Real = 0; s_Frame = 0; s_Scale = 1f;
         }
     }
 }

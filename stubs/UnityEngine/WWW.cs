@@ -10,7 +10,6 @@ namespace UnityEngine
         public readonly string url;
         public string error { get; private set; }
         public byte[] bytes { get; private set; } = new byte[0];
-        public float progress => 1f;
         AssetBundle m_Bundle;
 
         public WWW(string url)

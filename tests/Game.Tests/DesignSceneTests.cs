@@ -121,7 +121,7 @@ public class DesignSceneTests : IDisposable
         Assert.True(turn.x > 2f && turn.y > 0f);
         Engine.Run(1f);
         Assert.Equal(turn, fire.transform.position);
-        Assert.True(fire.animation.IsPlaying("Turn"));
+        Assert.Equal("Animation Turn", fire.animation.Describe());
         Engine.Run(3.5f);
         Assert.True(fire.transform.position.x < turn.x - 2f);
     }
