@@ -1,18 +1,25 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.UI;
 
 /// <summary>
-/// The daily login panel. SaveArchiveIntoVariable counts one more login on a new day and writes
-/// it back.
+/// The daily login panel. SaveArchiveIntoVariable counts one more login on a new day, gives that
+/// day's row of the Login table, writes it back and shows the panel until OK.
 /// </summary>
 public class LoginRewardControl : MonoBehaviour
 {
     private GameObject loginReward;
+    private Text message;
 
     void Start()
     {
         Transform t = UIManager._instance.UI.FindChild("LoginReward");
-        if (t != null) loginReward = t.gameObject;
+        if (t != null)
+        {
+            loginReward = t.gameObject;
+            message = t.FindChild("Message").GetComponent<Text>();
+        }
     }
 
     public void SaveArchiveIntoVariable()
@@ -22,7 +29,19 @@ public class LoginRewardControl : MonoBehaviour
         {
             arc.loginTime++;
             arc.loginRewardDate = System.DateTime.Now.Date;
+            // The rows are the days of a week, then the week begins again.
+            List<LoginConfig> rows = Main.dataLoader.loginData.allLoginData;
+            LoginConfig row = rows[(arc.loginTime - 1) % rows.Count];
+            arc.gold += row.gold;
+            arc.crystal += row.crystal;
+            arc.diamond += row.diamond;
             Main.archiveMgr.SaveArchive();
+
+            // The course screen waits behind the panel; the panel's OK brings it back.
+            MainUI.course.StartCoroutine(MainUI.course.CoursePlane(false, false));
+            message.text = string.Format(Main.LanguageMgr.Localize("LoginRewardText"), arc.loginTime, row.gold, row.crystal, row.diamond);
+            LoginRewardPlane(true);
+            UIManager._instance.LoginRewardPlaneEvent(true);
         }
     }
 

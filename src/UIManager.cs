@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine.UI;
 
 /// <summary>
@@ -19,6 +20,7 @@ public class UIManager : MonoBehaviour
     public bool levelExMode;
 
     public float tipTime = 3f;
+    private Dictionary<GameObject, int> tipShown = new Dictionary<GameObject, int>();
 
     void Awake()
     {
@@ -290,7 +292,8 @@ public class UIManager : MonoBehaviour
         ShowTip("NoDevice", _isActive, null);
     }
 
-    // A tip is a UI child shown for tipTime seconds; its Text "Message" gets the message.
+    // A tip is a UI child shown for tipTime seconds; its Text "Message" gets the message, through
+    // the localization.
     private void ShowTip(string name, bool _isActive, string message)
     {
         Transform tip = UI.FindChild(name);
@@ -299,15 +302,22 @@ public class UIManager : MonoBehaviour
         if (message != null)
         {
             Transform m = tip.FindChild("Message");
-            if (m != null && m.GetComponent<Text>() != null) m.GetComponent<Text>().text = message;
+            if (m != null && m.GetComponent<Text>() != null) m.GetComponent<Text>().text = Main.LanguageMgr.Localize(message);
         }
-        if (_isActive) StartCoroutine(HideTip(tip.gameObject));
+        if (_isActive)
+        {
+            int shown;
+            tipShown.TryGetValue(tip.gameObject, out shown);
+            tipShown[tip.gameObject] = ++shown;
+            StartCoroutine(HideTip(tip.gameObject, shown));
+        }
     }
 
-    private IEnumerator HideTip(GameObject tip)
+    // Only the timer of the last showing hides the tip.
+    private IEnumerator HideTip(GameObject tip, int shown)
     {
         yield return new WaitForSeconds(tipTime);
-        tip.SetActive(false);
+        if (tipShown[tip] == shown) tip.SetActive(false);
     }
 
     public void CloseGame()

@@ -33,16 +33,18 @@ public class Boot : IDisposable
 
     static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string file = "") => Path.GetDirectoryName(file);
 
-    /// <summary>Loads the layout, reports the remote alone, and runs the given seconds.</summary>
-    public Boot Start(float seconds = 3f, string layout = "Assets/Main.layout")
+    /// <summary>Loads the start layout, reports the remote alone, and runs the given seconds; the
+    /// save has had today's login reward unless the test plays it.</summary>
+    public Boot Start(float seconds = 3f, bool loginRewardGiven = true)
     {
         Engine.Reset();
         Engine.ProjectRoot = Root;
         Application.persistentDataPath = SaveDir;
         Input.SetJoystickNames("remote");
-        Engine.LoadLayout(Path.Combine(Root, layout));
+        Engine.LoadLayout(Path.Combine(Root, "Assets/Main.layout"));
         UnityEngine.Object.FindObjectOfType<GameInputController>().gameObject.SendMessage("AndroidUpdateJoy", "");
         Engine.Run(seconds);
+        if (loginRewardGiven) Main.archiveMgr.currArchive.gameArc.loginRewardDate = DateTime.Now.Date;
         return this;
     }
 

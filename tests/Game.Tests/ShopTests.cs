@@ -109,18 +109,18 @@ public class ShopTests
 
         Stick("axisX0", -1);
         Button("Button0");
-        Assert.Equal("金币不足是否充值", Label("UI/Charge/Message"));
+        Assert.Equal("Not enough gold. Top up?", Label("UI/Charge/Message"));
         Assert.Equal(1, Main.archiveMgr.currArchive.playerArchive.hpId);
         Button("Button5");
         Stick("axisX0", -1);
         Button("Button0");
-        Assert.Equal("水晶不足是否充值", Label("UI/Charge/Message"));
+        Assert.Equal("Not enough crystals. Top up?", Label("UI/Charge/Message"));
         Assert.Equal(2, Count(5));
         Button("Button5");
         Stick("axisX0", 1);
         Stick("axisX0", 1);
         Button("Button0");
-        Assert.Equal("钻石不足是否充值", Label("UI/Charge/Message"));
+        Assert.Equal("Not enough diamonds. Top up?", Label("UI/Charge/Message"));
         Assert.Equal(3, Engine.SoundsPlayed.Count(s => s == "XiaoXiTiShiAudio"));
         Assert.Equal(3, Count(4));
     }

@@ -38,4 +38,26 @@ public class StartTests
         Assert.NotNull(GameObject.Find("UI/GameStart/ContinueGame"));
         Assert.Null(GameObject.Find("UI/GameStart/StartGame"));
     }
+
+    [Fact]
+    public void ANewDayGivesThatDaysLoginRewardOnceWhenTheCourseOpens()
+    {
+        using var boot = new Boot().Start(loginRewardGiven: false);
+        StageTests.Key((KeyCode)10);
+        Assert.Equal("Day 1 login reward: 100 gold, 0 crystals, 0 diamonds", StageTests.Label("UI/LoginReward/Message"));
+        Assert.False(StageTests.Shown("UI/Course"));
+        StageTests.Key((KeyCode)10);
+        Assert.True(StageTests.Shown("UI/Course/Play/selectedButton"));
+
+        boot.Start(loginRewardGiven: false);
+        StageTests.Key((KeyCode)10);
+        Assert.False(StageTests.Shown("UI/LoginReward"));
+        Assert.Equal(1100, Main.archiveMgr.currArchive.gameArc.gold);
+
+        boot.Start(loginRewardGiven: false);
+        Main.archiveMgr.currArchive.gameArc.loginRewardDate = System.DateTime.Now.Date.AddDays(-1);
+        StageTests.Key((KeyCode)10);
+        Assert.Equal("Day 2 login reward: 200 gold, 0 crystals, 0 diamonds", StageTests.Label("UI/LoginReward/Message"));
+        Assert.Equal(1300, Main.archiveMgr.currArchive.gameArc.gold);
+    }
 }
