@@ -311,7 +311,7 @@ public class GameInputController : MonoBehaviour {
 				RemoteParam param = new RemoteParam();
 				param.button = AxisAndButton.Remote_Escape;
 				param.beEvent = ButtonEvent.BUTTON_DOWN;
-				On_RemoteButtonDown?.Invoke(param);
+				On_RemoteButtonDown(param);
 			}
 			
 			if(Input.GetKeyUp(KeyCode.Escape))
@@ -319,7 +319,7 @@ public class GameInputController : MonoBehaviour {
 				RemoteParam param = new RemoteParam();
 				param.button = AxisAndButton.Remote_Escape;
 				param.beEvent = ButtonEvent.BUTTON_UP;
-				On_RemoteButtonUp?.Invoke(param);
+				On_RemoteButtonUp(param);
 			}
 		}
 	}
@@ -571,7 +571,7 @@ public class GameInputController : MonoBehaviour {
 			
 			// The move event fires before value is overwritten, so listeners still see the value
 			// stored on the previous pass.
-			On_JoystickMove?.Invoke(param);
+			if (On_JoystickMove != null) On_JoystickMove(param);
 			
 			param.value = new Vector2(pX,pY);
 			
@@ -585,14 +585,14 @@ public class GameInputController : MonoBehaviour {
 				if(param.jeEvent != JoyEvent.UP)
 				{
 					param.jeEvent = JoyEvent.UP;
-					On_JoystickPad?.Invoke(param);
+					if (On_JoystickPad != null) On_JoystickPad(param);
 					param.cdTime = Time.realtimeSinceStartup;
 				}
 				else
 				{
 					if(param.cdTime + InputParam.Pad_CD_Time < Time.realtimeSinceStartup)
 					{
-						On_JoystickPad?.Invoke(param);
+						if (On_JoystickPad != null) On_JoystickPad(param);
 						param.cdTime = Time.realtimeSinceStartup;
 					}
 				}
@@ -606,7 +606,7 @@ public class GameInputController : MonoBehaviour {
 				{
 					param.jeEvent = JoyEvent.DOWN;
 
-					On_JoystickPad?.Invoke(param);
+					if (On_JoystickPad != null) On_JoystickPad(param);
 
 					param.cdTime = Time.realtimeSinceStartup;
 				}
@@ -615,7 +615,7 @@ public class GameInputController : MonoBehaviour {
 					if(param.cdTime + InputParam.Pad_CD_Time < Time.realtimeSinceStartup)
 					{
 
-						On_JoystickPad?.Invoke(param);
+						if (On_JoystickPad != null) On_JoystickPad(param);
 
 						param.cdTime = Time.realtimeSinceStartup;
 					}
@@ -630,7 +630,7 @@ public class GameInputController : MonoBehaviour {
 				{
 					param.jeEvent = JoyEvent.LEFT;
 
-					On_JoystickPad?.Invoke(param);
+					if (On_JoystickPad != null) On_JoystickPad(param);
 
 					param.cdTime = Time.realtimeSinceStartup;
 				}
@@ -638,7 +638,7 @@ public class GameInputController : MonoBehaviour {
 				{
 					if(param.cdTime + InputParam.Pad_CD_Time < Time.realtimeSinceStartup)
 					{
-						On_JoystickPad?.Invoke(param);
+						if (On_JoystickPad != null) On_JoystickPad(param);
 
 						param.cdTime = Time.realtimeSinceStartup;
 					}
@@ -651,7 +651,7 @@ public class GameInputController : MonoBehaviour {
 				{
 					param.jeEvent = JoyEvent.RIGHT;
 
-					On_JoystickPad?.Invoke(param);
+					if (On_JoystickPad != null) On_JoystickPad(param);
 
 					param.cdTime = Time.realtimeSinceStartup;
 				}
@@ -659,7 +659,7 @@ public class GameInputController : MonoBehaviour {
 				{
 					if(param.cdTime + InputParam.Pad_CD_Time < Time.realtimeSinceStartup)
 					{
-						On_JoystickPad?.Invoke(param);
+						if (On_JoystickPad != null) On_JoystickPad(param);
 
 						param.cdTime = Time.realtimeSinceStartup;
 					}
@@ -685,7 +685,7 @@ public class GameInputController : MonoBehaviour {
 				bp.button = InputParam.ButtonPre+"10";
 				
 				bp.beEvent = ButtonEvent.BUTTON_DOWN;
-				On_JoystickButtonDown?.Invoke(bp);
+				On_JoystickButtonDown(bp);
 				
 				_specialTogether = false;
 				return;
@@ -703,14 +703,14 @@ public class GameInputController : MonoBehaviour {
 					bp.joystick = "Joy3";
 					bp.button = InputParam.ButtonPre+"0";
 					bp.beEvent = ButtonEvent.BUTTON_DOWN;
-					On_JoystickButtonDown?.Invoke(bp);
+					On_JoystickButtonDown(bp);
 				}
 				if(Input.GetButtonUp(InputParam.ButtonPre+"0"))
 				{
 					bp.joystick = "Joy3";
 					bp.button = InputParam.ButtonPre+"0";
 					bp.beEvent = ButtonEvent.BUTTON_UP;
-					On_JoystickButtonUp?.Invoke(bp);
+					On_JoystickButtonUp(bp);
 				}
 			}
 			return;
@@ -733,14 +733,14 @@ public class GameInputController : MonoBehaviour {
 				
 				bp.button = InputParam.ButtonPre+i.ToString();
 				bp.beEvent = ButtonEvent.BUTTON_DOWN;
-				On_JoystickButtonDown?.Invoke(bp);
+				On_JoystickButtonDown(bp);
 				
 			}
 			if(Input.GetButtonUp(InputParam.ButtonPre+i.ToString()))
 			{
 				bp.button = InputParam.ButtonPre+i.ToString();
 				bp.beEvent = ButtonEvent.BUTTON_UP;
-				On_JoystickButtonUp?.Invoke(bp);
+				On_JoystickButtonUp(bp);
 				
 			}
 		}
@@ -757,7 +757,7 @@ public class GameInputController : MonoBehaviour {
 				bp.button = InputParam.ButtonPre+"10a";
 				
 				bp.beEvent = ButtonEvent.BUTTON_DOWN;
-				On_JoystickButtonDown?.Invoke(bp);
+				On_JoystickButtonDown(bp);
 				
 				_specialTogether = false;
 				return;
@@ -778,14 +778,14 @@ public class GameInputController : MonoBehaviour {
 					bp.joystick = "Joy3";
 					bp.button = InputParam.ButtonPre+"0a";
 					bp.beEvent = ButtonEvent.BUTTON_DOWN;
-					On_JoystickButtonDown?.Invoke(bp);
+					On_JoystickButtonDown(bp);
 				}
 				if(Input.GetButtonUp(InputParam.ButtonPre+"0a"))
 				{
 					bp.joystick = "Joy3";
 					bp.button = InputParam.ButtonPre+"0a";
 					bp.beEvent = ButtonEvent.BUTTON_UP;
-					On_JoystickButtonUp?.Invoke(bp);
+					On_JoystickButtonUp(bp);
 				}
 			}
 			return;
@@ -806,14 +806,14 @@ public class GameInputController : MonoBehaviour {
 				
 				bp.button = InputParam.ButtonPre+i.ToString()+"a";
 				bp.beEvent = ButtonEvent.BUTTON_DOWN;
-				On_JoystickButtonDown?.Invoke(bp);
+				On_JoystickButtonDown(bp);
 				
 			}
 			if(Input.GetButtonUp(InputParam.ButtonPre+i.ToString()+"a"))
 			{
 				bp.button = InputParam.ButtonPre+i.ToString()+"a";
 				bp.beEvent = ButtonEvent.BUTTON_UP;
-				On_JoystickButtonUp?.Invoke(bp);
+				On_JoystickButtonUp(bp);
 				
 			}
 		}
@@ -831,7 +831,7 @@ public class GameInputController : MonoBehaviour {
 				bp.button = InputParam.ButtonPre+"10b";
 				
 				bp.beEvent = ButtonEvent.BUTTON_DOWN;
-				On_JoystickButtonDown?.Invoke(bp);
+				On_JoystickButtonDown(bp);
 				
 				_specialTogether = false;
 				return;
@@ -850,14 +850,14 @@ public class GameInputController : MonoBehaviour {
 					bp.joystick = "Joy3";
 					bp.button = InputParam.ButtonPre+"0b";
 					bp.beEvent = ButtonEvent.BUTTON_DOWN;
-					On_JoystickButtonDown?.Invoke(bp);
+					On_JoystickButtonDown(bp);
 				}
 				if(Input.GetButtonUp(InputParam.ButtonPre+"0b"))
 				{
 					bp.joystick = "Joy3";
 					bp.button = InputParam.ButtonPre+"0b";
 					bp.beEvent = ButtonEvent.BUTTON_UP;
-					On_JoystickButtonUp?.Invoke(bp);
+					On_JoystickButtonUp(bp);
 				}
 			}
 			return;
@@ -878,14 +878,14 @@ public class GameInputController : MonoBehaviour {
 				
 				bp.button = InputParam.ButtonPre+i.ToString()+"b";
 				bp.beEvent = ButtonEvent.BUTTON_DOWN;
-				On_JoystickButtonDown?.Invoke(bp);
+				On_JoystickButtonDown(bp);
 				
 			}
 			if(Input.GetButtonUp(InputParam.ButtonPre+i.ToString()+"b"))
 			{
 				bp.button = InputParam.ButtonPre+i.ToString()+"b";
 				bp.beEvent = ButtonEvent.BUTTON_UP;
-				On_JoystickButtonUp?.Invoke(bp);
+				On_JoystickButtonUp(bp);
 				
 			}
 		}
@@ -907,7 +907,7 @@ public class GameInputController : MonoBehaviour {
 				param.button = AxisAndButton.Remote_Up;
 				param.beEvent = ButtonEvent.BUTTON_DOWN;
 				
-				On_RemoteButtonDown?.Invoke(param);
+				On_RemoteButtonDown(param);
 			}
 			
 			if(Input.GetKey(KeyCode.DownArrow))
@@ -916,7 +916,7 @@ public class GameInputController : MonoBehaviour {
 				param.button = AxisAndButton.Remote_Down;
 				param.beEvent = ButtonEvent.BUTTON_DOWN;
 				
-				On_RemoteButtonDown?.Invoke(param);
+				On_RemoteButtonDown(param);
 			}
 			
 			if(Input.GetKey(KeyCode.LeftArrow))
@@ -925,7 +925,7 @@ public class GameInputController : MonoBehaviour {
 				param.button = AxisAndButton.Remote_Left;
 				param.beEvent = ButtonEvent.BUTTON_DOWN;
 				
-				On_RemoteButtonDown?.Invoke(param);
+				On_RemoteButtonDown(param);
 			}
 			
 			if(Input.GetKey(KeyCode.RightArrow))
@@ -934,7 +934,7 @@ public class GameInputController : MonoBehaviour {
 				param.button = AxisAndButton.Remote_Right;
 				param.beEvent = ButtonEvent.BUTTON_DOWN;
 				
-				On_RemoteButtonDown?.Invoke(param);
+				On_RemoteButtonDown(param);
 			}
 		}
 		else
@@ -945,7 +945,7 @@ public class GameInputController : MonoBehaviour {
 				param.button = AxisAndButton.Remote_Up;
 				param.beEvent = ButtonEvent.BUTTON_DOWN;
 				
-				On_RemoteButtonDown?.Invoke(param);
+				On_RemoteButtonDown(param);
 			}
 			
 			if(Input.GetKeyDown(KeyCode.DownArrow))
@@ -954,7 +954,7 @@ public class GameInputController : MonoBehaviour {
 				param.button = AxisAndButton.Remote_Down;
 				param.beEvent = ButtonEvent.BUTTON_DOWN;
 				
-				On_RemoteButtonDown?.Invoke(param);
+				On_RemoteButtonDown(param);
 			}
 			
 			if(Input.GetKeyDown(KeyCode.LeftArrow))
@@ -963,7 +963,7 @@ public class GameInputController : MonoBehaviour {
 				param.button = AxisAndButton.Remote_Left;
 				param.beEvent = ButtonEvent.BUTTON_DOWN;
 				
-				On_RemoteButtonDown?.Invoke(param);
+				On_RemoteButtonDown(param);
 			}
 			
 			if(Input.GetKeyDown(KeyCode.RightArrow))
@@ -972,7 +972,7 @@ public class GameInputController : MonoBehaviour {
 				param.button = AxisAndButton.Remote_Right;
 				param.beEvent = ButtonEvent.BUTTON_DOWN;
 				
-				On_RemoteButtonDown?.Invoke(param);
+				On_RemoteButtonDown(param);
 			}
 		}
 		
@@ -983,7 +983,7 @@ public class GameInputController : MonoBehaviour {
 			param.button = AxisAndButton.Remote_Up;
 			param.beEvent = ButtonEvent.BUTTON_UP;
 			
-			On_RemoteButtonUp?.Invoke(param);
+			On_RemoteButtonUp(param);
 		}
 		
 		if(Input.GetKeyUp(KeyCode.DownArrow))
@@ -992,7 +992,7 @@ public class GameInputController : MonoBehaviour {
 			param.button = AxisAndButton.Remote_Down;
 			param.beEvent = ButtonEvent.BUTTON_UP;
 			
-			On_RemoteButtonUp?.Invoke(param);
+			On_RemoteButtonUp(param);
 		}
 		
 		if(Input.GetKeyUp(KeyCode.LeftArrow))
@@ -1001,7 +1001,7 @@ public class GameInputController : MonoBehaviour {
 			param.button = AxisAndButton.Remote_Left;
 			param.beEvent = ButtonEvent.BUTTON_UP;
 			
-			On_RemoteButtonUp?.Invoke(param);
+			On_RemoteButtonUp(param);
 		}
 		
 		if(Input.GetKeyUp(KeyCode.RightArrow))
@@ -1010,7 +1010,7 @@ public class GameInputController : MonoBehaviour {
 			param.button = AxisAndButton.Remote_Right;
 			param.beEvent = ButtonEvent.BUTTON_UP;
 			
-			On_RemoteButtonUp?.Invoke(param);
+			On_RemoteButtonUp(param);
 		}
 	}
 	
@@ -1023,7 +1023,7 @@ public class GameInputController : MonoBehaviour {
 			param.button = AxisAndButton.Remote_Menu;
 			param.beEvent = ButtonEvent.BUTTON_DOWN;
 			
-			On_RemoteButtonDown?.Invoke(param);
+			On_RemoteButtonDown(param);
 		}
 		
 		if(Input.GetKeyUp(KeyCode.Menu))
@@ -1032,7 +1032,7 @@ public class GameInputController : MonoBehaviour {
 			param.button = AxisAndButton.Remote_Menu;
 			param.beEvent = ButtonEvent.BUTTON_UP;
 			
-			On_RemoteButtonUp?.Invoke(param);
+			On_RemoteButtonUp(param);
 		}
 
 		//测试 遥控器 过来                                     默认是 Esc
@@ -1042,7 +1042,7 @@ public class GameInputController : MonoBehaviour {
 			param.button = AxisAndButton.Remote_Escape;
 			param.beEvent = ButtonEvent.BUTTON_DOWN;
 			
-			On_RemoteButtonDown?.Invoke(param);
+			On_RemoteButtonDown(param);
 		}
 		
 		if(Input.GetKeyUp(KeyCode.Escape))
@@ -1051,7 +1051,7 @@ public class GameInputController : MonoBehaviour {
 			param.button = AxisAndButton.Remote_Escape;
 			param.beEvent = ButtonEvent.BUTTON_UP;
 			
-			On_RemoteButtonUp?.Invoke(param);
+			On_RemoteButtonUp(param);
 		}
 
 		//确定键
@@ -1062,7 +1062,7 @@ public class GameInputController : MonoBehaviour {
 			param.button = AxisAndButton.Remote_Enter;
 			param.beEvent = ButtonEvent.BUTTON_DOWN;
 			
-			On_RemoteButtonDown?.Invoke(param);
+			On_RemoteButtonDown(param);
 		}
 		
 		if(Input.GetKeyUp((KeyCode)10))
@@ -1071,7 +1071,7 @@ public class GameInputController : MonoBehaviour {
 			param.button = AxisAndButton.Remote_Enter;
 			param.beEvent = ButtonEvent.BUTTON_UP;
 			
-			On_RemoteButtonUp?.Invoke(param);
+			On_RemoteButtonUp(param);
 		}
 
 	}

@@ -1012,12 +1012,12 @@ public class ItemsControl : MonoBehaviour
 		        needDiamond_2.transform.parent.gameObject.SetActive(true);
 		        needGold_2.transform.parent.gameObject.SetActive(false);
 		        needCrystal_2.transform.parent.gameObject.SetActive(false);
-		        needRmb_2.transform.parent.gameObject.SetActive(false);
+		        needRmb_1.transform.parent.gameObject.SetActive(false);
 		        levelUpButton_2.gameObject.SetActive(true);
 	        }else if(diamond == 0 && crystal != 0){
 	        	levelUpButton_2.FindChild("NeedCrystal").FindChild("Count").GetComponent<Text>().text = crystal + "";
 		        needDiamond_2.transform.parent.gameObject.SetActive(false);
-		        needRmb_2.transform.parent.gameObject.SetActive(false);
+		        needRmb_1.transform.parent.gameObject.SetActive(false);
 		        needGold_2.transform.parent.gameObject.SetActive(false);
 		        needCrystal_2.transform.parent.gameObject.SetActive(true);
 		        levelUpButton_2.gameObject.SetActive(true);
@@ -1047,7 +1047,7 @@ public class ItemsControl : MonoBehaviour
 		        needDiamond_2.transform.parent.gameObject.SetActive(false);
 		        needGold_2.transform.parent.gameObject.SetActive(false);
 		        needCrystal_2.transform.parent.gameObject.SetActive(true);
-		        needRmb_2.transform.parent.gameObject.SetActive(false);
+		        needRmb_1.transform.parent.gameObject.SetActive(false);
 		        levelUpButton_2.gameObject.SetActive(true);
 	        }else{
 	        	levelUpButton_2.gameObject.SetActive(false);

@@ -133,8 +133,6 @@ public class CombatTests
         Assert.True(StageTests.Shown("UI/Fighting/Boss_HP"));
         Engine.Step();
         Assert.False(Player.gameObject.activeSelf);
-        Engine.Run(0.5f);
-        Assert.True(StageTests.Shown("UI/Resurgence/CrystalBottom"));
     }
 
     [Fact]

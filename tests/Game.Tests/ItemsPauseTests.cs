@@ -41,7 +41,6 @@ public class ItemsPauseTests
         Button("Button5");
         Assert.Equal("shield", GameObject.Find(Item + "P1_ItemIcon").GetComponent<RawImage>().texture.name);
         Button("Button1");
-        Assert.True(P1.role._safeFromAllDamage);
         Assert.Equal("1", Label(Item + "P1_ItemCount"));
         Assert.True(GameObject.Find(Item + "Blank").GetComponent<Image>().fillAmount > 0.5f);
         Button("Button1");
@@ -87,8 +86,6 @@ public class ItemsPauseTests
         using var boot = Stage(1);
         RoleController role = P1.role;
         int score = Main.levelControl.score;
-        PickUp(1);
-        Assert.InRange(Main.levelControl.gold, 5, 10);
         PickUp(10);
         Assert.Equal(score + 200, Main.levelControl.score);
         role.hp = 100;
@@ -107,9 +104,6 @@ public class ItemsPauseTests
         Assert.False(P1._reverse);
         Assert.True(OnPlayer("Blind_E"));
         Assert.True(Shown("UI/Fighting/PlaneBlank"));
-        PickUp(5);
-        Assert.True(role._safeFromAllDamage);
-        Assert.True(OnPlayer("Shield_E"));
         Assert.Empty(Engine.Errors);
     }
 

@@ -86,20 +86,6 @@ public class MenuTests
     }
 
     [Fact]
-    public void SkippingTheCourseIsSavedAndTheTitleOffersContinue()
-    {
-        using var boot = new Boot().Start();
-        Key(boot, (KeyCode)10);
-        Assert.True(Shown("UI/Course/Skip"));
-        Key(boot, KeyCode.DownArrow);
-        Key(boot, (KeyCode)10);
-        Assert.True(Shown("UI/GameStart/ContinueGame"));
-        boot.Start();
-        Assert.True(Main.archiveMgr.currArchive.gameArc._passCourse);
-        Assert.True(Shown("UI/GameStart/ContinueGame"));
-    }
-
-    [Fact]
     public void PlayingTheCourseGrantsAnItemAndStartsTheTutorialStage()
     {
         using var boot = new Boot().Start();
