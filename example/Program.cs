@@ -59,16 +59,16 @@ public static class Program
         }
     }
 
-    // send OBJ METHOD [ARG...]: calls the public method of that name and argument count on the
-    // object's scripts, each argument converted to its parameter's type (bool, int, float,
-    // string); a coroutine is started.
+    // send OBJ METHOD [ARG...]: calls the method of that name and argument count on the object's
+    // scripts, as SendMessage does, each argument converted to its parameter's type (bool, int,
+    // float, string); a coroutine is started.
     static void Send(string[] w)
     {
         GameObject go = GameObject.Find(w[1]);
         string[] args = w.Skip(3).ToArray();
         foreach (MonoBehaviour mb in go != null ? go.GetComponents<MonoBehaviour>() : new MonoBehaviour[0])
         {
-            MethodInfo m = mb.GetType().GetMethods().FirstOrDefault(x => x.Name == w[2] && x.GetParameters().Length == args.Length);
+            MethodInfo m = mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(x => x.Name == w[2] && x.GetParameters().Length == args.Length);
             if (m == null) continue;
             ParameterInfo[] ps = m.GetParameters();
             object[] values = new object[args.Length];
