@@ -38,6 +38,9 @@ public class Boot : IDisposable
     public Boot Start(float seconds = 3f, bool loginRewardGiven = true)
     {
         Engine.Reset();
+        // A fresh start, as the host's: no input handler of an earlier run is left on the events.
+        foreach (var f in typeof(GameInputController).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+            if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
         Engine.ProjectRoot = Root;
         Application.persistentDataPath = SaveDir;
         Input.SetJoystickNames("remote");

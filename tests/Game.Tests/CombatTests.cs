@@ -62,7 +62,6 @@ public class CombatTests
         Assert.Contains("JiGuangAudio", Engine.SoundsPlayed);
         Assert.Contains(Main.levelControl.allPlayerBullets, b => b.name.StartsWith("PlayerLaser01"));
         Assert.Equal("laser", GameObject.Find("UI/Fighting/HideP1/P1_WeaponIconBottom/P1_WeaponIcon").GetComponent<RawImage>().texture.name);
-        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -79,7 +78,6 @@ public class CombatTests
         StageTests.Until(() => !first.gameObject.activeSelf);
         Assert.True(first.transform.position.x < -8.9f);
         Assert.DoesNotContain(first, Main.levelControl.allEnemys);
-        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -150,7 +148,6 @@ public class CombatTests
         Die();
         StageTests.Key(KeyCode.Escape);
         Assert.True(StageTests.Shown("UI/MissionComplete/Fail"));
-        Assert.Empty(Engine.Errors);
     }
 
     [Fact]

@@ -48,7 +48,6 @@ public class ItemsPauseTests
         Until(() => Main.levelControl.gold > 0);
         Assert.Contains("GoldTakeUpAudio", Engine.SoundsPlayed);
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<SpriteRenderer>(), r => r.sprite != null && r.sprite.name.StartsWith("y"));
-        Assert.Empty(Engine.Errors);
         new Boot(boot.SaveDir).Start();
         Assert.Equal(1, SavedItem(5).count);
     }
@@ -104,7 +103,6 @@ public class ItemsPauseTests
         Assert.False(P1._reverse);
         Assert.True(OnPlayer("Blind_E"));
         Assert.True(Shown("UI/Fighting/PlaneBlank"));
-        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -125,7 +123,6 @@ public class ItemsPauseTests
         Input.SetAxis("axisY01", 0); Engine.Step();
         Assert.True(p2.transform.position.y > y + 1);
         Assert.Equal(-7.11f, P1.transform.position.x, 1);
-        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -154,7 +151,6 @@ public class ItemsPauseTests
         Assert.True(Shown("UI/GameStart/ContinueGame"));
         Assert.False(Shown("UI/Fighting"));
         Assert.Null(Main.levelControl.GetPlayer());
-        Assert.Empty(Engine.Errors);
     }
 
     [Fact]

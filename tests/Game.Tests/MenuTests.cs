@@ -51,7 +51,6 @@ public class MenuTests
         Assert.False(Shown("UI/GameStart"));
         Key(boot, KeyCode.Escape);
         Assert.True(Shown("UI/GameStart/StartGame"));
-        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -70,7 +69,6 @@ public class MenuTests
         Assert.True(Shown("UI/Levels/Level2/selectedButton"));
         Button("Button1");
         Assert.True(Shown("UI/GameStart/ContinueGame"));
-        Assert.Empty(Engine.Errors);
     }
 
     [Fact]

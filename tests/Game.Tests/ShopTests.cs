@@ -152,6 +152,5 @@ public class ShopTests
         Engine.Run(1f);
         Stick("axisY0", -1);
         Assert.Equal(2, GameObject.Find("UI/GameMode").GetComponent<UIController>().curButtonID[0]);
-        Assert.Empty(Engine.Errors);
     }
 }

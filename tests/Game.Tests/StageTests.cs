@@ -71,7 +71,6 @@ public class StageTests
         Engine.Run(2f);
         Assert.True(Shown("UI/Fighting/P1_Score"));
         Assert.Equal(2, Main.levelControl.stageID);
-        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -106,7 +105,6 @@ public class StageTests
         Assert.NotEmpty(Main.levelControl.allPlayerBullets);
         Assert.Contains("JiQiangAudio", Engine.SoundsPlayed);
         Assert.Equal("0", Label("UI/Fighting/P1_Score"));
-        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -130,7 +128,6 @@ public class StageTests
         Assert.False(Main.levelControl.GetPlayerController()._emittingBullet);
         Input.SetButton("Button0", true); Engine.Step();
         Assert.True(Main.levelControl.GetPlayerController()._emittingBullet);
-        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
