@@ -38,9 +38,9 @@ public class LoginRewardControl : MonoBehaviour
             Main.archiveMgr.SaveArchive();
 
             // The course screen waits behind the panel; the panel's OK brings it back.
-            MainUI.course.StartCoroutine(MainUI.course.CoursePlane(false, false));
+            UIManager._instance.TransformCoursePlane(false, false);
             message.text = string.Format(Main.LanguageMgr.Localize("LoginRewardText"), arc.loginTime, row.gold, row.crystal, row.diamond);
-            LoginRewardPlane(true);
+            UIManager._instance.TransformLoginRewardPlane(true);
             UIManager._instance.LoginRewardPlaneEvent(true);
         }
     }
