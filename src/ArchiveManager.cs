@@ -51,6 +51,7 @@ public class ArchiveManager : MonoBehaviour
     public void HeHe(string path)
     {
         Archive arc = BS.DeserializeObject(path);
+        currArchive = arc;
         ResetGameArchive();
     }
 

@@ -34,7 +34,13 @@ public class BinarySaver {
 		BinaryFormatter bfmtr = new BinaryFormatter();  
 		Archive objArchive = null;
 		
-		object tObjArchive = bfmtr.Deserialize(fstrm);
+		object tObjArchive;
+		try{
+			tObjArchive = bfmtr.Deserialize(fstrm);
+		}catch{
+			fstrm.Close();
+			throw;
+		}
 		if(tObjArchive.GetType() == typeof(Archive)){
 			objArchive = tObjArchive as Archive;
 		}else{

@@ -68,92 +68,92 @@ public class DataLoader : MonoBehaviour
         WWW player = new WWW(szPath + "Player.assetbundle");
         yield return player;
         playerData = player.assetBundle.mainAsset as PlayerData;
-        player.assetBundle.Unload(true);
+        player.assetBundle.Unload(false);
 
         WWW move = new WWW(szPath + "Move.assetbundle");
         yield return move;
         moveData = move.assetBundle.mainAsset as MoveData;
-        move.assetBundle.Unload(true);
+        move.assetBundle.Unload(false);
 
         WWW monster = new WWW(szPath + "Monster.assetbundle");
         yield return monster;
         monsterData = monster.assetBundle.mainAsset as MonsterData;
-        monster.assetBundle.Unload(true);
+        monster.assetBundle.Unload(false);
 
         WWW ai = new WWW(szPath + "AI.assetbundle");
         yield return ai;
         aiData = ai.assetBundle.mainAsset as AIData;
-        ai.assetBundle.Unload(true);
+        ai.assetBundle.Unload(false);
 
         WWW bconfig = new WWW(szPath + "BarrageConfig.assetbundle");
         yield return bconfig;
         barrageConfigData = bconfig.assetBundle.mainAsset as BarrageConfigData;
-        bconfig.assetBundle.Unload(true);
+        bconfig.assetBundle.Unload(false);
 
         WWW emit = new WWW(szPath + "Emmiter.assetbundle");
         yield return emit;
         emmiterData = emit.assetBundle.mainAsset as EmmiterData;
-        emit.assetBundle.Unload(true);
+        emit.assetBundle.Unload(false);
 
         WWW bulletmove = new WWW(szPath + "BulletMove.assetbundle");
         yield return bulletmove;
         bulletMoveData = bulletmove.assetBundle.mainAsset as BulletMoveData;
-        bulletmove.assetBundle.Unload(true);
+        bulletmove.assetBundle.Unload(false);
 
         WWW bullet = new WWW(szPath + "Bullet.assetbundle");
         yield return bullet;
         bulletData = bullet.assetBundle.mainAsset as BulletData;
-        bullet.assetBundle.Unload(true);
+        bullet.assetBundle.Unload(false);
 
         WWW backGround = new WWW(szPath + "BackGround.assetbundle");
         yield return backGround;
         backGroundData = backGround.assetBundle.mainAsset as BackGroundData;
-        backGround.assetBundle.Unload(true);
+        backGround.assetBundle.Unload(false);
 
         WWW building = new WWW(szPath + "Building.assetbundle");
         yield return building;
         buildingData = building.assetBundle.mainAsset as BuildingData;
-        building.assetBundle.Unload(true);
+        building.assetBundle.Unload(false);
 
         WWW item = new WWW(szPath + "Item.assetbundle");
         yield return item;
         itemData = item.assetBundle.mainAsset as ItemData;
-        item.assetBundle.Unload(true);
+        item.assetBundle.Unload(false);
 
         WWW drop = new WWW(szPath + "Drop.assetbundle");
         yield return drop;
         dropData = drop.assetBundle.mainAsset as DropData;
-        drop.assetBundle.Unload(true);
+        drop.assetBundle.Unload(false);
 
         WWW movingEmitter = new WWW(szPath + "MovingEmitter.assetbundle");
         yield return movingEmitter;
         movingEmitterData = movingEmitter.assetBundle.mainAsset as MovingEmitterData;
-        movingEmitter.assetBundle.Unload(true);
+        movingEmitter.assetBundle.Unload(false);
 
         WWW weapon = new WWW(szPath + "Weapon.assetbundle");
         yield return weapon;
         weaponData = weapon.assetBundle.mainAsset as WeaponData;
-        weapon.assetBundle.Unload(true);
+        weapon.assetBundle.Unload(false);
 
         WWW grade = new WWW(szPath + "Grade.assetbundle");
         yield return grade;
         gradeData = grade.assetBundle.mainAsset as GradeData;
-        grade.assetBundle.Unload(true);
+        grade.assetBundle.Unload(false);
 
         WWW shop = new WWW(szPath + "Shop.assetbundle");
         yield return shop;
         shopData = shop.assetBundle.mainAsset as ShopData;
-        shop.assetBundle.Unload(true);
+        shop.assetBundle.Unload(false);
 
         WWW login = new WWW(szPath + "Login.assetbundle");
         yield return login;
         loginData = login.assetBundle.mainAsset as LoginData;
-        login.assetBundle.Unload(true);
+        login.assetBundle.Unload(false);
 
         WWW pool = new WWW(szPath + "Pool.assetbundle");
         yield return pool;
         poolData = pool.assetBundle.mainAsset as PoolData;
-        pool.assetBundle.Unload(true);
+        pool.assetBundle.Unload(false);
 
         //加载所有预制件
         allEffects = Resources.LoadAll(GameConst.resEffectPath, typeof(GameObject));
@@ -469,7 +469,7 @@ public class DataLoader : MonoBehaviour
         else
         {
             GameObject poolm = GameObject.Find("PoolManager");
-            Destroy(poolManager);
+            Destroy(poolm);
         }
 
         // Bullets that were moved under bulletParent are no longer children of the PoolManager, so

@@ -140,7 +140,7 @@ public class GameInputController : MonoBehaviour {
 			{
 				mainJoy = -1;
 				subJoy = -1;
-				_usingRemote = false;
+				_usingRemote = true;
 			}
 		}
 		else if(LevelController.LevelStart)//全没有
@@ -153,7 +153,7 @@ public class GameInputController : MonoBehaviour {
 			MainUI.fighting.GetComponent<UIController>().PauseGame();
 			UIManager._instance.ShowNoDeveice(true);
 		}
-		else if(Input.GetJoystickNames().Length > 0)
+		else if(Input.GetJoystickNames().Length == 0)
 		{
 			UIManager._instance.ShowNoDeveice(true);
 		}
@@ -569,11 +569,10 @@ public class GameInputController : MonoBehaviour {
 				}
 			}
 			
-			// The move event fires before value is overwritten, so listeners still see the value
-			// stored on the previous pass.
-			if (On_JoystickMove != null) On_JoystickMove(param);
-			
+			// value is set before the move event fires, so listeners see this pass's stick.
 			param.value = new Vector2(pX,pY);
+			
+			if (On_JoystickMove != null) On_JoystickMove(param);
 			
 			// A direction needs one axis past Min_Axis_Pad while the other stays within
 			// ±Max_AntiAxis_pad, which keeps diagonals from firing. The first frame in a new

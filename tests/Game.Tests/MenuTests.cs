@@ -51,6 +51,13 @@ public class MenuTests
         Assert.False(Shown("UI/GameStart"));
         Key(boot, KeyCode.Escape);
         Assert.True(Shown("UI/GameStart/StartGame"));
+
+        // Two pads join the remote, then both are unplugged: the remote moves the selection again.
+        Input.SetJoystickNames("remote", "pad1", "pad2");
+        Main.inputControl.gameObject.SendMessage("AndroidUpdateJoy", "0-1-");
+        Main.inputControl.gameObject.SendMessage("AndroidUpdateJoy", "");
+        Key(boot, KeyCode.DownArrow);
+        Assert.True(Shown("UI/GameStart/StartGame/selectedButton"));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -9,6 +10,9 @@ public class StartTests
     {
         using var boot = new Boot().Start();
         Assert.Empty(Engine.Errors);
+        // Every table read from its bundle is still alive once the bundle is unloaded.
+        Assert.All(typeof(DataLoader).GetFields().Where(f => typeof(ScriptableObject).IsAssignableFrom(f.FieldType)),
+            f => Assert.True((ScriptableObject)f.GetValue(Main.dataLoader) != null, f.Name));
         Assert.True(File.Exists(Path.Combine(boot.SaveDir, "UserData.save")));
 
         Archive arc = Main.archiveMgr.currArchive;
