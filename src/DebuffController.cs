@@ -46,6 +46,20 @@ public class DebuffController : MonoBehaviour {
             debuffMaterial2_2 = debuff_2.transform.FindChild("des").GetComponent<SpriteRenderer>().material;
         }
 	}
+
+    // The pool spawns a used object again without running Start, so the timers, the icons and the
+    // first icon's faded alpha start over here.
+    void OnSpawned()
+    {
+        timer_1 = 0;
+        timer_2 = 0;
+        Start();
+        if (!_dontHaveDebuff)
+        {
+            debuffMaterial1_1.color = new Color(1, 1, 1, 1);
+            debuffMaterial1_2.color = new Color(1, 1, 1, 1);
+        }
+    }
 	
 	// Update is called once per frame
 	void Update () {
@@ -61,8 +75,8 @@ public class DebuffController : MonoBehaviour {
                 progress.localScale = new Vector3(timer / totalTime, 1, 1);
             }
 
-            // The two icons swap once a second, which makes the flicker.
-            if (timer_1 >= 1f)
+            // The two icons swap once a second, which makes the flicker, until the fade begins.
+            if (timer_1 >= 1f && timer_2 >= 0)
             {
                 if (debuff_1.activeSelf)
                 {
@@ -78,7 +92,7 @@ public class DebuffController : MonoBehaviour {
             }
 
             // timer_2 counts time elapsed and is set to -1 after the fade starts, so the fade is
-            // set up only once.
+            // set up only once per spawn.
             if (timer_2 >= 0)
             {
                 // The fade starts when 4 seconds remain, and eight loops of 0.5 seconds fill those

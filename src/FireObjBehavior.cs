@@ -52,10 +52,9 @@ public class FireObjBehavior : MonoBehaviour {
 		if (cathTime >= flytime) {
 						canMove = false; 
 			cathTime = 0;
+			beginCathTime = false;
 			if(!isReturn) return;
-			// After the return leg finishes, outing keeps the object stopped for good. If
-			// KeepStopTime is not shorter than InFlyTime, the first-leg timer runs out again
-			// before outing is set and starts a second coroutine.
+			// After the return leg finishes, outing keeps the object stopped for good.
 			if(outing) return;
 						if(ReturnAni!=string.Empty)
 							StartCoroutine(KeepStopAndPlayAni());
@@ -98,6 +97,7 @@ public class FireObjBehavior : MonoBehaviour {
 		InitialSpeed = InitialReturnSpeed;
 		flytime = OutFlyTime;
 		canMove = true;
+		beginCathTime = true;
 		outing = true;
 	}
 
@@ -108,5 +108,6 @@ public class FireObjBehavior : MonoBehaviour {
 		// Movement resumes only once the clip's length has passed.
 		yield return new WaitForSeconds(animation[ReturnAni].length);
 		canMove = true;
+		beginCathTime = true;
 	}
 }

@@ -196,6 +196,7 @@ public class ItemController : MonoBehaviour {
 		notemitbullet = ic.notemitbullet;
 		notemittime = ic.notemittime;
 		notattack = ic.notattack;
+		cantSee = ic.cantSee;
 		score = ic.score;
 		// This assigns the list reference, so the item and the config share one gold range list.
 		gold = ic.gold;
@@ -306,12 +307,13 @@ public class ItemController : MonoBehaviour {
 				// An attack value below 1 is read as a fraction of the current attack. For 100
 				// attack and 0.2 the bonus is floor(20) = 20. Values of 1 or more are added as a
 				// flat amount.
-				rc.attack += Mathf.FloorToInt((float)rc.attack * attack);
+				int _bonus = Mathf.FloorToInt((float)rc.attack * attack);
+				rc.attack += _bonus;
 				GameObject go = Main.dataLoader.EmitEffect(ic.effect);
 				go.transform.parent = pc.transform;
 				go.transform.localPosition = Vector3.zero;
 				yield return new WaitForSeconds(attacktime);
-				rc.attack -= Mathf.FloorToInt((float)rc.attack * attack);
+				rc.attack -= _bonus;
 				Destroy(go);
 				yield break;
 			}

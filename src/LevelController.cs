@@ -407,10 +407,8 @@ public class LevelController : MonoBehaviour, IHeartBeat
 
                 for (int i = 0; i < this.singlePlayer.transform.childCount; i++)
                 {
-                    if (singlePlayer.transform.GetChild(i).tag == "BadEffect")
+                    if (singlePlayer.transform.GetChild(i).tag == "BadEffect" && this.singlePlayer.transform.GetChild(i).GetComponent<DebuffController>() != null)
                     {
-                        // This assumes every "BadEffect" child has a DebuffController. The resume
-                        // loop checks for one before using it.
                         this.singlePlayer.transform.GetChild(i).GetComponent<DebuffController>().enabled = false;
                     }
                 }
@@ -422,7 +420,7 @@ public class LevelController : MonoBehaviour, IHeartBeat
 
                 for (int i = 0; i < this.multiPlayer.transform.childCount; i++)
                 {
-                    if (multiPlayer.transform.GetChild(i).tag == "BadEffect")
+                    if (multiPlayer.transform.GetChild(i).tag == "BadEffect" && this.multiPlayer.transform.GetChild(i).GetComponent<DebuffController>() != null)
                     {
                         this.multiPlayer.transform.GetChild(i).GetComponent<DebuffController>().enabled = false;
                     }

@@ -40,7 +40,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
     /// </summary>
     public IEnumerator LoadLevel(int topid, int levelid)
     {
-        WWW leveldata = new WWW(string.Empty);
+        WWW leveldata = null;
 
         if (topid > 0 || levelid > 0)
         {
@@ -56,6 +56,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
         currLevelData = leveldata.assetBundle.mainAsset as LevelData;
 
         leveldata.assetBundle.Unload(false);
+        leveldata.Dispose();
 
         Main.timeMgr._pauseGame = false;
 
@@ -205,6 +206,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
                 {
                     if (enemy.tickcount < tickMinCount)
                     {
+                        nearEnemylist = new List<LevelMonster>();
                         tickMinCount = enemy.tickcount;
                         if (i > 0)
                         {
@@ -316,7 +318,9 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
         }
         else
         {
-            return new Vector3(pos.x + Mathf.Sin(Mathf.Deg2Rad * UnityEngine.Random.Range(0,360)) * UnityEngine.Random.Range(0,radius),pos.y + Mathf.Cos(Mathf.Deg2Rad * UnityEngine.Random.Range(0,360)) * UnityEngine.Random.Range(0,radius),pos.z);
+            float _angle = Mathf.Deg2Rad * UnityEngine.Random.Range(0,360);
+            float _radius = UnityEngine.Random.Range(0,radius);
+            return new Vector3(pos.x + Mathf.Sin(_angle) * _radius,pos.y + Mathf.Cos(_angle) * _radius,pos.z);
         }
     }
 

@@ -53,6 +53,22 @@ public class ItemsPauseTests
     }
 
     [Fact]
+    public void AThunderOfAFractionOfTheAttackTakesBackWhatItGave()
+    {
+        using var boot = Stage(1);
+        Pads(1);
+        ItemConfig thunder = Main.dataLoader.itemData.getItemConfigById(9);
+        thunder.attack = 0.2f;
+        thunder.attacktime = 1;
+        int attack = P1.role.attack;
+        Button("Button5"); Button("Button5");
+        Button("Button1");
+        Assert.Equal(attack + attack / 5, P1.role.attack);
+        Engine.Run(1f);
+        Assert.Equal(attack, P1.role.attack);
+    }
+
+    [Fact]
     public void TheChangeWeaponButtonGoesFromGunToLaserToMissileAndBack()
     {
         using var boot = Stage(1);
@@ -105,6 +121,30 @@ public class ItemsPauseTests
         Assert.True(Shown("UI/Fighting/PlaneBlank"));
     }
 
+    // Debuff icons cross-fade in their last 4 seconds; with _destroy set, an effect removes itself
+    // after its fade (icons) or its lifetime (no icons), also when the pool hands it out again.
+    [Fact]
+    public void DebuffEffectsCrossFadeAndEndAgainWhenThePoolReusesThem()
+    {
+        using var boot = Stage(1);
+        foreach (string name in new[] { "Debuff_E", "Buff_E" })
+        {
+            Transform e = Main.dataLoader.EmitEffect(name).transform;
+            e.GetComponent<ParticleLifeController>()._destroy = true;
+            for (int use = 0; use < 2; use++)
+            {
+                if (use > 0) while (Main.dataLoader.EmitEffect(name).transform != e) { }
+                bool icons = name == "Debuff_E";
+                if (icons) Assert.Equal(1f, e.FindChild("Debuff_1").GetComponent<SpriteRenderer>().material.color.a);
+                Engine.Run(2.5f);
+                Assert.True(Main.dataLoader.effectPool.IsSpawned(e));
+                if (icons) Assert.True(e.FindChild("Debuff_1").gameObject.activeSelf && e.FindChild("Debuff_2").gameObject.activeSelf);
+                Engine.Run(3f);
+                Assert.False(Main.dataLoader.effectPool.IsSpawned(e));
+            }
+        }
+    }
+
     [Fact]
     public void ASecondPadJoinsAsPlayerTwo()
     {
@@ -129,6 +169,7 @@ public class ItemsPauseTests
     public void PauseResumesAfterTheCountQuitAndRestartClearTheStage()
     {
         using var boot = Stage(1);
+        new GameObject("Mark") { tag = "BadEffect" }.transform.parent = P1.transform;   // without a DebuffController
         Key(KeyCode.Menu);
         Assert.True(Shown("UI/Fighting/StopPlane/Resume/selectedButton"));
         Assert.True(Main.timeMgr._pauseGame);
