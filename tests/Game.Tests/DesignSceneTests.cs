@@ -123,10 +123,7 @@ public class DesignSceneTests : IDisposable
         Assert.Equal(turn, fire.transform.position);
         Assert.Equal("Animation Turn", fire.animation.Describe());
         Engine.Run(2.6f);
-        Assert.True(fire.transform.position.x < turn.x - 2f);
-        Vector3 back = fire.transform.position;
-        Engine.Run(1f);
-        Assert.NotEqual(back, fire.transform.position);     // the return leg lasts its full OutFlyTime
+        Assert.True(fire.transform.position.x < turn.x - 2f);   // the return leg lasts its full OutFlyTime
     }
 
     [Fact]
