@@ -122,8 +122,8 @@ public class DesignSceneTests : IDisposable
         Engine.Run(1f);
         Assert.Equal(turn, fire.transform.position);
         Assert.Equal("Animation Turn", fire.animation.Describe());
-        Engine.Run(3.5f);
-        Assert.True(fire.transform.position.x < turn.x - 2f);
+        Engine.Run(2.6f);
+        Assert.True(fire.transform.position.x < turn.x - 2f);   // the return leg lasts its full OutFlyTime
     }
 
     [Fact]
