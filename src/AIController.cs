@@ -28,7 +28,7 @@ public class AIController : MonoBehaviour {
     void Update () {
         if (!_pauseGame)
         {
-            if (aiStartTime > 0)
+            if (aiStartTime > 0 && currAIData != null)
             {
                 // intervalStartTime is set by outside code while paused; the paused span is added
                 // to aiStartTime so the pause does not count toward the phase time.
@@ -59,7 +59,7 @@ public class AIController : MonoBehaviour {
 
     /// <summary>
     /// Switches to phase id. If no config exists for id, currAIData keeps the value null from the
-    /// lookup, and Update will then fail when it reads it.
+    /// lookup, and Update then switches no phase until the next InitAI.
     /// </summary>
     public void InitAI(int id)
     {

@@ -55,6 +55,10 @@ public class ActionController : MonoBehaviour {
 
     public void SetCommonAction(int state)
     {
+        if (CommonAnimator == null)
+        {
+            CommonAnimator = GetComponent<Animator>();
+        }
         if (CommonAnimator != null)
         {
             CommonAnimator.SetInteger("state", state);

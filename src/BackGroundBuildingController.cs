@@ -60,7 +60,7 @@ public class BackGroundBuildingController : MonoBehaviour {
         // The object name must be an integer; int.Parse throws on anything else.
         int index = int.Parse(this.name) - 1;
         //最前面的建筑
-        if (index >= 0 && index <= bc.bgbNum[0])
+        if (index >= 0 && index < bc.bgbNum[0])
         {
             if (index == 0)
             {
@@ -71,7 +71,7 @@ public class BackGroundBuildingController : MonoBehaviour {
                 lastBgbc = Main.levelGen.Level.FindChild(index.ToString()).transform;
             }
         }
-        else if (index >= bc.bgbNum[0] && index <= bc.bgbNum[1]+bc.bgbNum[0])
+        else if (index >= bc.bgbNum[0] && index < bc.bgbNum[1]+bc.bgbNum[0])
         {
             if (index == bc.bgbNum[0])
             {

@@ -226,9 +226,9 @@ public class BulletEmmiter : MonoBehaviour,IHeartBeat
 		RoleController rc;
 		obj.transform.parent = transform;
 		rc = obj.GetComponent<RoleController> ();
-		// The damage scale comes from the moving emitter's bullet, while the bullet config itself
-		// comes from bulletId.
-		rc.attack = (int)(this.transform.parent.GetComponent<RoleController>().attack * Main.dataLoader.bulletData.getBulletConfigById(mec.bulletId).percent);
+		// The damage scale comes from the moving emitter's bullet (bulletId's when it has none),
+		// while the bullet config itself comes from bulletId.
+		rc.attack = (int)(this.transform.parent.GetComponent<RoleController>().attack * Main.dataLoader.bulletData.getBulletConfigById(mec.bulletId != 0 ? mec.bulletId : bulletId).percent);
 		rc.InitBulletConfig (Main.dataLoader.bulletData.getBulletConfigById (bulletId));
 		rc._movEmi = true;
 		EmmiterConfig ec = Main.dataLoader.emmiterData.getEmmiterConfigById (id);

@@ -99,6 +99,8 @@ public class BulletMove : MonoBehaviour {
 			alwaysPlayerFlag = false;
 			rotateSpeed = 0f;
 			radius = 0f;
+			_rotFlag = false;
+			vc = Vector3.zero;
 			roteAngle = 0f;
 			totlaDisX = 0f;
 			totlaDisY = 0f;
@@ -335,7 +337,7 @@ public class BulletMove : MonoBehaviour {
 		{
 			alwaysPlayerFlag = true;
 		}
-		startPoint = transform.position+vc;
+		startPoint = transform.position-new Vector3(radius,0f,0f);
 		accFlag = true;
 		startTime = Time.realtimeSinceStartup;
 	}

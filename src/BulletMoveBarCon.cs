@@ -193,6 +193,8 @@ public class BulletMoveBarCon : MonoBehaviour {
 						
 			rotateSpeed = 0;
 			radius = 0;
+			_rotFlag = false;
+			vc = Vector3.zero;
 			roteAngle = 0;
 			totlaDisX = 0;
 			totlaDisY = 0;
@@ -523,8 +525,8 @@ public class BulletMoveBarCon : MonoBehaviour {
 			alwaysPlayerFlag = true;
 		}
 		
-		// This adds vc, unlike the undelayed path, which subtracts it.
-		startPoint = transform.position + vc;
+		// The bullet starts its circle where it stands, at angle 0, as on the undelayed path.
+		startPoint = transform.position - new Vector3(radius,0,0);
 		
 		//if the bullet is accelerate
 		accFlag = true;

@@ -306,6 +306,7 @@ public class Emit : MonoBehaviour,IHeartBeat {
 							
 							
 							bmcd = go.GetComponent<BulletMoveConfigData>();
+							bmcd.id = bulletMoves[i];
 							
 							
 							LocalIzationBMC localIzationBMC = go.GetComponent<LocalIzationBMC>();
@@ -571,6 +572,7 @@ public class Emit : MonoBehaviour,IHeartBeat {
 			}
 			else
 			{
+				Destroy(go);
 				return null;
 			}
 			

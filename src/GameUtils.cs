@@ -18,11 +18,17 @@ public class GameUtils : MonoBehaviour {
 		Ray myRay = camera.ViewportPointToRay(viewPos);
 		LayerMask myLayer = 1 << layer;
 		RaycastHit[] allHit = Physics.RaycastAll(myRay,Mathf.Infinity,myLayer);
+		Vector3 nearest = new Vector3(0,0,0);
+		float nearestDistance = Mathf.Infinity;
 		foreach(RaycastHit hit in allHit)
 		{
-			return hit.point;
+			if(hit.distance < nearestDistance)
+			{
+				nearestDistance = hit.distance;
+				nearest = hit.point;
+			}
 		}
-		return new Vector3(0,0,0);
+		return nearest;
 	}
 
 	public static Vector3 ObjObjToLayer(Vector3 ori, Vector3 des, int layer)
@@ -53,7 +59,7 @@ public class GameUtils : MonoBehaviour {
 	{
 		float ox_dx = (ori.x-des.x)*(ori.x-des.x);
 		float oy_dy = (ori.y-des.y)*(ori.y-des.y);
-		if(ox_dx+oy_dy < distance)
+		if(ox_dx+oy_dy < distance*distance)
 		{
 			return true;
 		}

@@ -100,6 +100,77 @@ public class CombatTests
         Engine.Step();
         Assert.Equal(enemy.maxHp - 90, enemy.hp);
         Assert.True(laser.activeSelf);
+        Assert.True(GameUtils.ObjCollideObj(Vector3.zero, new Vector3(1.5f, 0, 0), 2f));   // the distance is a range
+        Assert.False(GameUtils.ObjCollideObj(Vector3.zero, new Vector3(0.6f, 0, 0), 0.5f));
+    }
+
+    [Fact]
+    public void AFreshBossTakesItsPhaseAnimationAPhaseWithoutConfigStopsAndBuildingsLoopInTheirGroup()
+    {
+        using var boot = StageTests.Stage(1);
+        MonsterConfig mc = Main.dataLoader.monsterData.getMonsterConfigByID(3);
+        RoleController boss = Main.dataLoader.CreateEnemy(mc.res).GetComponent<RoleController>();
+        boss.maxHp = boss.hp = 5000;
+        boss.transform.position = new Vector3(5, 0, 0);
+        boss.InitEnemyConfig(mc, 6, 0);                 // before the boss's Start
+        Engine.Step();
+        Assert.Equal(1, boss.GetComponent<Animator>().GetInteger("state"));
+        boss.GetComponent<AIController>().InitAI(99);
+        Engine.Run(0.5f);
+        Assert.DoesNotContain(Engine.Errors, e => e.Contains("AIController"));
+
+        // bgbNum [3, 1]: buildings 1-3 loop together, building 4 alone
+        string Last(string name)
+        {
+            var b = GameObject.Find("Level/" + name).GetComponent<BackGroundBuildingController>();
+            b.GetLastBgb();
+            return b.lastBgbc.name;
+        }
+        Assert.Equal(new[] { "3", "1", "2", "4" }, new[] { "1", "2", "3", "4" }.Select(Last));
+    }
+
+    [Fact]
+    public void OrbitsStartWhereTheBulletStandsAReusedOrbiterFliesStraightAndAMovingEmitterTakesItsEmittersBullet()
+    {
+        using var boot = StageTests.Stage(1);
+        Vector3 p = new Vector3(0, 3, 0);
+        BulletMove Bullet()
+        {
+            GameObject b = Main.dataLoader.CreateBullet("EnemyBullet02");
+            b.transform.position = p;
+            return b.GetComponent<BulletMove>();
+        }
+        BulletMove late = Bullet();
+        late.Init(0f, 90f, new BulletMoveConfig { angle = 999, radius = 1, rotateSpeed = 90, startTime = 0.2f });
+        Engine.Run(0.3f);
+        Assert.True(Vector3.Distance(late.transform.position, p) < 0.3f);
+
+        BulletMove orbit = Bullet();
+        orbit.Init(0f, 180f, Main.dataLoader.bulletMoveData.getBMCbyId(4));
+        Engine.Run(0.2f);
+        orbit.Reset();                                  // as CreateBullet does when the pool hands it out again
+        orbit.transform.position = p;
+        orbit.Init(3f, 180f, null);
+        Engine.Run(0.5f);
+        Assert.True(Vector3.Distance(orbit.transform.position, p + Vector3.left * 1.5f) < 0.1f);
+
+        // A moving emitter with no bullet of its own is carried by the generic MovingEmitter.
+        var carrier = new GameObject("MovingEmitter");
+        carrier.AddComponent<RoleController>();
+        carrier.AddComponent<MovingEmitter>();
+        carrier.SetActive(false);
+        Main.dataLoader.bulletPool.CreatePrefabPool(new PathologicalGames.PrefabPool(carrier.transform));
+        Main.dataLoader.movingEmitterData.GetMovingEmitterDataById(1).bulletId = 0;
+        MonsterConfig mc = Main.dataLoader.monsterData.getMonsterConfigByID(1);
+        RoleController enemy = Main.dataLoader.CreateEnemy(mc.res).GetComponent<RoleController>();
+        enemy.attack = 20;
+        enemy.InitEnemyConfig(mc, 0, 0);
+        enemy.transform.position = new Vector3(5, 2, 0);
+        BulletEmmiter be = enemy.transform.FindChild("EmitPoint1").gameObject.AddComponent<BulletEmmiter>();
+        be.Init(Main.dataLoader.emmiterData.getEmmiterConfigById(6), true);
+        be.StartEmmit();
+        Engine.Step();
+        Assert.Equal(16, be.GetComponentInChildren<MovingEmitter>().GetComponent<RoleController>().attack);   // 20 x bullet 2's 0.8
     }
 
     [Fact]

@@ -89,6 +89,24 @@ public class DesignSceneTests : IDisposable
     }
 
     [Fact]
+    public void APreviewOrbitStartsWhereTheBulletStandsAndAReusedOrbiterFliesStraight()
+    {
+        Load("Barrage.layout");
+        Engine.Step();
+        Vector3 p = new Vector3(0, 1, 0);
+        BulletMoveBarCon bc = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/BarrageConfig/bullet"))).GetComponent<BulletMoveBarCon>();
+        bc.transform.position = p;
+        bc.Init(0f, 90f, new BulletMoveConfig { angle = 999, radius = 1, rotateSpeed = 90, startTime = 0.2f });
+        Engine.Run(0.3f);
+        Assert.True(Vector3.Distance(bc.transform.position, p) < 0.3f);
+        bc.Reset();
+        bc.transform.position = p;
+        bc.Init(3f, 180f, null);
+        Engine.Run(0.5f);
+        Assert.True(Vector3.Distance(bc.transform.position, p + Vector3.left * 1.5f) < 0.1f);
+    }
+
+    [Fact]
     public void PoolSamplesSpawnAndDespawnOnTheirIntervals()
     {
         var log = new StringWriter();
