@@ -382,7 +382,7 @@ public class ButtonData : MonoBehaviour
         if (transformItemPlane.Length > 3)
             UIManager._instance.ItemPlaneEvent(transformItemPlane[3]);
         if (transformFightingPlane.Length > 3)
-            UIManager._instance.TransformFightingPlane(transformFightingPlane[3]);
+            UIManager._instance.FightingPlaneEvent(transformFightingPlane[3]);
         if (transformCoursePlane.Length > 3)
         {
             UIManager._instance.CoursePlaneEvent(transformCoursePlane[3]);

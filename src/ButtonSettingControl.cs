@@ -51,6 +51,7 @@ public class ButtonSettingControl : MonoBehaviour
                 // from also reaching it; _event is set first so a second call during the wait does
                 // not subscribe twice.
                 yield return new WaitForSeconds(0.3f);
+                if (!_event) yield break;
                 // Each handler is subscribed once and removed in the else branch; calling with
                 // false without a prior true just removes nothing.
                 GameInputController.On_JoystickButtonDown += ButtonSetting.GetComponent<UIController>().HandleButtonDown;

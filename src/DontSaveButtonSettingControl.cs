@@ -32,6 +32,7 @@ public class DontSaveButtonSettingControl : MonoBehaviour
                 // Input is connected only after 0.3 seconds so the press that opened the prompt is
                 // not taken as an answer; _event is set first so overlapping calls subscribe once.
                 yield return new WaitForSeconds(0.3f);
+                if (!_event) yield break;
                 GameInputController.On_JoystickButtonDown += dontSaveButtonSetting.GetComponent<UIController>().HandleButtonDown;
                 GameInputController.On_JoystickButtonUp += dontSaveButtonSetting.GetComponent<UIController>().HandleButtonUp;
                 GameInputController.On_JoystickPad += dontSaveButtonSetting.GetComponent<UIController>().HandlePad;

@@ -459,6 +459,7 @@ public class FightingControl : MonoBehaviour {
             if (!_event) {
                 _event = true;
                 yield return new WaitForSeconds(0.3f);
+                if (!_event) yield break;
                 GameInputController.On_JoystickButtonDown += new GameInputController.JoystickButtonDown(fighting.GetComponent<UIController>().HandleButtonDown);
                 GameInputController.On_JoystickButtonUp += new GameInputController.JoystickButtonUp(fighting.GetComponent<UIController>().HandleButtonUp);
                 GameInputController.On_RemoteButtonDown += new GameInputController.RemoteButtonDown(fighting.GetComponent<UIController>().RemotePad_ButtonDown);
@@ -655,7 +656,7 @@ public class FightingControl : MonoBehaviour {
                             p1_numOfItem = i;
                             P1_ItemCount();
                             ShowOrHideItem(true);
-                            break;
+                            return;
                         }
                     }
                     if (i == p1_numOfItem) {
@@ -731,7 +732,7 @@ public class FightingControl : MonoBehaviour {
                             p2_numOfItem = i;
                             P2_ItemCount();
                             ShowOrHideItem(true);
-                            break;
+                            return;
                         }
                     }
                     if (i == p2_numOfItem) {

@@ -29,6 +29,7 @@ public class GameModeControl : MonoBehaviour {
             {
                 _event = true;
                 yield return new WaitForSeconds(0.5f);
+                if (!_event) yield break;
                 GameInputController.On_JoystickButtonDown += gameMode.GetComponent<UIController>().HandleButtonDown;
                 GameInputController.On_JoystickPad += gameMode.GetComponent<UIController>().HandlePad; 
             }

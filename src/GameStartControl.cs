@@ -56,6 +56,7 @@ public class GameStartControl : MonoBehaviour {
             {
                 _event = true;
                 yield return new WaitForSeconds(.3f);
+                if (!_event) yield break;
                 // The wait happens after _event is set, so a second call inside the 0.3 s window
                 // sees _event true and adds no duplicate handlers; the delay also keeps the press
                 // that opened the screen from reaching the menu.

@@ -77,6 +77,7 @@ public class ItemInformationControl : MonoBehaviour
                 // before input reaches the popup.
                 _event = true;
                 yield return new WaitForSeconds(0.3f);
+                if (!_event) yield break;
                 GameInputController.On_JoystickButtonDown += itemInformation.GetComponent<UIController>().HandleButtonDown;
             }
         }
@@ -186,11 +187,11 @@ public class ItemInformationControl : MonoBehaviour
             }
 
             button.text = "Buy";
+            thunderInformation.transform.FindChild("Name").GetComponent<Text>().text = temp.name;
+            thunderInformation.transform.FindChild("Describe").GetComponent<Text>().text = temp.des;
             // This translates the English keys just set (button, label, name and description) in
             // place.
             UpdateLocalLanguageLabel();
-            thunderInformation.transform.FindChild("Name").GetComponent<Text>().text = temp.name;
-            thunderInformation.transform.FindChild("Describe").GetComponent<Text>().text = temp.des;
         }
     }
     public void UpdateButton(string btnText)
@@ -226,10 +227,13 @@ public class ItemInformationControl : MonoBehaviour
 
         }
     }
-    public void Gold(int count){
+    public bool Gold(int count){
        
-            // Subtracts count from the archived gold. Callers pass a price.
-            Main.archiveMgr.currArchive.gameArc.gold -= count;
+            // Subtracts count from the archived gold through the shop, which takes nothing and
+            // shows the charge prompt when the gold is short. Callers pass a price.
+            bool paid = MainUI.items.Gold(false, count);
+            InitialMoney();
+            return paid;
 
         }
 
@@ -266,6 +270,11 @@ public class ItemInformationControl : MonoBehaviour
                     button.transform.parent.GetComponent<Image>().color = new Color(255, 255, 255, 1f);
                     yield return new WaitForSeconds(0.2f);
                     button.transform.parent.GetComponent<Image>().color = new Color(255, 255, 255, 0.4f);
+                    // The price of the current level is charged once, before anything changes.
+                    if (!Gold(Main.dataLoader.weaponData.getWeaponConfigById(Main.archiveMgr.currArchive.weaponArc.weapons[weaponID].id).price))
+                    {
+                        yield break;
+                    }
                     if (MainUI.items.GetInstance().GetComponent<UIController>().curButtonID[0] == 1)
                     {
                         // hpId runs from 1 to the grade count and wraps. With 5 grades, 5 goes to
@@ -301,10 +310,8 @@ public class ItemInformationControl : MonoBehaviour
 
                     }
                     StartSuccessTip();
-                    Main.archiveMgr.SaveArchive();
-                    // The price is read from the current weapon id; SaveArchive advances that id
-                    // when the popup closes.
-                    Gold(Main.dataLoader.weaponData.getWeaponConfigById(Main.archiveMgr.currArchive.weaponArc.weapons[weaponID].id).price);
+                    // SaveArchive advances the weapon to its next level and saves after the charge.
+                    SaveArchive();
                     // The popup is rebuilt so the labels and bars show the new values.
                     InitialItemInformation(weaponID, weaponType);
                     MainUI.items.UpdateItemDescribe(weaponID, false);
@@ -320,8 +327,14 @@ public class ItemInformationControl : MonoBehaviour
                 button.transform.parent.GetComponent<Image>().color = new Color(255, 255, 255, 1f);
                 yield return new WaitForSeconds(0.2f);
                 button.transform.parent.GetComponent<Image>().color = new Color(255, 255, 255, 0.4f);
-                // Each confirm adds one to the archived count, and the rebuild then updates have
-                // or Dont have.
+                // Each confirm pays as the shop's first buy button does (the gold price, else the
+                // crystal price), adds one to the archived count, and the rebuild then updates
+                // have or Dont have.
+                ItemConfig item = Main.dataLoader.itemData.getItemConfigById(Main.archiveMgr.currArchive.itemArc.items[weaponID].id);
+                if (!(item.price[0] != 0 ? Gold(item.price[0]) : MainUI.items.Crystal(false, item.price[1])))
+                {
+                    yield break;
+                }
                 Main.archiveMgr.currArchive.itemArc.items[weaponID].count += 1;
                 InitialItemInformation(weaponID, weaponType);
 
@@ -329,9 +342,9 @@ public class ItemInformationControl : MonoBehaviour
         }
         else
         {
-            // Closing saves, which advances a weapon, then hides the popup, drops its input, and
-            // restores the item plane's input.
-            SaveArchive();
+            // Closing saves, then hides the popup, drops its input, and restores the item plane's
+            // input.
+            Main.archiveMgr.SaveArchive();
             ItemInformationPlane(false);
             StartCoroutine(ItemInformationEvent(false));
             UIManager._instance.ItemPlaneEvent(true);

@@ -233,6 +233,7 @@ public class ItemsControl : MonoBehaviour
 			{
 				_event = true;
 				yield return new WaitForSeconds(0.3f);
+				if(!_event) yield break;
 				GameInputController.On_JoystickButtonDown += itemUIc.HandleButtonDown;
 				GameInputController.On_JoystickButtonUp += itemUIc.HandleButtonUp;
         		GameInputController.On_JoystickPad += itemUIc.HandlePad;
@@ -587,9 +588,9 @@ public class ItemsControl : MonoBehaviour
 				id = Main.archiveMgr.currArchive.playerArchive.hpId + 1;
 				if(id <= Main.dataLoader.gradeData.hpLevelCount)
 				{
-					// A next grade with attack 0 is treated as not purchasable, so nothing is
+					// A next grade with hp 0 is treated as not purchasable, so nothing is
 					// charged.
-					if(Main.dataLoader.gradeData.getGradeConfigById(Main.archiveMgr.currArchive.playerArchive.hpId + 1).attack == 0)
+					if(Main.dataLoader.gradeData.getGradeConfigById(Main.archiveMgr.currArchive.playerArchive.hpId + 1).hp == 0)
 					{
 						return ;
 					}
@@ -634,7 +635,7 @@ public class ItemsControl : MonoBehaviour
 				id = Main.archiveMgr.currArchive.playerArchive.hpId + 1;
 				if(id <= Main.dataLoader.gradeData.hpLevelCount)
 				{
-					if(Main.dataLoader.gradeData.getGradeConfigById(Main.archiveMgr.currArchive.playerArchive.hpId + 1).attack == 0)
+					if(Main.dataLoader.gradeData.getGradeConfigById(Main.archiveMgr.currArchive.playerArchive.hpId + 1).hp == 0)
 					{
 						return ;
 					}
@@ -686,6 +687,12 @@ public class ItemsControl : MonoBehaviour
 		}
 		else if(_pageType == PageType.Thunder)
 		{
+			// A stack over 9999 takes no more, so nothing is charged for it.
+			if(Main.archiveMgr.currArchive.itemArc.items[buttonId-1].count > 9999)
+			{
+				ShowMessage("You have too many items!");
+				return ;
+			}
 			if(_A)
 			{
 				StartCoroutine(ButtonPress_1());
@@ -1253,6 +1260,13 @@ public class ItemsControl : MonoBehaviour
 						}
 					}else if(Main.dataLoader.weaponData.getWeaponConfigById(list_unlockWeapon[j].id).level < Main.dataLoader.weaponData.getWeaponConfigById(list_unlockWeapon[j-1].id).level){
 						tmpWeapon = list_unlockWeapon[j-1];
+					}
+					// The better of the pair moves up to j, so the next pair compares it again and
+					// tmpWeapon ends as the best of all.
+					if(tmpWeapon == list_unlockWeapon[j-1])
+					{
+						list_unlockWeapon[j-1] = list_unlockWeapon[j];
+						list_unlockWeapon[j] = tmpWeapon;
 					}
 				}
 			}else{

@@ -93,6 +93,7 @@ public class LevelExControl : MonoBehaviour, IHeartBeat {
                 // The 0.3 s wait keeps the input that opened the screen from also reaching it. The
                 // lock is set before the wait, so a second call during the wait does nothing.
                 yield return new WaitForSeconds(0.3f);
+                if (!_event) yield break;
                 GameInputController.On_JoystickPad += levelUIc.HandlePad;
                 GameInputController.On_JoystickButtonDown += levelUIc.HandleButtonDown;
                 GameInputController.On_JoystickButtonUp += levelUIc.HandleButtonUp;

@@ -113,6 +113,7 @@ public class LevelInformationControl : MonoBehaviour
 				// The short delay keeps a button press that is still being held from the previous
 				// screen from reaching the menu at once.
 				yield return new WaitForSeconds(0.3f);
+				if (!_event) yield break;
 				GameInputController.On_JoystickButtonDown += levelInformation.GetComponent<UIController>().HandleButtonDown;
 				GameInputController.On_JoystickButtonUp += levelInformation.GetComponent<UIController>().HandleButtonUp;
 				GameInputController.On_JoystickPad += levelInformation.GetComponent<UIController>().HandlePad;
@@ -236,6 +237,7 @@ public class LevelInformationControl : MonoBehaviour
 		// stage.
 		if (Main.archiveMgr.currArchive.levelArc.levelScores[Main.archiveMgr.currArchive.levelArc.updateLevelID - 1].stageScores[uic.curButtonID[0] - 1].isLock)         //判断当前关卡是否仍未解锁
 		{
+			uic.curButtonID[0] = 1;
 			uic.selectedButton.parent = Levels[0].transform.FindChild("Box");
 			uic.selectedButton.position = Levels[0].transform.position;
 			LevelInformationDescribe(1);
@@ -383,7 +385,7 @@ public class LevelInformationControl : MonoBehaviour
 		//更新关卡界面显示
 		for (int i = 0; i < Levels.Count; i++)
 		{
-			Levels[i].transform.FindChild("StageInformationWhite").gameObject.SetActive(true);
+			Levels[i].transform.FindChild("StageInformationWhite").gameObject.SetActive(!Main.archiveMgr.currArchive.levelArc.levelScores[Main.archiveMgr.currArchive.levelArc.updateLevelID - 1].stageScores[i].isLock);
 			Levels[i].transform.FindChild("StageInformationBlack").gameObject.SetActive(false);
 		}
 		Levels[stageid - 1].transform.FindChild("StageInformationBlack").gameObject.SetActive(true);
@@ -507,11 +509,19 @@ public class LevelInformationControl : MonoBehaviour
 	public void LocalLanguageLabel()
 	{
 		// The text shown is passed back in as the key. Running this a second time would look up
-		// text that has already been translated.
-		InformationPicture.transform.FindChild("levelName").GetComponent<Text>().text = Main.LanguageMgr.Localize(InformationPicture.transform.FindChild("levelName").GetComponent<Text>().text);
+		// text that has already been translated. levelName shows the chapter's name image (a
+		// RawImage, see UpdateInformation) and a tile shows its name as number images, so only a
+		// Text that is there is translated.
+		if (InformationPicture.transform.FindChild("levelName").GetComponent<Text>() != null)
+		{
+			InformationPicture.transform.FindChild("levelName").GetComponent<Text>().text = Main.LanguageMgr.Localize(InformationPicture.transform.FindChild("levelName").GetComponent<Text>().text);
+		}
 		for(int i = 0; i < LevelsPlane.transform.childCount; i ++)
 		{
-			LevelsPlane.transform.GetChild(i).FindChild("Name").GetComponent<Text>().text = Main.LanguageMgr.Localize(LevelsPlane.transform.GetChild(i).FindChild("Name").GetComponent<Text>().text);
+			if (LevelsPlane.transform.GetChild(i).FindChild("Name") != null)
+			{
+				LevelsPlane.transform.GetChild(i).FindChild("Name").GetComponent<Text>().text = Main.LanguageMgr.Localize(LevelsPlane.transform.GetChild(i).FindChild("Name").GetComponent<Text>().text);
+			}
 		}
 	}
 	

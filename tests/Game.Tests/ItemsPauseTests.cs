@@ -184,6 +184,25 @@ public class ItemsPauseTests
     }
 
     [Fact]
+    public void SwitchingItemsAroundTheEndKeepsTheChosenItemShown()
+    {
+        // The next start after the course was skipped: the bonus stage has no stage current,
+        // and its item panel shows once an item is chosen.
+        using var boot = new Boot().Start();
+        Key(OK); Key(KeyCode.DownArrow); Key(OK);
+        boot.Start();
+        Pads(1);
+        Input.SetAxis("axisY0", -1); Engine.Step();
+        Input.SetAxis("axisY0", 0); Engine.Run(1f);
+        Button("Button0");
+        Engine.Run(1.5f);
+        Button("Button0");
+        Engine.Run(5f);
+        for (int i = 0; i < 3; i++) Button("Button5");
+        Assert.Equal("bomb", GameObject.Find(Item + "P1_ItemIcon").GetComponent<RawImage>().texture.name);
+    }
+
+    [Fact]
     public void TheBonusStageCountsGoldLightsTheChestsAndSaves()
     {
         using var boot = BonusScreen();

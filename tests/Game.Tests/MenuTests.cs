@@ -236,6 +236,31 @@ public class MenuTests
     }
 
     [Fact]
+    public void TheTitleClosedDuringItsInputDelayTakesNoInputAndReopensOnce()
+    {
+        using var boot = new Boot().Start();
+        UIManager._instance.GameStartPlaneEvent(false);
+        UIManager._instance.GameStartPlaneEvent(true);
+        UIManager._instance.GameStartPlaneEvent(false);
+        Engine.Run(1f);
+        Key(boot, KeyCode.UpArrow);
+        Assert.Equal(0, Sounds("ButtonMoveAudio"));
+        UIManager._instance.GameStartPlaneEvent(true);
+        Engine.Run(1f);
+        Key(boot, KeyCode.UpArrow);
+        Assert.True(Shown("UI/GameStart/Settings/selectedButton"));
+        Assert.Equal(1, Sounds("ButtonMoveAudio"));
+    }
+
+    [Fact]
+    public void StageSelectLocalizationLeavesTheChapterNameImage()
+    {
+        using var boot = StageTests.Select();
+        MainUI.levelInformation.LocalLanguageLabel();
+        Assert.Equal("Level1b", GameObject.Find("UI/LevelInformation/InformationPicture/levelName").GetComponent<RawImage>().texture.name);
+    }
+
+    [Fact]
     public void LabelsComeFromLanguagesAndAMissingKeyShowsTheKey()
     {
         using var boot = new Boot().Start();

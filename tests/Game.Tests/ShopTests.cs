@@ -126,6 +126,27 @@ public class ShopTests
     }
 
     [Fact]
+    public void AFullStackCostsNothingHpOutgrowsAttackAndWeaponsSortByLevel()
+    {
+        using var boot = Shop();
+        Main.archiveMgr.currArchive.playerArchive.hpId = 5;
+        Stick("axisX0", -1);
+        Button("Button0");
+        Assert.Equal(new[] { 6, 250 }, new[] { Main.archiveMgr.currArchive.playerArchive.hpId, Arc.gold });
+        Button("Button5");
+        Main.archiveMgr.currArchive.itemArc.items[0].count = 10000;
+        Button("Button0");
+        Assert.Equal(new[] { 250, 10000 }, new[] { Arc.gold, Count(4) });
+        Assert.Equal("You have too many items!", Label("UI/Items/BottomMessage/Message"));
+
+        var weapons = Main.archiveMgr.currArchive.weaponArc.weapons;
+        weapons.Clear();
+        foreach (int id in new[] { 3, 5, 6, 7 }) weapons.Add(new WeaponInfoArchive { id = id });
+        MainUI.items.RealignWeapons();
+        Assert.Equal(new[] { 3, 6, 5, 7 }, weapons.Select(w => w.id));
+    }
+
+    [Fact]
     public void ItemInformationEquipmentAndGameModeOpenThroughTheirOwnMethods()
     {
         using var boot = Shop();
@@ -142,11 +163,35 @@ public class ShopTests
         Assert.Equal("2", Label(W + "NextLevel/NextLevelLabel/Level"));
         Button("Button0");
         Assert.Equal(new[] { 500, 2 }, new[] { Arc.gold, Main.archiveMgr.currArchive.playerArchive.hpId });
+        // The level up is charged once, moves the weapon on, shows it and is saved at once.
+        Assert.Equal(2, Main.archiveMgr.currArchive.weaponArc.weapons[0].id);
+        Assert.Equal(new[] { "2", "500" }, new[] { Label(W + "CurrentLevel/Level"), Label("UI/ItemInformation/Gold_Icon/Count") });
+        Archive saved = new BinarySaver().DeserializeObject(System.IO.Path.Combine(boot.SaveDir, "UserData.save"));
+        Assert.Equal(new[] { 500, 2 }, new[] { saved.gameArc.gold, saved.weaponArc.weapons[0].id });
+        Button("Button0");
+        Assert.Equal("Not enough gold. Top up?", Label("UI/Charge/Message"));
+        Assert.Equal(new[] { 500, 2, 2 }, new[] { Arc.gold, Main.archiveMgr.currArchive.playerArchive.hpId, Main.archiveMgr.currArchive.weaponArc.weapons[0].id });
         Button("Button1");
         Assert.Null(GameObject.Find(W + "Name"));
         Assert.Equal(2, Main.archiveMgr.currArchive.weaponArc.weapons[0].id);
 
+        // An item is paid as the shop pays it (gold, else crystal) and its name is translated.
+        UIManager._instance.ItemPlaneEvent(false);
+        info.InitialItemInformation(0, "Thunder");
+        info.ItemInformationPlane(true);
+        info.StartCoroutine(info.ItemInformationEvent(true));
+        Engine.Run(0.5f);
+        Assert.Equal("Bomb", Label("UI/ItemInformation/ThunderInformation/Name"));
+        Button("Button0");
+        info.InitialItemInformation(1, "Thunder");
+        Button("Button0");
+        Assert.Equal(new[] { 300, 15, 4, 3 }, new[] { Arc.gold, Arc.crystal, Count(4), Count(5) });
+
+        // A panel closed during its input delay takes no input, and opening it again hooks it once.
         var mode = Object.FindObjectOfType<GameModeControl>();
+        mode.StartCoroutine(mode.GameModeEvent(true));
+        mode.StartCoroutine(mode.GameModeEvent(false));
+        Engine.Run(1f);
         mode.GameModePlane(true);
         mode.StartCoroutine(mode.GameModeEvent(true));
         Engine.Run(1f);
