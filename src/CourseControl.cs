@@ -45,6 +45,7 @@ public class CourseControl : MonoBehaviour
                 // The wait keeps the press that opened the screen from reaching it; _event set
                 // before it blocks duplicate subscriptions.
                 yield return new WaitForSeconds(0.3f);
+                if (!_event) yield break;
                 GameInputController.On_JoystickPad += Course.GetComponent<UIController>().HandlePad;
                 GameInputController.On_JoystickButtonDown += Course.GetComponent<UIController>().HandleButtonDown;
                 GameInputController.On_JoystickButtonUp += Course.GetComponent<UIController>().HandleButtonUp;

@@ -65,6 +65,7 @@ public class ResurgenceControl : MonoBehaviour
 						if (!_event) {
 								_event = true;
 								yield return new WaitForSeconds (0.3f);
+								if (!_event) yield break;
 								GameInputController.On_JoystickButtonDown += resurgence.GetComponent<UIController> ().HandleButtonDown;
 								GameInputController.On_JoystickButtonUp += resurgence.GetComponent<UIController> ().HandleButtonUp;
 								GameInputController.On_RemoteButtonDown += resurgence.GetComponent<UIController> ().RemotePad_ButtonDown;
