@@ -213,14 +213,14 @@ public class CollideController : MonoBehaviour
                             for (int j = 0; j < Main.levelControl.allBullets.Count; j++)
                             {
                                 
-                                RoleController boss = Main.levelControl.allBullets[j];
+                                RoleController bullet = Main.levelControl.allBullets[j];
                                 // Enemy bullets that do not list playerBullet cannot be shot down.
-                                if (!boss.collideCtrl.CanCollideType(ColliderType.playerBullet))
+                                if (!bullet.collideCtrl.CanCollideType(ColliderType.playerBullet))
                                 {
                                     continue;
                                 }
                                 
-                                if (CheckCollide(collideModels, boss.collideCtrl.collideModels))
+                                if (CheckCollide(collideModels, bullet.collideCtrl.collideModels))
                                 {
                                     // Only Normal and Multi bullets destroy an enemy bullet; other
                                     // types only report a miss even when the circles overlap.
@@ -228,23 +228,23 @@ public class CollideController : MonoBehaviour
                                     {
                                         // A target with maxHp at or below zero has no health to
                                         // reduce, so it dies at once instead of taking damage.
-                                        if (boss.maxHp <= 0)
+                                        if (bullet.maxHp <= 0)
                                         {
-                                            boss.Deading(true);
+                                            bullet.Deading(true);
                                         }
                                         else
                                         {
-                                            boss.getDamage(roleCtrl.attack);
+                                            bullet.getDamage(roleCtrl.attack);
                                         }
 						                
-                                        roleCtrl.bulletCtrl.HitSomething(boss);
+                                        roleCtrl.bulletCtrl.HitSomething(bullet);
                                         // Stops after one destroyed bullet in the frame, and this
                                         // applies to Multi bullets as well as Normal ones.
                                         return;
                                     }
                                     else
                                     {
-                                        roleCtrl.bulletCtrl.notHitSomething(boss);
+                                        roleCtrl.bulletCtrl.notHitSomething(bullet);
                                     }
                                 }
                                 
