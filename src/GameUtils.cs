@@ -69,7 +69,6 @@ public class GameUtils : MonoBehaviour {
 	public static bool CollideDetect(CollideModel oriCM,CollideModel desCM)
 	{
 		try{
-			bool flag = false;
 			CollideModel forwardCM;
 			CollideModel backwardCM;
 			if(oriCM.gameObject.transform.position.z >= desCM.gameObject.transform.position.z){
@@ -79,22 +78,22 @@ public class GameUtils : MonoBehaviour {
 				forwardCM = desCM;
 				backwardCM = oriCM;
 			}
-			Transform forward = backwardCM.transform;
-			Transform backward = forwardCM.transform;
-			if(forward.position.x < backward.position.x + forwardCM.radius 
-			   && forward.position.x > backward.position.x - forwardCM.radius){
-				if(forward.position.y<backward.position.y+forwardCM.radius && forward.position.y>backward.position.y-forwardCM.radius){
+			Transform forward = forwardCM.transform;
+			Transform backward = backwardCM.transform;
+			if(backward.position.x < forward.position.x + forwardCM.radius 
+			   && backward.position.x > forward.position.x - forwardCM.radius){
+				if(backward.position.y<forward.position.y+forwardCM.radius && backward.position.y>forward.position.y-forwardCM.radius){
 					return true;
 				}
 			}
-			if(backward.position.x < forward.position.x + backwardCM.radius 
-			   && backward.position.x > forward.position.x - backwardCM.radius){
-				if(backward.position.y<forward.position.y+backwardCM.radius && backward.position.y>forward.position.y-backwardCM.radius){
+			if(forward.position.x < backward.position.x + backwardCM.radius 
+			   && forward.position.x > backward.position.x - backwardCM.radius){
+				if(forward.position.y<backward.position.y+backwardCM.radius && forward.position.y>backward.position.y-backwardCM.radius){
 					return true;
 				}
 			}
 			
-			return flag;
+			return false;
 		}catch(System.Exception){
 			return false;
 		}
