@@ -153,7 +153,7 @@ public class Emit : MonoBehaviour,IHeartBeat {
 		// Every emit angle is offset by 180, so a config angle of 0 fires toward -x.
 		float enemyAngle = 180;
 		
-		Object bulletPrefab =(GameObject)Resources.Load("Prefabs/BarrageConfig/bullet", typeof(GameObject));			
+		Object bulletPrefab =Resources.Load("Prefabs/BarrageConfig/bullet", typeof(GameObject));			
 
 		
 		Vector3 originPosition = gameObject.transform.position;
@@ -598,20 +598,20 @@ public class Emit : MonoBehaviour,IHeartBeat {
 		}
 		
 		//if the current emitter has passed its lastTime, return
-		if (lastTime > 0 && ((long)(beat - startHeartBeat) > lastTime) )
+		if (lastTime > 0 && ((beat - startHeartBeat) > lastTime) )
 		{
 			return ;
 		}
 		
 		//if the current bullet has't come :startTime
-		if ((long)(beat - startHeartBeat) - startTime < 0)
+		if ((beat - startHeartBeat) - startTime < 0)
 		{
 			return ;
 		}
 		
 		// Fires on every intervalTime-th beat after startTime. An intervalTime of zero would throw
 		// a divide-by-zero here.
-		if (((long)(beat - startHeartBeat) - startTime)%intervalTime == 0)
+		if (((beat - startHeartBeat) - startTime)%intervalTime == 0)
 		{
 			if (movingEmitterId == 0)
 			{
