@@ -57,7 +57,7 @@ public class ParticleLifeController : MonoBehaviour, IHeartBeat
 
     public void handleHeartBeat(uint beat)
     {
-        if (lifeTime <= 0 || beat < startBeat || (beat - startBeat) * 0.1f < lifeTime)
+        if (lifeTime <= 0 || beat < startBeat || (beat - startBeat) * TimeManager.beatInterval < lifeTime)
         {
             return;
         }
