@@ -18,7 +18,7 @@ public class BulletController : MonoBehaviour {
 
     RoleController roleCtrl;
 
-    public RoleController roleee;
+    public RoleController hitRole;
 
     private List<RoleController> hitList = new List<RoleController>();
     // Use this for initialization
@@ -84,7 +84,7 @@ public class BulletController : MonoBehaviour {
             {
                 childob.transform.position = this.transform.position;
             }
-            roleee = rc;
+            hitRole = rc;
             
             roleCtrl.Deading(true);
         }
