@@ -26,12 +26,12 @@ public class MovingBulletData : ScriptableObject
     /// Matches on the config id, not the list index. Returns the first match, or null if none
     /// matches.
     /// </summary>
-    public MovingBulletConfig GetMovingBulletDataById(int index)
+    public MovingBulletConfig GetMovingBulletDataById(int id)
     {
         for (int i = 0; i < movingBulletData.Count; i++)
         {
             MovingBulletConfig movingBulletConfig = movingBulletData[i];
-            if (movingBulletConfig.id == index)
+            if (movingBulletConfig.id == id)
             {
                 return movingBulletConfig;
             }
