@@ -129,9 +129,9 @@ public class BulletEmmiter : MonoBehaviour,IHeartBeat
 				GameObject obj = Main.dataLoader.CreateBullet(bc.resource);
 				// The direction is +X rotated by angle about Z; the bullet starts radius units out
 				// from the emitter.
-				Vector3 go = new Vector3(1,0,0);
+				Vector3 xAxis = new Vector3(1,0,0);
 				Quaternion q = Quaternion.Euler(0,0,angle);
-				Vector3 v = q*go;
+				Vector3 v = q*xAxis;
 				v = Vector3.Normalize(v);
 				obj.transform.position = center + v * radius;
 				BulletMove bm = null;
@@ -174,9 +174,9 @@ public class BulletEmmiter : MonoBehaviour,IHeartBeat
 					float speed = j*(maxSpeed-minSpeed)/bulletPerTrack + minSpeed;
 					float radius = j*(maxRadius-minRadius)/bulletPerTrack+minRadius;
 					GameObject obj = Main.dataLoader.CreateBullet(bc.resource);
-					Vector3 go = new Vector3(1,0,0);
+					Vector3 xAxis = new Vector3(1,0,0);
 					Quaternion q = Quaternion.Euler(0,0,angle);
-					Vector3 v = q*go;
+					Vector3 v = q*xAxis;
 					v = Vector3.Normalize(v);
 					obj.transform.position = center + v * radius;
 					BulletMove bm = null;
