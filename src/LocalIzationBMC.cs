@@ -31,7 +31,7 @@ public class LocalIzationBMC : MonoBehaviour {
 			{
 				bulletMove = Resources.Load("BarrageConfig/BulletMove/"+id) as TextAsset;
 				ByteReader reader = new ByteReader (bulletMove);
-				SetEmmitData(reader.ReadDictionary());
+				SetBMCData(reader.ReadDictionary());
 				
 				return true;
 			}	
@@ -46,7 +46,7 @@ public class LocalIzationBMC : MonoBehaviour {
 	
 	
 	
-	private void SetEmmitData (Dictionary<string, string> dictionary)
+	private void SetBMCData (Dictionary<string, string> dictionary)
 	{
 		mDictionaryBMC = dictionary;
 	}

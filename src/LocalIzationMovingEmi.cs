@@ -35,7 +35,7 @@ public class LocalIzationMovingEmi : MonoBehaviour {
 			{
 				movingEmitter = Resources.Load("BarrageConfig/MovingEmitter/"+id) as TextAsset;
 				ByteReader reader = new ByteReader (movingEmitter);
-				SetEmmitData(reader.ReadDictionary());
+				SetMovingEmiData(reader.ReadDictionary());
 
 				return true;
 			}	
@@ -50,7 +50,7 @@ public class LocalIzationMovingEmi : MonoBehaviour {
 	
 	
 	
-	private void SetEmmitData (Dictionary<string, string> dictionary)
+	private void SetMovingEmiData (Dictionary<string, string> dictionary)
 	{
 		mDictionaryMovingEmi = dictionary;
 	}
