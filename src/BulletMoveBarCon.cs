@@ -345,7 +345,7 @@ public class BulletMoveBarCon : MonoBehaviour {
 			}
 			else
 			{
-				angle =1 * Mathf.Asin(Vector3.Dot(enemyDerection.normalized,xAxis.normalized))* Mathf.Rad2Deg -90;
+				angle = Mathf.Asin(Vector3.Dot(enemyDerection.normalized,xAxis.normalized))* Mathf.Rad2Deg -90;
 				
 			}
 			
