@@ -7,9 +7,9 @@ public class DebuffController : MonoBehaviour {
     public bool _dontHaveDebuff = false;
     private GameObject debuff_1, debuff_2;
     private Transform progress;
-    private float timer_1;
-    private float timer_2;
-    private float timer;
+    private float swapTimer;
+    private float elapsedTime;
+    private float timeLeft;
     private float totalTime;
     private Material debuffMaterial1_1, debuffMaterial1_2;
     private Material debuffMaterial2_1, debuffMaterial2_2;
@@ -38,7 +38,7 @@ public class DebuffController : MonoBehaviour {
             // bar and must not be zero.
             totalTime = GetComponent<ParticleLifeController>().lifeTime;
 
-            timer = totalTime;
+            timeLeft = totalTime;
 
             debuffMaterial1_1 = debuff_1.GetComponent<SpriteRenderer>().material;
             debuffMaterial1_2 = debuff_1.transform.FindChild("des").GetComponent<SpriteRenderer>().material;
@@ -51,8 +51,8 @@ public class DebuffController : MonoBehaviour {
     // first icon's faded alpha start over here.
     void OnSpawned()
     {
-        timer_1 = 0;
-        timer_2 = 0;
+        swapTimer = 0;
+        elapsedTime = 0;
         Start();
         if (!_dontHaveDebuff)
         {
@@ -63,20 +63,20 @@ public class DebuffController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        timer_1 += Time.deltaTime;
+        swapTimer += Time.deltaTime;
 
         if (!_dontHaveDebuff)
         {
             if (progress != null)
             {
-                timer -= Time.deltaTime;
+                timeLeft -= Time.deltaTime;
                 // The bar shrinks from full width to zero; for example, 3 seconds left of 10 gives
                 // an X scale of 0.3.
-                progress.localScale = new Vector3(timer / totalTime, 1, 1);
+                progress.localScale = new Vector3(timeLeft / totalTime, 1, 1);
             }
 
             // The two icons swap once a second, which makes the flicker, until the fade begins.
-            if (timer_1 >= 1f && timer_2 >= 0)
+            if (swapTimer >= 1f && elapsedTime >= 0)
             {
                 if (debuff_1.activeSelf)
                 {
@@ -88,18 +88,18 @@ public class DebuffController : MonoBehaviour {
                     debuff_1.SetActive(true);
                     debuff_2.SetActive(false);
                 }
-                timer_1 = 0;
+                swapTimer = 0;
             }
 
-            // timer_2 counts time elapsed and is set to -1 after the fade starts, so the fade is
+            // elapsedTime is set to -1 after the fade starts, so the fade is
             // set up only once per spawn.
-            if (timer_2 >= 0)
+            if (elapsedTime >= 0)
             {
                 // The fade starts when 4 seconds remain, and eight loops of 0.5 seconds fill those
                 // 4 seconds.
-                if (totalTime - timer_2 <= 4f)
+                if (totalTime - elapsedTime <= 4f)
                 {
-                    timer_2 = -1;
+                    elapsedTime = -1;
                     debuff_1.SetActive(true);
                     debuff_2.SetActive(true);
 
@@ -129,14 +129,14 @@ public class DebuffController : MonoBehaviour {
                 }
                 else
                 {
-                    timer_2 += Time.deltaTime;
+                    elapsedTime += Time.deltaTime;
                 }
 
             }
         }
         else
         {
-            if (timer_1 >= totalTime)
+            if (swapTimer >= totalTime)
             {
                 if (GetComponent<ParticleLifeController>()._destroy)
                 {
