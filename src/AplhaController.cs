@@ -22,7 +22,7 @@ public class AplhaController : MonoBehaviour {
 
     public float totalTime;
     private float timer;
-    private float timer_1;
+    private float elapsedTime;
 
 
     // Use this for initialization
@@ -72,10 +72,10 @@ public class AplhaController : MonoBehaviour {
         // If totalTime is zero or less, the fade runs with no end and delayTime is ignored.
         if (totalTime > 0)
         {
-            timer_1 += Time.deltaTime;
+            elapsedTime += Time.deltaTime;
             if (delayTime > 0)
             {
-                if (timer_1 >= delayTime)
+                if (elapsedTime >= delayTime)
                 {
                     if (_rawImage)
                     {
@@ -118,7 +118,7 @@ public class AplhaController : MonoBehaviour {
 
             // totalTime is counted from enable, delay included, e.g. delay 1 and total 3 give 2
             // seconds of fading.
-            if (timer_1 >= totalTime)
+            if (elapsedTime >= totalTime)
             {
                 this.gameObject.SetActive(false);
                 // Called after SetActive(false) so the next enable starts from the initial alpha
@@ -182,7 +182,7 @@ public class AplhaController : MonoBehaviour {
             }
         }
         timer = 0;
-        timer_1 = 0;
+        elapsedTime = 0;
     }
 
     public void ChangeRawImageAplha()
