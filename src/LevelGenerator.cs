@@ -139,15 +139,15 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
         // bgbNum lists consecutive group sizes. Example: [2, 3] gives buildings 0–1 speed
         // bgbSpeed[0] and buildings 2–4 speed bgbSpeed[1]. Buildings beyond the total keep their
         // speed.
-        int mount = bgconfig.bgbNum[index];
+        int groupEnd = bgconfig.bgbNum[index];
 
         for (int i = 0; i < bgbList.Count; i++)
         {
-            if (i < mount)
+            if (i < groupEnd)
             {
                 bgbList[i].speed = bgconfig.bgbSpeed[index];
 
-                if (i == mount - 1)
+                if (i == groupEnd - 1)
                 {
                     if (index == bgconfig.bgbNum.Count - 1)
                     {
@@ -156,7 +156,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
 
                     index++;
 
-                    mount += bgconfig.bgbNum[index];
+                    groupEnd += bgconfig.bgbNum[index];
                 }
             }
         }
@@ -789,7 +789,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
         // buildings beyond the bgbNum total get no group settings.
         int index = 0;
 
-        int mount = bgconfig.bgbNum[index];
+        int groupEnd = bgconfig.bgbNum[index];
 
         for (int i = 0; i < bgconfig.bgbPosx.Count; i++)
         {
@@ -827,14 +827,14 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
 
             bgb.desPosx = bgconfig.bgbDesPosx[i];
 
-            if (i < mount)
+            if (i < groupEnd)
             {
                 bgb.offset_Num = bgconfig.bgbNum[index];
                 bgb.speed = bgconfig.bgbSpeed[index];
                 bgb.single = bgconfig.single[index];
                 bgb.index = index;
 
-                if (i == mount - 1)
+                if (i == groupEnd - 1)
                 {
                     if (index == bgconfig.bgbNum.Count - 1)
                     {
@@ -843,7 +843,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
 
                     index++;
 
-                    mount += bgconfig.bgbNum[index];
+                    groupEnd += bgconfig.bgbNum[index];
                 }
             }
         }
@@ -878,12 +878,12 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
         Main.gamePauseMgr.RegistBuilding(layerBuilding.GetComponent<BuildingController>());
     }
 
-    int value = 0;
+    int initialTick = 0;
     public void LevelExInitialCreatEnemy()
     {
-        value = UnityEngine.Random.Range(0, currLevelData.fullLevelData[currLevelData.fullLevelData.Count - 1].maxTickCount + 1);
+        initialTick = UnityEngine.Random.Range(0, currLevelData.fullLevelData[currLevelData.fullLevelData.Count - 1].maxTickCount + 1);
 
-        CreateEnmeyByTimeCount(value);
+        CreateEnmeyByTimeCount(initialTick);
     }
 
     public bool _stopCreatingEnemy = false;
