@@ -29,11 +29,11 @@ public class LevelManager : MonoBehaviour
         // Resources.Load takes the path without extension, so "LevelConfig.xml" becomes
         // "LevelConfig"; ToString on the loaded text asset yields the XML text itself, not a file
         // path.
-        string filepath = Resources.Load(fileName.Split('.')[0]).ToString();
-        yield return filepath;
+        string xmlText = Resources.Load(fileName.Split('.')[0]).ToString();
+        yield return xmlText;
 
         XmlDocument xmlDoc = new XmlDocument();
-        xmlDoc.LoadXml(filepath);
+        xmlDoc.LoadXml(xmlText);
 
         // The root element must be named Levels; each child is one level and each grandchild one
         // stage, and any non-element node such as a comment would break the XmlElement casts.
