@@ -307,7 +307,7 @@ public class ItemController : MonoBehaviour {
 				// An attack value below 1 is read as a fraction of the current attack. For 100
 				// attack and 0.2 the bonus is floor(20) = 20. Values of 1 or more are added as a
 				// flat amount.
-				int _bonus = Mathf.FloorToInt((float)rc.attack * attack);
+				int _bonus = Mathf.FloorToInt(rc.attack * attack);
 				rc.attack += _bonus;
 				GameObject go = Main.dataLoader.EmitEffect(ic.effect);
 				go.transform.parent = pc.transform;
@@ -350,7 +350,7 @@ public class ItemController : MonoBehaviour {
 				
 				// The bomb value is a fraction of max HP, truncated to an int. For 200 max HP and
 				// 0.5 the result is 100.
-				pc.enemyBulletAttack = (int)((float)pc.role.maxHp * bomb);
+				pc.enemyBulletAttack = (int)(pc.role.maxHp * bomb);
 				pc.UpdateDaoJiShi(3);
 				
 			}
@@ -363,7 +363,7 @@ public class ItemController : MonoBehaviour {
 				go.transform.parent = pc2.transform;
 				go.transform.position = pc2.transform.position;
 				
-				pc2.enemyBulletAttack = (int)((float)pc2.role.maxHp * bomb);
+				pc2.enemyBulletAttack = (int)(pc2.role.maxHp * bomb);
 				pc2.UpdateDaoJiShi(3);
 				
 			}
@@ -789,7 +789,7 @@ public class ItemController : MonoBehaviour {
 				{
 					rc.hp += (int)hp;
 				}
-				MainUI.fighting.P1_Blood((float)rc.hp/(float)rc.maxHp);
+				MainUI.fighting.P1_Blood((float)rc.hp/rc.maxHp);
 			}
 			else
 			{
@@ -799,9 +799,9 @@ public class ItemController : MonoBehaviour {
 				}
 				else
 				{
-					rc.hp += (int)(hp * (float)rc.maxHp);
+					rc.hp += (int)(hp * rc.maxHp);
 				}
-				MainUI.fighting.P1_Blood((float)rc.hp/(float)rc.maxHp);
+				MainUI.fighting.P1_Blood((float)rc.hp/rc.maxHp);
 			}
 		}
 		else if(roleId == 2)
@@ -821,7 +821,7 @@ public class ItemController : MonoBehaviour {
 				{
 					rc2.hp += (int)hp;
 				}
-				MainUI.fighting.P2_Blood((float)rc2.hp/(float)rc2.maxHp);
+				MainUI.fighting.P2_Blood((float)rc2.hp/rc2.maxHp);
 			}
 			else
 			{
@@ -831,9 +831,9 @@ public class ItemController : MonoBehaviour {
 				}
 				else
 				{
-					rc2.hp += (int)(hp * (float)rc2.maxHp);
+					rc2.hp += (int)(hp * rc2.maxHp);
 				}
-				MainUI.fighting.P2_Blood((float)rc2.hp/(float)rc2.maxHp);
+				MainUI.fighting.P2_Blood((float)rc2.hp/rc2.maxHp);
 			}
 
 		}

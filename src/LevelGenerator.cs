@@ -414,7 +414,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
                         // maxHp = 1.2 × ceil(A × 6 × (1 − 0.0012 × A)), where A is the attack
                         // grade. Example: A = 100 gives ceil(600 × 0.88) = 528, then 633 after the
                         // 1.2 and truncation.
-                        rc .maxHp = (int)(1.2f * Mathf.CeilToInt(Main.dataLoader.gradeData.getGradeConfigById(Main.archiveMgr.currArchive.playerArchive.attackId).attack * 6 * (1 - 0.6f * Main.dataLoader.gradeData.getGradeConfigById(Main.archiveMgr.currArchive.playerArchive.attackId).attack *0.002f)));
+                        rc.maxHp = (int)(1.2f * Mathf.CeilToInt(Main.dataLoader.gradeData.getGradeConfigById(Main.archiveMgr.currArchive.playerArchive.attackId).attack * 6 * (1 - 0.6f * Main.dataLoader.gradeData.getGradeConfigById(Main.archiveMgr.currArchive.playerArchive.attackId).attack *0.002f)));
 
                         // attack = ceil(0.2H + 0.15H × (1 − H / 18500)), where H is the hp grade.
                         // Example: H = 1000 gives 200 + 141.9, which rounds up to 342.
@@ -946,7 +946,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
 
                 // Shows the remaining whole seconds. Example: timeToEnd 60, 125 beats elapsed,
                 // 12.5 truncates to 12, so 48 is shown.
-                UIManager._instance.UpdateFightingTime(timeToEnd - (int)((int)(beat - timeStartHeartBeat) * 0.1f));
+                UIManager._instance.UpdateFightingTime(timeToEnd - (int)((beat - timeStartHeartBeat) * 0.1f));
             }
 
             return;

@@ -46,7 +46,7 @@ public class LevelManager : MonoBehaviour
             lcc.name = xe.GetAttribute("name");
             // Only the exact string "1" opens a level; a missing attribute reads as empty and
             // leaves it closed.
-            if (xe.GetAttribute("open").ToString() == "1")
+            if (xe.GetAttribute("open") == "1")
             {
                 lcc._open = true;
             }

@@ -229,7 +229,7 @@ public class RoleController : MonoBehaviour
     void ShowPlayerBlood()
     {
         if (MainUI.fighting == null || maxHp <= 0) return;
-        float rate = (float)hp / (float)maxHp;
+        float rate = (float)hp / maxHp;
         if (roleId == 1)
             MainUI.fighting.P1_Blood(rate);
         else
