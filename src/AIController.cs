@@ -107,7 +107,7 @@ public class AIController : MonoBehaviour {
             {
                 // Aimed moves point at the player's position at the moment the phase starts, not
                 // as the player moves.
-                moveComp.InitialAngle = getPlayerAngle(); ;
+                moveComp.InitialAngle = getPlayerAngle();
             }
             else
             {

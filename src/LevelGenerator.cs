@@ -354,8 +354,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
                 }
             }
 
-            MonsterConfig mc = new MonsterConfig();
-            mc = Main.dataLoader.monsterData.getMonsterConfigByID(lm.monsterid);
+            MonsterConfig mc = Main.dataLoader.monsterData.getMonsterConfigByID(lm.monsterid);
 
             if (mc != null)
             {
@@ -592,9 +591,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
             {
                 UnityEngine.Object obj = Resources.Load(GameConst.resCharacterPath + pc.res, typeof(GameObject));
                 GameObject player = Instantiate(obj) as GameObject;
-                Vector3 pos = Vector3.zero;
-                
-                pos = GameUtils.CameraViewToLayer(mainCamera, new Vector3(GameConst.ori_SinglePlayerX, GameConst.singlePlayerY, 0f), 8);
+                Vector3 pos = GameUtils.CameraViewToLayer(mainCamera, new Vector3(GameConst.ori_SinglePlayerX, GameConst.singlePlayerY, 0f), 8);
 
                 player.transform.position = pos;
 
@@ -657,9 +654,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
 			{
 				UnityEngine.Object obj = Resources.Load(GameConst.resCharacterPath + pc.res, typeof(GameObject));
 				GameObject player = Instantiate(obj) as GameObject;
-				Vector3 pos = Vector3.zero;
-
-                pos = GameUtils.CameraViewToLayer(mainCamera, new Vector3(GameConst.ori_MultiplyPlayerX, GameConst.multiplyPlayerY, 0f), 8);
+				Vector3 pos = GameUtils.CameraViewToLayer(mainCamera, new Vector3(GameConst.ori_MultiplyPlayerX, GameConst.multiplyPlayerY, 0f), 8);
 
 				player.transform.position = pos;
 
@@ -722,7 +717,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
 
     public void InitialBackGround(bool _ex)
     {
-        BackGroundConfig bgconfig = new BackGroundConfig();
+        BackGroundConfig bgconfig;
 
         if(!_ex)
         {
@@ -778,7 +773,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
 
     public void InitialBackGroundBuilding(bool _ex)
     {
-        BackGroundConfig bgconfig = new BackGroundConfig();
+        BackGroundConfig bgconfig;
 
         if(!_ex)
             bgconfig = Main.dataLoader.backGroundData.getBackGroundConfigById(Main.archiveMgr.currArchive.levelArc.updateLevelID);                    
