@@ -181,13 +181,13 @@ public class LevelClear : MonoBehaviour
                 pc.RemoveController();
                 pc.StopAllCoroutines();
                 pc.TogglePlayerEmitter(false);
-                BulletEmmiter[] bEmiis = Main.levelControl.GetPlayer().GetComponentsInChildren<BulletEmmiter>();
-                for (int i = 0; i < bEmiis.Length; i++)
+                BulletEmmiter[] emitters = Main.levelControl.GetPlayer().GetComponentsInChildren<BulletEmmiter>();
+                for (int i = 0; i < emitters.Length; i++)
                 {
-                    Main.timeMgr.removeComponent(bEmiis[i]);
-                    if (bEmiis[i].effect != null && bEmiis[i].effect.activeSelf)
+                    Main.timeMgr.removeComponent(emitters[i]);
+                    if (emitters[i].effect != null && emitters[i].effect.activeSelf)
                     {
-                        Main.dataLoader.effectPool.Despawn(bEmiis[i].effect.transform);
+                        Main.dataLoader.effectPool.Despawn(emitters[i].effect.transform);
                     }
                 }
                 // The null check runs again because the cleanup above may already have removed the
@@ -201,13 +201,13 @@ public class LevelClear : MonoBehaviour
                 pc.RemoveController();
                 pc.StopAllCoroutines();
                 pc.TogglePlayerEmitter(false);
-                BulletEmmiter[] bEmiis = Main.levelControl.GetPlayer2().GetComponentsInChildren<BulletEmmiter>();
-                for (int i = 0; i < bEmiis.Length; i++)
+                BulletEmmiter[] emitters = Main.levelControl.GetPlayer2().GetComponentsInChildren<BulletEmmiter>();
+                for (int i = 0; i < emitters.Length; i++)
                 {
-                    Main.timeMgr.removeComponent(bEmiis[i]);
-                    if (bEmiis[i].effect != null && bEmiis[i].effect.activeSelf)
+                    Main.timeMgr.removeComponent(emitters[i]);
+                    if (emitters[i].effect != null && emitters[i].effect.activeSelf)
                     {
-                        Main.dataLoader.effectPool.Despawn(bEmiis[i].effect.transform);
+                        Main.dataLoader.effectPool.Despawn(emitters[i].effect.transform);
                     }
                 }
                 if (Main.levelControl.GetPlayer2() != null)
