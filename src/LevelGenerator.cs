@@ -307,14 +307,14 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
         }
     }
 
-    public Vector3 CalPos(int count,float radius,int x,Vector3 pos,bool _random)
+    public Vector3 CalPos(int count,float radius,int index,Vector3 pos,bool _evenly)
     {
-        // When _random is true, items are spread evenly around a circle. Example: count 4 gives
+        // When _evenly is true, items are spread evenly around a circle. Example: count 4 gives
         // 0°, 90°, 180° and 270°. 360/count is integer division, so counts that do not divide 360
         // leave a gap.
-        if(_random)
+        if(_evenly)
         {
-            return new Vector3(pos.x + Mathf.Sin(Mathf.Deg2Rad * (360/count * x)) * radius,pos.y + Mathf.Cos(Mathf.Deg2Rad * (360/count * x)) * radius,pos.z);
+            return new Vector3(pos.x + Mathf.Sin(Mathf.Deg2Rad * (360/count * index)) * radius,pos.y + Mathf.Cos(Mathf.Deg2Rad * (360/count * index)) * radius,pos.z);
         }
         else
         {
