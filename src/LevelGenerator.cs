@@ -139,15 +139,15 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
         // bgbNum lists consecutive group sizes. Example: [2, 3] gives buildings 0–1 speed
         // bgbSpeed[0] and buildings 2–4 speed bgbSpeed[1]. Buildings beyond the total keep their
         // speed.
-        int mount = bgconfig.bgbNum[index];
+        int groupEnd = bgconfig.bgbNum[index];
 
         for (int i = 0; i < bgbList.Count; i++)
         {
-            if (i < mount)
+            if (i < groupEnd)
             {
                 bgbList[i].speed = bgconfig.bgbSpeed[index];
 
-                if (i == mount - 1)
+                if (i == groupEnd - 1)
                 {
                     if (index == bgconfig.bgbNum.Count - 1)
                     {
@@ -156,7 +156,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
 
                     index++;
 
-                    mount += bgconfig.bgbNum[index];
+                    groupEnd += bgconfig.bgbNum[index];
                 }
             }
         }
@@ -307,14 +307,14 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
         }
     }
 
-    public Vector3 CalPos(int count,float radius,int x,Vector3 pos,bool _random)
+    public Vector3 CalPos(int count,float radius,int index,Vector3 pos,bool _evenly)
     {
-        // When _random is true, items are spread evenly around a circle. Example: count 4 gives
+        // When _evenly is true, items are spread evenly around a circle. Example: count 4 gives
         // 0°, 90°, 180° and 270°. 360/count is integer division, so counts that do not divide 360
         // leave a gap.
-        if(_random)
+        if(_evenly)
         {
-            return new Vector3(pos.x + Mathf.Sin(Mathf.Deg2Rad * (360/count * x)) * radius,pos.y + Mathf.Cos(Mathf.Deg2Rad * (360/count * x)) * radius,pos.z);
+            return new Vector3(pos.x + Mathf.Sin(Mathf.Deg2Rad * (360/count * index)) * radius,pos.y + Mathf.Cos(Mathf.Deg2Rad * (360/count * index)) * radius,pos.z);
         }
         else
         {
@@ -354,8 +354,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
                 }
             }
 
-            MonsterConfig mc = new MonsterConfig();
-            mc = Main.dataLoader.monsterData.getMonsterConfigByID(lm.monsterid);
+            MonsterConfig mc = Main.dataLoader.monsterData.getMonsterConfigByID(lm.monsterid);
 
             if (mc != null)
             {
@@ -414,7 +413,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
                         // maxHp = 1.2 × ceil(A × 6 × (1 − 0.0012 × A)), where A is the attack
                         // grade. Example: A = 100 gives ceil(600 × 0.88) = 528, then 633 after the
                         // 1.2 and truncation.
-                        rc .maxHp = (int)(1.2f * Mathf.CeilToInt(Main.dataLoader.gradeData.getGradeConfigById(Main.archiveMgr.currArchive.playerArchive.attackId).attack * 6 * (1 - 0.6f * Main.dataLoader.gradeData.getGradeConfigById(Main.archiveMgr.currArchive.playerArchive.attackId).attack *0.002f)));
+                        rc.maxHp = (int)(1.2f * Mathf.CeilToInt(Main.dataLoader.gradeData.getGradeConfigById(Main.archiveMgr.currArchive.playerArchive.attackId).attack * 6 * (1 - 0.6f * Main.dataLoader.gradeData.getGradeConfigById(Main.archiveMgr.currArchive.playerArchive.attackId).attack *0.002f)));
 
                         // attack = ceil(0.2H + 0.15H × (1 − H / 18500)), where H is the hp grade.
                         // Example: H = 1000 gives 200 + 141.9, which rounds up to 342.
@@ -592,9 +591,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
             {
                 UnityEngine.Object obj = Resources.Load(GameConst.resCharacterPath + pc.res, typeof(GameObject));
                 GameObject player = Instantiate(obj) as GameObject;
-                Vector3 pos = Vector3.zero;
-                
-                pos = GameUtils.CameraViewToLayer(mainCamera, new Vector3(GameConst.ori_SinglePlayerX, GameConst.singlePlayerY, 0f), 8);
+                Vector3 pos = GameUtils.CameraViewToLayer(mainCamera, new Vector3(GameConst.ori_SinglePlayerX, GameConst.singlePlayerY, 0f), 8);
 
                 player.transform.position = pos;
 
@@ -657,9 +654,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
 			{
 				UnityEngine.Object obj = Resources.Load(GameConst.resCharacterPath + pc.res, typeof(GameObject));
 				GameObject player = Instantiate(obj) as GameObject;
-				Vector3 pos = Vector3.zero;
-
-                pos = GameUtils.CameraViewToLayer(mainCamera, new Vector3(GameConst.ori_MultiplyPlayerX, GameConst.multiplyPlayerY, 0f), 8);
+				Vector3 pos = GameUtils.CameraViewToLayer(mainCamera, new Vector3(GameConst.ori_MultiplyPlayerX, GameConst.multiplyPlayerY, 0f), 8);
 
 				player.transform.position = pos;
 
@@ -722,7 +717,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
 
     public void InitialBackGround(bool _ex)
     {
-        BackGroundConfig bgconfig = new BackGroundConfig();
+        BackGroundConfig bgconfig;
 
         if(!_ex)
         {
@@ -778,7 +773,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
 
     public void InitialBackGroundBuilding(bool _ex)
     {
-        BackGroundConfig bgconfig = new BackGroundConfig();
+        BackGroundConfig bgconfig;
 
         if(!_ex)
             bgconfig = Main.dataLoader.backGroundData.getBackGroundConfigById(Main.archiveMgr.currArchive.levelArc.updateLevelID);                    
@@ -789,7 +784,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
         // buildings beyond the bgbNum total get no group settings.
         int index = 0;
 
-        int mount = bgconfig.bgbNum[index];
+        int groupEnd = bgconfig.bgbNum[index];
 
         for (int i = 0; i < bgconfig.bgbPosx.Count; i++)
         {
@@ -827,14 +822,14 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
 
             bgb.desPosx = bgconfig.bgbDesPosx[i];
 
-            if (i < mount)
+            if (i < groupEnd)
             {
                 bgb.offset_Num = bgconfig.bgbNum[index];
                 bgb.speed = bgconfig.bgbSpeed[index];
                 bgb.single = bgconfig.single[index];
                 bgb.index = index;
 
-                if (i == mount - 1)
+                if (i == groupEnd - 1)
                 {
                     if (index == bgconfig.bgbNum.Count - 1)
                     {
@@ -843,7 +838,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
 
                     index++;
 
-                    mount += bgconfig.bgbNum[index];
+                    groupEnd += bgconfig.bgbNum[index];
                 }
             }
         }
@@ -878,12 +873,12 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
         Main.gamePauseMgr.RegistBuilding(layerBuilding.GetComponent<BuildingController>());
     }
 
-    int value = 0;
+    int initialTick = 0;
     public void LevelExInitialCreatEnemy()
     {
-        value = UnityEngine.Random.Range(0, currLevelData.fullLevelData[currLevelData.fullLevelData.Count - 1].maxTickCount + 1);
+        initialTick = UnityEngine.Random.Range(0, currLevelData.fullLevelData[currLevelData.fullLevelData.Count - 1].maxTickCount + 1);
 
-        CreateEnmeyByTimeCount(value);
+        CreateEnmeyByTimeCount(initialTick);
     }
 
     public bool _stopCreatingEnemy = false;
@@ -946,7 +941,7 @@ public class LevelGenerator : MonoBehaviour, IHeartBeat
 
                 // Shows the remaining whole seconds. Example: timeToEnd 60, 125 beats elapsed,
                 // 12.5 truncates to 12, so 48 is shown.
-                UIManager._instance.UpdateFightingTime(timeToEnd - (int)((int)(beat - timeStartHeartBeat) * 0.1f));
+                UIManager._instance.UpdateFightingTime(timeToEnd - (int)((beat - timeStartHeartBeat) * 0.1f));
             }
 
             return;
