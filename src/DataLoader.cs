@@ -199,16 +199,15 @@ public class DataLoader : MonoBehaviour
             }
             else
             {
-                // Slot 0 feeds CreateEnemyPool and slot 3 feeds CreateItemPool, so the variable
-                // names here do not match the pools they size. Keep this mapping when editing
-                // stage tables.
-                PoolConfig poolItem = Main.dataLoader.poolData.getPoolConfigById(data.pool[0]);
+                // Slot 0 feeds CreateEnemyPool and slot 3 (drops) feeds CreateItemPool. Keep this
+                // mapping when editing stage tables.
+                PoolConfig poolEnemy = Main.dataLoader.poolData.getPoolConfigById(data.pool[0]);
                 PoolConfig poolBullet = Main.dataLoader.poolData.getPoolConfigById(data.pool[1]);
                 PoolConfig poolEffect = Main.dataLoader.poolData.getPoolConfigById(data.pool[2]);
                 PoolConfig poolDrop = Main.dataLoader.poolData.getPoolConfigById(data.pool[3]);
 
                 CreateBulletPool(poolBullet.name, poolBullet.initcount, poolBullet.maxcount, poolBullet.keepcount);
-                CreateEnemyPool(poolItem.name, poolItem.initcount, poolItem.maxcount, poolItem.keepcount);
+                CreateEnemyPool(poolEnemy.name, poolEnemy.initcount, poolEnemy.maxcount, poolEnemy.keepcount);
                 CreateItemPool(poolDrop.name, poolDrop.initcount, poolDrop.maxcount, poolDrop.keepcount);
                 CreateEffectPool(poolEffect.name, poolEffect.initcount, poolEffect.maxcount, poolEffect.keepcount);
             }
