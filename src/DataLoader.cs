@@ -491,8 +491,7 @@ public class DataLoader : MonoBehaviour
         {
             return null;
         }
-        Transform tf = effectPool.Spawn(name);
-        GameObject effect = tf.gameObject;
+        GameObject effect = effectPool.Spawn(name).gameObject;
         ParticleLifeController particle = effect.GetComponent<ParticleLifeController>();
         if (particle != null)
         {
@@ -513,8 +512,7 @@ public class DataLoader : MonoBehaviour
     /// </summary>
     public GameObject CreateItem(string name)
     {
-        Transform tf = itemPool.Spawn(name);
-        GameObject go = tf.gameObject;
+        GameObject go = itemPool.Spawn(name).gameObject;
         RoleController roleCtrl = go.GetComponent<RoleController>();
 
         roleCtrl.Reset();
@@ -538,8 +536,7 @@ public class DataLoader : MonoBehaviour
     /// </summary>
     public GameObject CreateBullet(string name)
     {
-        Transform tf = bulletPool.Spawn(name);
-        GameObject BulletOb = tf.gameObject;
+        GameObject BulletOb = bulletPool.Spawn(name).gameObject;
         RoleController roleCtrl = BulletOb.GetComponent<RoleController>();
 
         if (roleCtrl != null)
@@ -569,8 +566,7 @@ public class DataLoader : MonoBehaviour
     /// </summary>
     public GameObject CreateEnemy(string name)
     {
-        Transform tf = enemyPool.Spawn(name);
-        GameObject enemyOb = tf.gameObject;
+        GameObject enemyOb = enemyPool.Spawn(name).gameObject;
         RoleController roleCtrl = enemyOb.GetComponent<RoleController>();
         roleCtrl.Reset();
         LifeController life = roleCtrl.lifeCtrl;
