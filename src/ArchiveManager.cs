@@ -35,11 +35,9 @@ public class ArchiveManager : MonoBehaviour
                 Main.platStat.PlayerLogin();
 #endif
 
-            Archive arc = BS.DeserializeObject(path);
+            currArchive = BS.DeserializeObject(path);
 
-            currArchive = arc;
-
-            return arc;
+            return currArchive;
         }
 
         Main.platStat.ActivateGame();
@@ -50,8 +48,7 @@ public class ArchiveManager : MonoBehaviour
 
     public void HeHe(string path)
     {
-        Archive arc = BS.DeserializeObject(path);
-        currArchive = arc;
+        currArchive = BS.DeserializeObject(path);
         ResetGameArchive();
     }
 
