@@ -199,16 +199,15 @@ public class DataLoader : MonoBehaviour
             }
             else
             {
-                // Slot 0 feeds CreateEnemyPool and slot 3 feeds CreateItemPool, so the variable
-                // names here do not match the pools they size. Keep this mapping when editing
-                // stage tables.
-                PoolConfig poolItem = Main.dataLoader.poolData.getPoolConfigById(data.pool[0]);
+                // Slot 0 feeds CreateEnemyPool and slot 3 (drops) feeds CreateItemPool. Keep this
+                // mapping when editing stage tables.
+                PoolConfig poolEnemy = Main.dataLoader.poolData.getPoolConfigById(data.pool[0]);
                 PoolConfig poolBullet = Main.dataLoader.poolData.getPoolConfigById(data.pool[1]);
                 PoolConfig poolEffect = Main.dataLoader.poolData.getPoolConfigById(data.pool[2]);
                 PoolConfig poolDrop = Main.dataLoader.poolData.getPoolConfigById(data.pool[3]);
 
                 CreateBulletPool(poolBullet.name, poolBullet.initcount, poolBullet.maxcount, poolBullet.keepcount);
-                CreateEnemyPool(poolItem.name, poolItem.initcount, poolItem.maxcount, poolItem.keepcount);
+                CreateEnemyPool(poolEnemy.name, poolEnemy.initcount, poolEnemy.maxcount, poolEnemy.keepcount);
                 CreateItemPool(poolDrop.name, poolDrop.initcount, poolDrop.maxcount, poolDrop.keepcount);
                 CreateEffectPool(poolEffect.name, poolEffect.initcount, poolEffect.maxcount, poolEffect.keepcount);
             }
@@ -492,8 +491,7 @@ public class DataLoader : MonoBehaviour
         {
             return null;
         }
-        Transform tf = effectPool.Spawn(name);
-        GameObject effect = tf.gameObject;
+        GameObject effect = effectPool.Spawn(name).gameObject;
         ParticleLifeController particle = effect.GetComponent<ParticleLifeController>();
         if (particle != null)
         {
@@ -514,8 +512,7 @@ public class DataLoader : MonoBehaviour
     /// </summary>
     public GameObject CreateItem(string name)
     {
-        Transform tf = itemPool.Spawn(name);
-        GameObject go = tf.gameObject;
+        GameObject go = itemPool.Spawn(name).gameObject;
         RoleController roleCtrl = go.GetComponent<RoleController>();
 
         roleCtrl.Reset();
@@ -539,8 +536,7 @@ public class DataLoader : MonoBehaviour
     /// </summary>
     public GameObject CreateBullet(string name)
     {
-        Transform tf = bulletPool.Spawn(name);
-        GameObject BulletOb = tf.gameObject;
+        GameObject BulletOb = bulletPool.Spawn(name).gameObject;
         RoleController roleCtrl = BulletOb.GetComponent<RoleController>();
 
         if (roleCtrl != null)
@@ -570,8 +566,7 @@ public class DataLoader : MonoBehaviour
     /// </summary>
     public GameObject CreateEnemy(string name)
     {
-        Transform tf = enemyPool.Spawn(name);
-        GameObject enemyOb = tf.gameObject;
+        GameObject enemyOb = enemyPool.Spawn(name).gameObject;
         RoleController roleCtrl = enemyOb.GetComponent<RoleController>();
         roleCtrl.Reset();
         LifeController life = roleCtrl.lifeCtrl;
