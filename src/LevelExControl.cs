@@ -42,14 +42,14 @@ public class LevelExControl : MonoBehaviour, IHeartBeat {
         //游戏初始设定
         LevelEx = UIManager._instance.UI.FindChild("LevelEx").gameObject;
         levelUIc = LevelEx.GetComponent<UIController>();
-        tutorialBlank = (GameObject)LevelEx.transform.FindChild("kuang").FindChild("TutorialBlank").gameObject;
-        GoldBegin = (GameObject)LevelEx.transform.FindChild("GoldBegin").gameObject;
+        tutorialBlank = LevelEx.transform.FindChild("kuang").FindChild("TutorialBlank").gameObject;
+        GoldBegin = LevelEx.transform.FindChild("GoldBegin").gameObject;
         Gold = LevelEx.transform.FindChild("CoinBox").FindChild("Gold").FindChild("Count").GetComponent<Text>();
         Crystal = LevelEx.transform.FindChild("CoinBox").FindChild("Crystal").FindChild("Count").GetComponent<Text>();
         Diamond = LevelEx.transform.FindChild("CoinBox").FindChild("Diamond").FindChild("Count").GetComponent<Text>();
 
-        DiamondBegin = (GameObject)LevelEx.transform.FindChild("DiamondBegin").gameObject;
-        diamond = (Text)DiamondBegin.transform.FindChild("Diamond").GetComponent<Text>();
+        DiamondBegin = LevelEx.transform.FindChild("DiamondBegin").gameObject;
+        diamond = DiamondBegin.transform.FindChild("Diamond").GetComponent<Text>();
         diamond.text = needDiamond + string.Empty;
         curCount = GoldBegin.transform.FindChild("Label_1").FindChild("Count").GetComponent<Text>();
         hour = GoldBegin.transform.FindChild("Label_2").FindChild("Hour").GetComponent<Text>();

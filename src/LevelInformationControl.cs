@@ -60,13 +60,13 @@ public class LevelInformationControl : MonoBehaviour
 	/// </summary>
 	void Start() 
 	{
-		levelInformation = (GameObject)(UIManager._instance.UI.FindChild("LevelInformation")).gameObject;
-		LevelGenerator = (GameObject)(levelInformation.transform.FindChild("LevelGenerator")).gameObject;
-		LevelsPlane = (GameObject)(levelInformation.transform.FindChild("LevelsPlane")).gameObject;
-		InformationPicture = (GameObject)(levelInformation.transform.FindChild("InformationPicture")).gameObject;
-		InformationDescribe = (GameObject)(levelInformation.transform.FindChild("InformationDescribe")).gameObject;
+		levelInformation = UIManager._instance.UI.FindChild("LevelInformation").gameObject;
+		LevelGenerator = levelInformation.transform.FindChild("LevelGenerator").gameObject;
+		LevelsPlane = levelInformation.transform.FindChild("LevelsPlane").gameObject;
+		InformationPicture = levelInformation.transform.FindChild("InformationPicture").gameObject;
+		InformationDescribe = levelInformation.transform.FindChild("InformationDescribe").gameObject;
 		Complete = InformationPicture.transform.FindChild("Complete").GetComponent<Text>();
-		selectedButton = (GameObject)(levelInformation.transform.FindChild("selectedButton")).gameObject;
+		selectedButton = levelInformation.transform.FindChild("selectedButton").gameObject;
 	}
 	
 	//获取界面对象
