@@ -1086,7 +1086,7 @@ public class FightingControl : MonoBehaviour {
     }
 
     public void Boss_HP() {
-        boss_Red_HP.localScale = new Vector3((float)Main.levelControl.allBoss[0].hp / (float)Main.levelControl.allBoss[0].maxHp, boss_Red_HP.localScale.y, 1);
+        boss_Red_HP.localScale = new Vector3((float)Main.levelControl.allBoss[0].hp / Main.levelControl.allBoss[0].maxHp, boss_Red_HP.localScale.y, 1);
         boss_Yel_HP.DOScaleX(boss_Red_HP.localScale.x, .8f);
         if (boss_Red_HP.localScale.x <= 0) {
             boss_Red_HP.localScale = new Vector3(boss_Hp_Length, boss_Red_HP.localScale.y, boss_Red_HP.localScale.z);
@@ -1098,9 +1098,9 @@ public class FightingControl : MonoBehaviour {
 
     public void Boss_1_HP() {
         if (Main.levelControl.allBoss.Count > 1) {
-            boss_1_Red_HP.localScale = new Vector3(((float)(Main.levelControl.allBoss[1].hp)) / ((float)(Main.levelControl.allBoss[1].maxHp)), boss_1_Red_HP.localScale.y, 1);
+            boss_1_Red_HP.localScale = new Vector3((float)Main.levelControl.allBoss[1].hp / Main.levelControl.allBoss[1].maxHp, boss_1_Red_HP.localScale.y, 1);
         } else {
-            boss_1_Red_HP.localScale = new Vector3(((float)(Main.levelControl.allBoss[0].hp)) / ((float)(Main.levelControl.allBoss[0].maxHp)), boss_1_Red_HP.localScale.y, 1);
+            boss_1_Red_HP.localScale = new Vector3((float)Main.levelControl.allBoss[0].hp / Main.levelControl.allBoss[0].maxHp, boss_1_Red_HP.localScale.y, 1);
         }
         boss_1_Yel_HP.DOScaleX(boss_1_Red_HP.localScale.x, 0.8f);
         if (boss_1_Red_HP.localScale.x <= 0) {
@@ -1169,27 +1169,22 @@ public class FightingControl : MonoBehaviour {
     /// </summary>
     public void UpperAplhaDown(bool _down) {
 
-        Color c;
         if (_down) {
             for (int i = 0; i < upperAplhaDown_Image.Count; i++) {
-                c = new Color(225, 225, 225, 0.3f);
-                upperAplhaDown_Image[i].color = c;
+                upperAplhaDown_Image[i].color = new Color(225, 225, 225, 0.3f);
             }
             for (int i = 0; i < upperAplhaDown_RawImage.Count; i++) {
-                c = new Color(225, 225, 225, 0.3f);
-                upperAplhaDown_RawImage[i].color = c;
+                upperAplhaDown_RawImage[i].color = new Color(225, 225, 225, 0.3f);
             }
             for (int i = 0; i < upperAplhaDown_Text.Count; i++) {
                 upperAplhaDown_Text[i].color = new Color(upperAplhaDown_Text[i].color.r, upperAplhaDown_Text[i].color.g, upperAplhaDown_Text[i].color.b, 0.3f);
             }
         } else {
             for (int i = 0; i < upperAplhaDown_Image.Count; i++) {
-                c = new Color(225, 225, 225, 1);
-                upperAplhaDown_Image[i].color = c;
+                upperAplhaDown_Image[i].color = new Color(225, 225, 225, 1);
             }
             for (int i = 0; i < upperAplhaDown_RawImage.Count; i++) {
-                c = new Color(225, 225, 225, 1);
-                upperAplhaDown_RawImage[i].color = c;
+                upperAplhaDown_RawImage[i].color = new Color(225, 225, 225, 1);
             }
             for (int i = 0; i < upperAplhaDown_Text.Count; i++) {
                 upperAplhaDown_Text[i].color = new Color(upperAplhaDown_Text[i].color.r, upperAplhaDown_Text[i].color.g, upperAplhaDown_Text[i].color.b, 1);
@@ -1201,24 +1196,19 @@ public class FightingControl : MonoBehaviour {
     /// 保護看不見的區域
     /// </summary>
     public void DownerAplhaDown(bool _down) {
-        Color c;
         if (_down) {
             for (int i = 0; i < downerAplhaDown_Image.Count; i++) {
-                c = new Color(225, 225, 225, 0.3f);
-                downerAplhaDown_Image[i].color = c;
+                downerAplhaDown_Image[i].color = new Color(225, 225, 225, 0.3f);
             }
             for (int i = 0; i < downerAplhaDown_RawImage.Count; i++) {
-                c = new Color(225, 225, 225, 0.3f);
-                downerAplhaDown_RawImage[i].color = c;
+                downerAplhaDown_RawImage[i].color = new Color(225, 225, 225, 0.3f);
             }
         } else {
             for (int i = 0; i < downerAplhaDown_Image.Count; i++) {
-                c = new Color(225, 225, 225, 1);
-                downerAplhaDown_Image[i].color = c;
+                downerAplhaDown_Image[i].color = new Color(225, 225, 225, 1);
             }
             for (int i = 0; i < downerAplhaDown_RawImage.Count; i++) {
-                c = new Color(225, 225, 225, 1);
-                downerAplhaDown_RawImage[i].color = c;
+                downerAplhaDown_RawImage[i].color = new Color(225, 225, 225, 1);
             }
         }
     }
@@ -1271,8 +1261,8 @@ public class FightingControl : MonoBehaviour {
     #region P1 ScoreExBar
     public void InitialChestPosition() {
         float a, b;
-        a = (float)MainUI.levelEx.rewardLevel[0] / (float)MainUI.levelEx.rewardLevel[2];
-        b = (float)MainUI.levelEx.rewardLevel[1] / (float)MainUI.levelEx.rewardLevel[2];
+        a = (float)MainUI.levelEx.rewardLevel[0] / MainUI.levelEx.rewardLevel[2];
+        b = (float)MainUI.levelEx.rewardLevel[1] / MainUI.levelEx.rewardLevel[2];
 
         if (a < 0.5f) {
             chest1.localPosition = new Vector3(-(realScoreBarWidth * 0.5f - realScoreBarWidth * a), 0f, 0f);
@@ -1303,7 +1293,7 @@ public class FightingControl : MonoBehaviour {
             levelExScore.fillAmount = 0;
             return;
         } else {
-            levelExScore.fillAmount = (float)Main.levelControl.score / (float)MainUI.levelEx.rewardLevel[2];
+            levelExScore.fillAmount = (float)Main.levelControl.score / MainUI.levelEx.rewardLevel[2];
             if (levelExScore.fillAmount >= 0.5f) {
                 exLight.transform.localPosition = new Vector3(realScoreBarWidth * levelExScore.fillAmount - realScoreBarWidth * 0.5f, 0.6f, 0);
             } else {
