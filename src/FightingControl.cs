@@ -484,8 +484,8 @@ public class FightingControl : MonoBehaviour {
     /// <summary>
     /// 顯示讀秒介面
     /// </summary>
-    public void ShowTime(bool _pause) {
-        if (_pause) {
+    public void ShowTime(bool _showScore) {
+        if (_showScore) {
             Timer.gameObject.SetActive(false);
             levelExScore.transform.parent.gameObject.SetActive(false);
             levelExGold.transform.parent.gameObject.SetActive(false);
@@ -630,11 +630,11 @@ public class FightingControl : MonoBehaviour {
     /// <summary>
     /// 1P道具切換ICON
     /// </summary>
-    public void P1_ItemIcon(bool _vs) {
+    public void P1_ItemIcon(bool _left) {
         if (Main.archiveMgr.currArchive.itemArc.items.Count > 0) {
             int i = 0;
             //true為向左切，false為向右切
-            if (_vs) {
+            if (_left) {
                 i = p1_numOfItem + 1;
                 for (; i < Main.archiveMgr.currArchive.itemArc.items.Count; i++) {
                     if (Main.archiveMgr.currArchive.itemArc.items[i].count != 0) {
@@ -706,11 +706,11 @@ public class FightingControl : MonoBehaviour {
     /// <summary>
     /// 2P道具切換ICON
     /// </summary>
-    public void P2_ItemIcon(bool _vs) {
+    public void P2_ItemIcon(bool _left) {
         if (Main.archiveMgr.currArchive.itemArc.items.Count > 1) {
             int i = 0;
             //左邊
-            if (_vs) {
+            if (_left) {
                 i = p2_numOfItem + 1;
                 for (; i < Main.archiveMgr.currArchive.itemArc.items.Count; i++) {
                     if (Main.archiveMgr.currArchive.itemArc.items[i].count != 0) {
@@ -1260,20 +1260,20 @@ public class FightingControl : MonoBehaviour {
 
     #region P1 ScoreExBar
     public void InitialChestPosition() {
-        float a, b;
-        a = (float)MainUI.levelEx.rewardLevel[0] / MainUI.levelEx.rewardLevel[2];
-        b = (float)MainUI.levelEx.rewardLevel[1] / MainUI.levelEx.rewardLevel[2];
+        float chest1Rate, chest2Rate;
+        chest1Rate = (float)MainUI.levelEx.rewardLevel[0] / MainUI.levelEx.rewardLevel[2];
+        chest2Rate = (float)MainUI.levelEx.rewardLevel[1] / MainUI.levelEx.rewardLevel[2];
 
-        if (a < 0.5f) {
-            chest1.localPosition = new Vector3(-(realScoreBarWidth * 0.5f - realScoreBarWidth * a), 0f, 0f);
+        if (chest1Rate < 0.5f) {
+            chest1.localPosition = new Vector3(-(realScoreBarWidth * 0.5f - realScoreBarWidth * chest1Rate), 0f, 0f);
         } else {
-            chest1.localPosition = new Vector3(realScoreBarWidth * a - realScoreBarWidth * 0.5f, 0f, 0f);
+            chest1.localPosition = new Vector3(realScoreBarWidth * chest1Rate - realScoreBarWidth * 0.5f, 0f, 0f);
         }
 
-        if (b < 0.5f) {
-            chest2.localPosition = new Vector3(-(realScoreBarWidth * 0.5f - realScoreBarWidth * b), 0f, 0f);
+        if (chest2Rate < 0.5f) {
+            chest2.localPosition = new Vector3(-(realScoreBarWidth * 0.5f - realScoreBarWidth * chest2Rate), 0f, 0f);
         } else {
-            chest2.localPosition = new Vector3(-(realScoreBarWidth * 0.5f - realScoreBarWidth * b), 0f, 0f);
+            chest2.localPosition = new Vector3(-(realScoreBarWidth * 0.5f - realScoreBarWidth * chest2Rate), 0f, 0f);
         }
         chest3.localPosition = new Vector3(realScoreBarWidth * 0.5f, 0f, 0f);
     }
