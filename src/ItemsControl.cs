@@ -901,9 +901,9 @@ public class ItemsControl : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         selectButton_2.FindChild("click").gameObject.SetActive(false);
     }
-	public IEnumerator ArrowButtonPress(bool R2)
+	public IEnumerator ArrowButtonPress(bool R1)
     {
-    	if(!R2)
+    	if(!R1)
     	{
     		leftArrow.texture = (Resources.Load(GameConst.resUITexturePath +  "Items/jiantouxuanzhong") as Texture2D);
 	        leftArrow.SetNativeSize();
@@ -1112,15 +1112,15 @@ public class ItemsControl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Cycles tabs, wrapping at both ends: R2 goes Trajectory, Thunder, Coin, back to Trajectory,
+	/// Cycles tabs, wrapping at both ends: R1 goes Trajectory, Thunder, Coin, back to Trajectory,
 	/// and the other way reverses it. Each switch rebuilds the cards from card 1 before the tab
 	/// strip moves.
 	/// </summary>
-	public void UpdatePageType(bool R2)
+	public void UpdatePageType(bool R1)
 	{
-		StartCoroutine(ArrowButtonPress(R2));
+		StartCoroutine(ArrowButtonPress(R1));
 		Main.soundControl.PlaySound("ItemQieYeAudio");
-		if(R2){
+		if(R1){
 			switch(_pageType)
 			{
 				case PageType.Trajectory :

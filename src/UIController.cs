@@ -355,10 +355,10 @@ public class UIController : MonoBehaviour
         if (sel != null) sel.CancelEvent();
     }
 
-    private void ChangeItemPage(bool R2)
+    private void ChangeItemPage(bool R1)
     {
-        curButtonID[0] = R2 ? curButtonID[0] % 3 + 1 : (curButtonID[0] + 1) % 3 + 1;
-        MainUI.items.UpdatePageType(R2);
+        curButtonID[0] = R1 ? curButtonID[0] % 3 + 1 : (curButtonID[0] + 1) % 3 + 1;
+        MainUI.items.UpdatePageType(R1);
     }
 
     // Shop: lights the chosen buy button's "SelectButton".
