@@ -64,9 +64,9 @@ public class AIController : MonoBehaviour {
     public void InitAI(int id)
     {
         //开始记时引导对话
-        if(id == 9999 && MainUI.tutorial.GetFirstIndexDialoge() == 0){
+        if(id == 9999 && MainUI.tutorial.GetCurDialogeId() == 0){
             UIManager._instance.TutorialAppearDialoge(MainUI.tutorial.CurLevGenTick);
-        }else if(id == 9998 && MainUI.tutorial.GetFirstIndexDialoge()==12){
+        }else if(id == 9998 && MainUI.tutorial.GetCurDialogeId()==12){
             UIManager._instance.TutorialAppearDialoge(MainUI.tutorial.CurLevGenTick);
         }
         // Components are fetched here rather than in Start because InitAI may be called before

@@ -27,7 +27,7 @@ public class TutorialControl : MonoBehaviour
     /// <summary>
     /// Id of the dialog shown last (-1 before the first): the course's AI phases go on from it.
     /// </summary>
-    public int GetFirstIndexDialoge()
+    public int GetCurDialogeId()
     {
         return curId;
     }
