@@ -76,7 +76,7 @@ public class ItemsControl : MonoBehaviour
 	private int id_4;
 	private int id_5;
 	private int buttonId;
-	private int[] num;
+	private int[] cardCount;
 	private GameObject PageTypeAnchor;
 	private GameObject LeftGenerator;
 	private GameObject RightGenerator;
@@ -93,7 +93,7 @@ public class ItemsControl : MonoBehaviour
 	private List<WeaponInfoArchive> list_unlockWeapon = new List<WeaponInfoArchive>();
 	private List<WeaponInfoArchive> list_lockWeapon = new List<WeaponInfoArchive>();
 	private List<ItemInfoArchive> list_showingItem = new List<ItemInfoArchive>();
-	private List<ItemInfoArchive> list_showingItem2 = new List<ItemInfoArchive>();
+	private List<ItemInfoArchive> list_realignedItem = new List<ItemInfoArchive>();
 	private ItemsControl.PageType _pageType;
 	private float interval;
 	private Text message;
@@ -182,14 +182,14 @@ public class ItemsControl : MonoBehaviour
 	/// <summary>
 	/// Card counts per page, indexed by PageType. Upgrade = saved player attribute count, items =
 	/// item count of the first player data entry, gifts = shop entry count. Must run before
-	/// InitialItems, which reads num.
+	/// InitialItems, which reads cardCount.
 	/// </summary>
 	public void InitialItemNum()
 	{
-		num = new int[3];
-		num[0] = Main.archiveMgr.currArchive.gameArc.playerAttribute.Count;
-		num[1] = Main.dataLoader.playerData.allPlayerData[0].items.Count;
-		num[2] = Main.dataLoader.shopData.allShopData.Count;
+		cardCount = new int[3];
+		cardCount[0] = Main.archiveMgr.currArchive.gameArc.playerAttribute.Count;
+		cardCount[1] = Main.dataLoader.playerData.allPlayerData[0].items.Count;
+		cardCount[2] = Main.dataLoader.shopData.allShopData.Count;
 	}
 
 	public GameObject GetInstance()
@@ -255,7 +255,7 @@ public class ItemsControl : MonoBehaviour
 	//初始化页面所有物品
 	public void InitialItems()
 	{
-		if(num.Length < (int)_pageType)
+		if(cardCount.Length < (int)_pageType)
 		{
 			Debug.LogError("Label num < Label type num");
 			return ;
@@ -272,9 +272,9 @@ public class ItemsControl : MonoBehaviour
 		levelUpSuccess.transform.parent = itemsList.transform;
 		Item_2.transform.parent = itemsList.transform;
 		// Left slot shows the last id of the page, so scrolling left from card 1 wraps correctly.
-		Item_1.GetComponent<ButtonData>().ButtonID[0] = num[(int)_pageType];
+		Item_1.GetComponent<ButtonData>().ButtonID[0] = cardCount[(int)_pageType];
 		Item_2.GetComponent<ButtonData>().ButtonID[0] = 1;
-		// CalItemButtonID keeps this valid when a page has a single entry; with num = 1 it becomes
+		// CalItemButtonID keeps this valid when a page has a single entry; with cardCount = 1 it becomes
 		// 1.
 		Item_3.GetComponent<ButtonData>().ButtonID[0] = CalItemButtonID(2);
 		buttonId = 1;
@@ -287,7 +287,7 @@ public class ItemsControl : MonoBehaviour
 		// pages look up the shop config by id.
 		if((int)_pageType == 0)
 		{
-			tex_1 = Resources.Load(GameConst.resUITexturePath +  "Items/" + _pageType.ToString() + "/" + num[(int)_pageType] + "a") as Texture2D;
+			tex_1 = Resources.Load(GameConst.resUITexturePath +  "Items/" + _pageType.ToString() + "/" + cardCount[(int)_pageType] + "a") as Texture2D;
 			tex_2 = Resources.Load(GameConst.resUITexturePath +  "Items/" + _pageType.ToString() + "/" + 1 + "b") as Texture2D;
 			tex_3 = Resources.Load(GameConst.resUITexturePath +  "Items/" + _pageType.ToString() + "/" + 2 + "a") as Texture2D;
 
@@ -302,7 +302,7 @@ public class ItemsControl : MonoBehaviour
 		}
 		else if(_pageType == PageType.Thunder)
 		{
-			tex_1 = Resources.Load(GameConst.resUITexturePath +  "Items/" + _pageType.ToString() + "/" + Main.dataLoader.itemData.getItemConfigById(Main.archiveMgr.currArchive.itemArc.items[num[(int)_pageType]-1].id).bigIcon + "a") as Texture2D;
+			tex_1 = Resources.Load(GameConst.resUITexturePath +  "Items/" + _pageType.ToString() + "/" + Main.dataLoader.itemData.getItemConfigById(Main.archiveMgr.currArchive.itemArc.items[cardCount[(int)_pageType]-1].id).bigIcon + "a") as Texture2D;
 			tex_2 = Resources.Load(GameConst.resUITexturePath +  "Items/" + _pageType.ToString() + "/" + Main.dataLoader.itemData.getItemConfigById(Main.archiveMgr.currArchive.itemArc.items[0].id).bigIcon + "b") as Texture2D;
 			tex_3 = Resources.Load(GameConst.resUITexturePath +  "Items/" + _pageType.ToString() + "/" + Main.dataLoader.itemData.getItemConfigById(Main.archiveMgr.currArchive.itemArc.items[CalItemButtonID(2)-1].id).bigIcon + "a") as Texture2D;
 			Item_1.sprite = Sprite.Create(tex_1 , new Rect(0,0,tex_1.width,tex_1.height), new Vector2(0.5f, 0.5f));
@@ -313,7 +313,7 @@ public class ItemsControl : MonoBehaviour
 			curLevel.gameObject.SetActive(false);
 			nexLevel.gameObject.SetActive(false);
 		}else{
-			tex_1 = Resources.Load(GameConst.resUITexturePath +  "Items/" + _pageType.ToString() + "/" + Main.dataLoader.shopData.getShopConfigById(num[(int)_pageType]).icon + "a") as Texture2D;
+			tex_1 = Resources.Load(GameConst.resUITexturePath +  "Items/" + _pageType.ToString() + "/" + Main.dataLoader.shopData.getShopConfigById(cardCount[(int)_pageType]).icon + "a") as Texture2D;
         	tex_2 = Resources.Load(GameConst.resUITexturePath +  "Items/" + _pageType.ToString() + "/" + Main.dataLoader.shopData.getShopConfigById(1).icon + "b") as Texture2D;
         	tex_3 = Resources.Load(GameConst.resUITexturePath +  "Items/" + _pageType.ToString() + "/" + Main.dataLoader.shopData.getShopConfigById(2).icon + "a") as Texture2D;
 			
@@ -328,7 +328,7 @@ public class ItemsControl : MonoBehaviour
 		
 		// With one card or none, the side cards are hidden. ItemsGenerate refuses to scroll in the
 		// same case.
-		if(num[(int)_pageType] <= 1)
+		if(cardCount[(int)_pageType] <= 1)
 		{
 			Item_1.gameObject.SetActive(false);
 			Item_3.gameObject.SetActive(false);
@@ -348,7 +348,7 @@ public class ItemsControl : MonoBehaviour
 	//实现故事板 ，切换卡牌时的画面
 	public void ItemsGenerate(bool _right)
 	{
-		if(num[(int)_pageType] <= 1)
+		if(cardCount[(int)_pageType] <= 1)
 		{
 			return ;
 		}
@@ -1215,11 +1215,11 @@ public class ItemsControl : MonoBehaviour
 	public int CalItemButtonID(int id)
 	{
 		// Ids above the card count wrap to the front of the carousel.
-		if(id > num[(int)_pageType])
+		if(id > cardCount[(int)_pageType])
 		{
-			id -= num[(int)_pageType];
+			id -= cardCount[(int)_pageType];
 		}else if(id <= 0){
-			id += num[(int)_pageType];
+			id += cardCount[(int)_pageType];
 		}
 		return id;
 	}
@@ -1313,7 +1313,7 @@ public class ItemsControl : MonoBehaviour
 			}else{
 				tmpItem = list_showingItem[0];
 			}
-			list_showingItem2.Add(tmpItem);
+			list_realignedItem.Add(tmpItem);
 			list_showingItem.Remove(tmpItem);
 		}
 		list_showingItem.Clear();
@@ -1345,17 +1345,17 @@ public class ItemsControl : MonoBehaviour
 			{
 				tmpItem = list_showingItem[i];
 			}
-			list_showingItem2.Add(tmpItem);
+			list_realignedItem.Add(tmpItem);
 			list_showingItem.Remove(tmpItem);
 		}
 
 		Main.archiveMgr.currArchive.itemArc.items.Clear();
-		for(int i = 0;i < list_showingItem2.Count;i ++)
+		for(int i = 0;i < list_realignedItem.Count;i ++)
 		{
-			Main.archiveMgr.currArchive.itemArc.items.Add(list_showingItem2[i]);
+			Main.archiveMgr.currArchive.itemArc.items.Add(list_realignedItem[i]);
 		}
 		list_showingItem.Clear();
-		list_showingItem2.Clear();
+		list_realignedItem.Clear();
 	}
 
 	//上方-等级
